@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System.Text.RegularExpressions;
+
+public class CSVReaderCoinGemInChestShopData  {
+	
+	static public readonly string SPLIT_RE = ",";
+	static public readonly string SPLIT_AT = "&";
+	static public readonly string LINE_SPLIT_RE = @"\n";
+	
+	public CSVReaderCoinGemInChestShopData() {}
+static public Dictionary<int, CoinGemInChestShopData> Read(TextAsset data)
+    {
+        var list = new Dictionary<int, CoinGemInChestShopData>();
+        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+
+        if(lines.Length <= 1) {
+
+            return list;
+        }
+        for (int i = 1; i < lines.Length; i++) {	
+            list.Add(i, GetData(lines[i]));       			
+        }
+        return list;
+    }
+    static public Dictionary<int, CoinGemInChestShopData> Read(string file)
+    {
+        var data = Resources.Load(file) as TextAsset;
+        Dictionary< int,CoinGemInChestShopData> list=Read (data);
+        return list;
+    }
+    static CoinGemInChestShopData GetData(string input)
+    {
+        var values = Regex.Split (input, SPLIT_RE);
+
+        List<int> listId = new List<int> (Getdata (values[0]));
+        int valueMin;int.TryParse (values [1], out valueMin);
+        int valueMax;int.TryParse (values [2], out valueMax);
+        int rateGemTypeOne;int.TryParse (values [3], out rateGemTypeOne);
+        int typeOne;int.TryParse (values [4], out typeOne);
+        int rateGemTypeTwo;int.TryParse (values [5], out rateGemTypeTwo);
+        int rateGreenDiamon;int.TryParse (values [6], out rateGreenDiamon);
+        int valueGemMin;int.TryParse (values [7], out valueGemMin);
+        int valueGemMax;int.TryParse (values [8], out valueGemMax);
+        return new CoinGemInChestShopData(listId,valueMin,valueMax,rateGemTypeOne,typeOne,rateGemTypeTwo,rateGreenDiamon,valueGemMin,valueGemMax);
+    }
+    
+    static  List<int> Getdata(string input)
+    {
+        var list = new List<int>();
+
+        input = input.Trim();
+        if (input.Length == 0)
+            return list;
+        var parts = Regex.Split(input, SPLIT_AT);
+        for (int i=0;i<parts.Length;i++)
+        {
+            int temp;
+            int.TryParse(parts[i], out temp);
+            list.Add(temp);
+        }
+        return list;
+
+    }
+}

@@ -1,0 +1,315 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using System;
+
+[System.Serializable]
+public class ChestController : MonoBehaviour
+{
+    //  Reference Section
+    public Dictionary<int, ChestData> ChestData;
+
+    //Value Section
+    int level;
+    //Common Section
+    public int[] common;
+
+    //Rare Section
+    public int[] rare;
+
+    //Epic Section
+    public int[] epic;
+    //Legendary Section
+    public int[] legendary;
+
+    public int TurnCountToOpenCard = 2;
+
+    void Start()
+    {
+        ChestData = CSVReaderChestInfomation.Read("ChestData/ChestDropRate").ToDictionary(entry => entry.Key, entry => entry.Value);
+        if (ChestData[1].CommonCard.Count != 0)
+        {
+            common = new int[ChestData[1].CommonCard.Count];
+        }
+
+        if (ChestData[1].RareCard.Count != 0)
+        {
+            rare = new int[ChestData[1].RareCard.Count];
+        }
+
+        if (ChestData[1].EpicCard.Count != 0)
+        {
+            epic = new int[ChestData[1].EpicCard.Count];
+        }
+
+        if (ChestData[1].LegendaryCard.Count != 0)
+        {
+            legendary = new int[ChestData[1].LegendaryCard.Count];
+        }
+    }
+
+    public void WoodChest()
+    {
+        level += 1;
+        int gotCardCount = (level + 4);
+
+        //CommonSection
+        int commonChanceRateI = (int)ChestData[1].CommonWoodChestRatio;
+        int commonRangeI = commonChanceRateI;
+        //RareSection
+        int rareRangeI = commonRangeI + (int)ChestData[1].RareWoodChestRatio;
+        //EpicSection
+        int epicRangeI = rareRangeI + (int)ChestData[1].EpicWoodChestRatio;
+        //LegendarySection
+        int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryWoodChestRatio;
+
+        int a;
+        int result;
+        for (int i = 0; i < TurnCountToOpenCard; i++)
+        {
+            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            gotCardCount = gotCardCount - a;
+
+            result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
+            GetResult(result, a, i);
+        }
+    }
+
+    int GetResult(int commonRange, int rareRange, int epicRange, int legendaryRange)
+    {
+        int a = UnityEngine.Random.Range(0, legendaryRange);
+        if (commonRange > a)
+        {
+            return 1;
+        }
+
+        else if (rareRange > a)
+        {
+            return 2;
+        }
+
+        else if (epicRange > a)
+        {
+            return 3;
+        }
+
+        else
+        {
+            return 4;
+        }
+    }
+    public void SilverChest()
+    {
+        level += 1;
+        int gotCardCount = (level + 4);
+
+        //CommonSection
+        int commonChanceRateI = (int)ChestData[1].CommonSilverChestRatio;
+        int commonRangeI = commonChanceRateI;
+        //RareSection
+        int rareRangeI = commonRangeI + (int)ChestData[1].RareSilverChestRatio;
+        //EpicSection
+        int epicRangeI = rareRangeI + (int)ChestData[1].EpicSilverChestRatio;
+        //LegendarySection
+        int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySilverChestRatio;
+
+        int a;
+        int result;
+        for (int i = 0; i < TurnCountToOpenCard; i++)
+        {
+            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            gotCardCount = gotCardCount - a;
+
+            result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
+            GetResult(result, a, i);
+        }
+    }
+    public void GoldChest()
+    {
+        level += 1;
+        int gotCardCount = (level + 4);
+
+        //CommonSection
+        int commonChanceRateI = (int)ChestData[1].CommonGoldChestRatio;
+        int commonRangeI = commonChanceRateI;
+        //RareSection
+        int rareRangeI = commonRangeI + (int)ChestData[1].RareGoldChestRatio;
+        //EpicSection
+        int epicRangeI = rareRangeI + (int)ChestData[1].EpicGoldChestRatio;
+        //LegendarySection
+        int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryGoldChestRatio;
+
+        int a;
+        for (int i = 0; i < TurnCountToOpenCard; i++)
+        {
+            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            gotCardCount = gotCardCount - a;
+
+            int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
+            GetResult(result, a, i);
+        }
+    }
+    public void MagicChest()
+    {
+        level += 1;
+        int gotCardCount = (level + 4);
+
+        //CommonSection
+        int commonChanceRateI = (int)ChestData[1].CommonMagicChestRatio;
+        int commonRangeI = commonChanceRateI;
+        //RareSection
+        int rareRangeI = commonRangeI + (int)ChestData[1].RareMagicChestRatio;
+        //EpicSection
+        int epicRangeI = rareRangeI + (int)ChestData[1].EpicMagicChestRatio;
+        //LegendarySection
+        int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryMagicChestRatio;
+
+        int a;
+        for (int i = 0; i < TurnCountToOpenCard; i++)
+        {
+            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            gotCardCount = gotCardCount - a;
+
+            int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
+            GetResult(result, a, i);
+        }
+    }
+    public void SuperMagicChest()
+    {
+        level += 1;
+        int gotCardCount = (level + 4);
+
+        //CommonSection
+        int commonChanceRateI = (int)ChestData[1].CommonSuperMagicChestRatio;
+        int commonRangeI = commonChanceRateI;
+        //RareSection
+        int rareRangeI = commonRangeI + (int)ChestData[1].RareSuperMagicChestRatio;
+        //EpicSection
+        int epicRangeI = rareRangeI + (int)ChestData[1].EpicSuperMagicChestRatio;
+        //LegendarySection
+        int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySuperMagicChestRatio;
+
+        int a;
+
+        for (int i = 0; i < TurnCountToOpenCard; i++)
+        {
+            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            gotCardCount = gotCardCount - a;
+
+            int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
+            GetResult(result, a, i);
+        }
+
+    }
+
+    public int ChooseEnemyID(int i)
+    {
+        int id = 0;
+
+        return id;
+    }
+
+    public int ReturnCommonEnemyGetCard()
+    {
+        int[] res = common.ToList().OrderBy(foo => foo).ToArray();
+        List<int> numOfCard = new List<int>();
+
+        for (int i = 0; i < res.Length; i++)
+        {
+            if (common[i] == res[0])
+            {
+                numOfCard.Add(i);
+            }
+        }
+
+        return numOfCard[UnityEngine.Random.Range(0, numOfCard.Count)];
+    }
+
+    public int ReturnRareEnemyGetCard()
+    {
+        int[] res = rare.ToList().OrderBy(foo => foo).ToArray();
+        List<int> numOfCard = new List<int>();
+
+        for (int j = 0; j < res.Length; j++)
+        {
+            if (rare[j] == res[0])
+            {
+                numOfCard.Add(j);
+            }
+        }
+        return numOfCard[UnityEngine.Random.Range(0, numOfCard.Count)];
+    }
+
+    public int ReturnEpicEnemyGetCard()
+    {
+        int[] res = epic.ToList().OrderBy(foo => foo).ToArray();
+        List<int> numOfCard = new List<int>();
+
+        for (int j = 0; j < res.Length; j++)
+        {
+            if (epic[j] == res[0])
+            {
+                numOfCard.Add(j);
+            }
+        }
+        return numOfCard[UnityEngine.Random.Range(0, numOfCard.Count)];
+    }
+
+    public int ReturnLegendaryEnemyGetCard()
+    {
+        int[] res = legendary.ToList().OrderBy(foo => foo).ToArray();
+        List<int> numOfCard = new List<int>();
+
+        for (int j = 0; j < res.Length; j++)
+        {
+            if (legendary[j] == res[0])
+            {
+                numOfCard.Add(j);
+            }
+        }
+        return numOfCard[UnityEngine.Random.Range(0, numOfCard.Count)];
+    }
+
+    public void GetResult(int result, int GotCardCount, int i)
+    {
+        switch (result)
+        {
+            case 1:
+                common[ReturnCommonEnemyGetCard()] += GotCardCount;
+                print("level " + level + " turn " + i + " Common" + GotCardCount);
+                break;
+            case 2:
+                rare[ReturnRareEnemyGetCard()] += GotCardCount;
+                print("level " + level + " turn " + i + " Rare" + GotCardCount);
+                break;
+            case 3:
+                epic[ReturnEpicEnemyGetCard()] += GotCardCount;
+                print("level " + level + " turn " + i + " Epic" + GotCardCount);
+                break;
+            case 4:
+                legendary[ReturnLegendaryEnemyGetCard()] += GotCardCount;
+                print("level " + level + " turn " + i + " legend" + GotCardCount);
+                break;
+        }
+    }
+
+    public void ClearData()
+    {
+        for (int i = 0; i < common.Length; i++)
+        {
+            common[i] = 0;
+        }
+        for (int i = 0; i < rare.Length; i++)
+        {
+            rare[i] = 0;
+        }
+        for (int i = 0; i < epic.Length; i++)
+        {
+            epic[i] = 0;
+        }
+        for (int i = 0; i < legendary.Length; i++)
+        {
+            legendary[i] = 0;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares an empty component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class FeatureModule : MonoBehaviour
+{
+    
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class HealingHealSkillPassiveController : SkillPassiveBaseController
+{
+
+    [Tooltip("Same value properti MinLenghtActive Of Skill HealthTarget")]
+    public float MinLengthtoActive;
+
+    public override void Active(CharacterData.KindOfEnemy kindOfEnemy)
+    {
+       
+    }
+
+    public Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        var _tranform = transform;
+        List<Transform> targets = new List<Transform>();
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
+        {
+            foreach (var item in target)
+            {
+                var targetsByPosition = Singleton<Gamemanager>.Instance.EnemyDataPosition[item];
+                foreach (var item2 in targetsByPosition)
+                {
+                    if (item2.gameObject.tag != "BuffSupporter" && item2.gameObject.tag != StaticDatagame.TowerTag
+                        && Value(transform.position, item2.position) < MinLengthtoActive)
+                    {
+                        targets.Add(item2);
+                    }
+                }
+            }
+        }
+        else if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+        {
+            foreach (var item in target)
+            {
+                var targetsByPosition = Singleton<Gamemanager>.Instance.PlayerDataPosition[item];
+                foreach (var item2 in targetsByPosition)
+                {
+                    if (item2.gameObject.tag != "BuffSupporter" && item2.gameObject.tag != StaticDatagame.TowerTag
+                        && Value(transform.position, item2.position) < MinLengthtoActive)
+                    {
+                        targets.Add(item2);
+                    }
+                }
+            }
+        }
+        if (targets.Count == 0)
+        {
+            return null;
+        }
+        targets = targets.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        return targets.Last();
+
+    }
+}

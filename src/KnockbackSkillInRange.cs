@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class KnockbackSkillInRange : SkillBaseController
+{
+   [Header ("Setting")]
+    public float ActiveTime;
+    public float DelayTimeActiveEffect;
+    public float DelayTimeActiveSkill;
+    public float SpeedKnockback;
+    public float DistanceKnockback;
+    [Range (0, 100)] public float RateActiveSkill;
+    public Character root;
+
+    public override void Active( CharacterData.KindOfEnemy kindOfEnemy)
+    {
+       if(ActiveSkillPercent==0)
+       {
+           return;
+       }
+       else
+       {
+           TimetoActiveSkill = (int) (100/ActiveSkillPercent);
+           t++;
+
+           if(t == TimetoActiveSkill )
+           {
+               if(UltiGenerics.RandomMinTwice(RateActiveSkill))
+               {
+                   t = 0;
+                   List<Transform> listTarget = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
+
+
+                if (listTarget.Count > 0)
+                {
+                    if (audioClip != null) SoundManager.Instance.PlaySound(audioClip, transform.position);
+
+                    if (SkillEffect != null)
+                    {
+                        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+                        {
+
+                            MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                            {    
+                            GameObject go = GameObject.Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
+                            go.transform.SetParent(root.transform, true);
+
+                            MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
+                            {    
+                                Destroy(go);
+
+                            });
+                            });
+                        }
+                        else
+                        {
+
+                         MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                            {   
+                            GameObject go = GameObject.Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0));
+                            go.transform.SetParent(root.transform, true);
+                            MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
+                            {    
+                                Destroy(go);
+                            });
+                            });
+                        }
+                    }
+
+                    foreach (Transform transform in listTarget)
+                    {
+                         if (transform.gameObject.tag == "Tower")
+                        {
+                            return;
+                        }
+                        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+                        {
+                            transform.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.right, DistanceKnockback, root, DelayTimeActiveSkill);
+                        }
+                        else
+                        {
+                            transform.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback, root,DelayTimeActiveSkill);
+                        }
+
+                        if (SkillEffectOnTarget != null)
+                        {
+                            if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+                            {
+                                MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                                {   
+                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, transform.GetComponent<HealthBar>().HealthBarOffset + transform.position, Quaternion.identity);
+                                    go.transform.SetParent(transform, true);
+                                    MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
+                                    {   
+                                        Destroy(go);
+                                    });
+                                });
+                            }
+                            else
+                            {
+                                MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                                {   
+                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, transform.position + transform.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0));
+                                    go.transform.SetParent(transform, true);
+                                    MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
+                                    {   
+                                        Destroy(go);
+                                    });
+                                });
+                            }
+                        }
+                    }
+                   
+                }
+
+               }
+           }
+       }
+    }
+    protected override List<Transform> GetListTarGet(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        Transform _tranform = transform;
+        List<Transform> listTarget = new List<Transform>();
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+        {
+            foreach (var nameTarget in target)
+            {
+                foreach (Transform character in Gamemanager.Instance.EnemyDataPosition[nameTarget])
+                {
+                    if (Value(character.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        listTarget.Add(character);
+                    }
+                }
+            }
+        }
+        else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
+        {
+            foreach (var nameTarget in target)
+            {
+                foreach (Transform character in Gamemanager.Instance.PlayerDataPosition[nameTarget])
+                {
+
+                    if (Value(character.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        listTarget.Add(character);
+                    }
+
+                }
+            }
+        }
+        return listTarget;
+    }
+
+}

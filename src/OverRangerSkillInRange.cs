@@ -1,0 +1,7 @@
+using MEC;
+using UnityEngine;
+
+public class OverRangerSkillInRange : MonoBehaviour
+{
+
+}

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Linq;
+using EnemyStates;
+using UnityEngine;
+using MEC;
+using UltimateDebuggingTool;
+public class RevialSkillInTarget : SkillBaseController
+{
+    [Header("Setting")] public float ActiveTime;
+    public float MinLengthtoActive;
+    public Vector3 OffsetNotActive;
+    [Range(0,100)]public float RevivalRateActive;
+    [Range(0, 100)] public float HeathReduction;
+    public float DelayTimeActiveEffect;
+    private bool IsActive;
+    public Character root;
+    public override void Active(CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        if (IsActive) return;
+        if (ActiveSkillPercent == 0) return;
+        TimetoActiveSkill = (int)(100 / ActiveSkillPercent);
+        t++;
+        if (t == TimetoActiveSkill )
+        {
+            if (!UltiGenerics.RandomMinTwice(RevivalRateActive)) return;
+            t = 0;
+            IsActive = true;
+            Transform target = GetTarget(Target, kindOfEnemy);
+            if (target != null)
+            {
+                if (audioClip != null)
+                {
+                    Singleton<SoundManager>.Instance.PlaySound(audioClip, transform.position, false);
+                }
+
+                if (SkillEffect != null)
+                {
+                    if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+                    {
+                        Instantiate(SkillEffect, transform.position + OffSetVector,
+                            Quaternion.identity);
+                    }
+                    else
+                    {
+                        Instantiate(SkillEffect, transform.position + OffSetVector,
+                            Quaternion.Euler(0, 180, 0));
+                    }
+                }
+
+                target.gameObject.GetComponent<RevivalSkillController>().Active(ActiveTime,HeathReduction,kindOfEnemy);
+                if (SkillEffectOnTarget != null)
+                {
+                    if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+                    {
+                        Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                        {
+                            GameObject go = Instantiate(SkillEffectOnTarget,
+                                target.GetComponent<HealthBar>().HealthBarOffset +
+                                target.position + OffSetVectorOnTarget,
+                                Quaternion.identity);
+                            go.name = "revival";
+                            go.transform.SetParent(target, true);
+                        });
+                    }
+                    else
+                    {
+                        Timing.CallDelayed(DelayTimeActiveEffect, () =>
+                        {
+                            GameObject go = Instantiate(SkillEffectOnTarget,
+                                target.position +
+                                target.GetComponent<HealthBar>().HealthBarOffset +
+                                OffSetVectorOnTarget,
+                                Quaternion.Euler(0, 180, 0));
+                            go.name = "revival";
+                            go.transform.SetParent(target, true);
+                        });
+                    }
+                }
+                
+
+            }
+        }
+    }
+
+    protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        Transform _tranform = transform;
+        List<Transform> listTarget = new List<Transform>();
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
+        {
+            foreach (string s in target)
+            {
+                foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
+                {
+                    if (Value(_tranform.position, transform.position) < MinLengthtoActive&&
+                        transform != root.transform && transform.gameObject.tag != StaticDatagame.TowerTag)
+                    {
+                        listTarget.Add(transform);
+                    }
+                }
+            }
+        }
+        else if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
+        {
+            foreach (string s in target)
+            {
+                foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
+                {
+                    if (Value(_tranform.position, transform.position) < MinLengthtoActive &&
+                        transform != root.transform && transform.gameObject.tag != StaticDatagame.TowerTag)
+                    {
+                        listTarget.Add(transform);
+                    }
+                }
+            }
+        }
+
+        if (listTarget.Count == 0)
+        {
+            return null;
+        }
+        
+        listTarget = listTarget.
+            OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition))
+            .ToList();
+        int index = Random.Range(0, listTarget.Count);
+        return listTarget[index];
+    }
+    
+    
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class SuctionSkillInRange : SkillBaseController
+{
+    public float Speed;
+    public override void Active(CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        base.Active(kindOfEnemy);
+    }
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+public class SuicideBombingSkillController : MonoBehaviour
+{
+    //------------Suicide Bombling
+
+    bool _isRunning = false;
+    float _activeTime;
+    Vector2 _direction;
+
+    float t;
+    Transform _transform;
+    int DamageCaused;
+    bool IsCaused;
+    CharacterData.KindOfEnemy KinOfEnemy;
+    int TimeBetween2Cause;
+
+    Transform _target;
+
+    private void Start()
+    {
+        _transform = transform;
+    }
+
+    void Update()
+    {
+        if (_isRunning)
+        {
+            if (t < _activeTime)
+            {
+                t += Time.deltaTime;
+                if (IsCaused && t % TimeBetween2Cause == 0)
+                {
+                    _target.GetComponent<Health>().Damage(DamageCaused, KinOfEnemy);
+                }
+            }
+            else
+            {
+                IsCaused = false;
+                _isRunning = false;
+                t = 0f;
+
+            }
+        }
+    }
+    public void Active(float activeTime, int _damageCaused, float _baseDame, int _timeBetween2Cause, CharacterData.KindOfEnemy kindOfEnemy, Transform target, bool _isCausedDamage = true)
+    {
+        _isRunning = true;
+        _activeTime = activeTime;
+        DamageCaused = _damageCaused;
+        KinOfEnemy = kindOfEnemy;
+        TimeBetween2Cause = _timeBetween2Cause;
+        _target = target;
+        target.GetComponent<Health>().Damage((int)_baseDame, kindOfEnemy);
+    }
+}

@@ -1,0 +1,140 @@
+using MEC;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class TeleportSkillInTarget : SkillBaseController
+{
+	public float MinLengthtoActive;
+	public Vector3 OffsetNotActive;
+	[Header("Setting")]
+	[Range(0,100)]
+	public float TeleportRateActive;
+	public float DistanceTeleport;
+    public Vector3 DistanceAvableTeleportTower;
+	public float ActiveTime;
+	public float DelayTimeActiveEffect;
+    public Character root;
+	public override void Active(CharacterData.KindOfEnemy kindOfEnemy)
+    {
+		if (ActiveSkillPercent == 0)
+		{
+			return;
+		}
+		TimetoActiveSkill = (int)(100 / ActiveSkillPercent);
+		t++;
+		if (t == TimetoActiveSkill && UltiGenerics.RandomMinTwice(TeleportRateActive))
+		{
+				t = 0;
+				Transform target = GetTarget(Target, kindOfEnemy);
+				if (target != null)
+				{
+					if (audioClip != null)
+					{
+						Singleton<SoundManager>.Instance.PlaySound(audioClip, transform.position, false);
+					}
+					if (SkillEffect != null)
+					{
+						if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+						{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+							go.transform.SetParent(root.transform, true);
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+						}
+						else
+						{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0)) as GameObject;
+							go.transform.SetParent(root.transform, true);
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+					}
+					}
+						if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+						{
+							root.GetComponent<TeleportSkillController>().Active(ActiveTime, kindOfEnemy, target.position + new Vector3(DistanceTeleport, 0), root.Data.CharacterLand, SkillEffect, OffSetVector, DistanceAvableTeleportTower);
+						}
+						else
+						{
+							root.GetComponent<TeleportSkillController>().Active(ActiveTime, kindOfEnemy, target.position - new Vector3(DistanceTeleport, 0), root.Data.CharacterLand, SkillEffect, OffSetVector, DistanceAvableTeleportTower);
+						}
+
+
+						if (SkillEffectOnTarget != null)
+						{
+							if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+							{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity) as GameObject;
+							go.transform.SetParent(target, true);
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+					}
+							else
+							{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0)) as GameObject;
+							go.transform.SetParent(target, true);
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+					}
+						}
+					
+				}
+			ActiveSkillPercent = 0;
+		}
+	}
+	protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        Transform _tranform = transform;
+        List<Transform> _listcollider = new List<Transform>();
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+        {
+            foreach (string _target in target)
+            {
+                foreach (Transform _collider in Singleton<Gamemanager>.Instance.EnemyDataPosition[_target])
+                {
+                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        _listcollider.Add(_collider);
+                    }
+                }
+            }
+        }
+        else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
+        {
+            foreach (string _target in target)
+            {
+                foreach (Transform _collider in Singleton<Gamemanager>.Instance.PlayerDataPosition[_target])
+                {
+                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        _listcollider.Add(_collider);
+                    }
+                }
+            }
+        }
+
+        if(_listcollider.Count == 0)
+        {
+            return null;
+        }
+
+        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        return _listcollider.Last();
+    }
+}

@@ -1,0 +1,161 @@
+using DigitalRuby.ThunderAndLightning;
+using MEC;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class ThunderLightningSkillInRange : SkillBaseController
+{
+    [Header("Setting")]
+    public float ActiveTime;
+    public float DelayTimeActive;
+    public float TimeFrozen;
+    public float DelayTimeActiveEffect;
+    public float RateCastingAttack;
+    [Header("Setting Beffore Active")]
+    public float DistanceAffect;
+    public int CountObjectAffect;
+    public float DameReductionAffect;
+    public GameObject ThunderLightning;
+    public Character root;
+    public GameObject Lightning;
+	Transform target2;
+	public override void Active(CharacterData.KindOfEnemy kindOfEnemy)
+	{
+		if (ActiveSkillPercent == 0)
+		{
+			return;
+		}
+		TimetoActiveSkill = (int)(100 / ActiveSkillPercent);
+		t++;
+		if (t == TimetoActiveSkill)
+		{
+			t = 0;
+			Transform target = GetTarget(Target, kindOfEnemy);
+			if (target != null)
+			{
+				if (audioClip != null)
+				{
+					Singleton<SoundManager>.Instance.PlaySound(audioClip, transform.position, false);
+				}
+				if (SkillEffect != null)
+				{
+					if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+					{
+						try
+						{
+
+							Timing.CallDelayed(DelayTimeActiveEffect, () =>
+							{
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+								go.name = "StartThunder";
+								go.transform.SetParent(root.transform, true);
+								Timing.CallDelayed(ActiveTime - 0.15f, () =>
+								{
+									Destroy(go);
+								});
+							});
+						}
+						catch
+						{
+
+						}
+					}
+					else
+					{
+						try
+						{
+
+							Timing.CallDelayed(DelayTimeActiveEffect, () =>
+							{
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+								go.name = "StartThunder";
+								go.transform.SetParent(root.transform, true);
+								Timing.CallDelayed(ActiveTime - 0.15f, () =>
+								{
+									Destroy(go);
+								});
+							});
+						}
+						catch
+						{
+
+						}
+					}
+				}
+
+
+				
+						root.GetComponent<ThunderLightningSkillController>().Active(ActiveTime, kindOfEnemy, RateCastingAttack, DistanceAffect,CountObjectAffect, DameReductionAffect, ThunderLightning, Lightning, target, DelayTimeActive, TimeFrozen, target2);
+				
+
+				if (SkillEffectOnTarget != null)
+				{
+					if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+					{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity) as GameObject;
+							go.transform.SetParent(target, true);
+							go.name = "Thunder";
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+					}
+					else
+					{
+						Timing.CallDelayed(DelayTimeActiveEffect, () => {
+							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset + OffSetVectorOnTarget, Quaternion.Euler(0, 180, 0)) as GameObject;
+							go.transform.SetParent(target, true);
+							go.name = "Thunder";
+							Timing.CallDelayed(ActiveTime - 0.1f, () =>
+							{
+								Destroy(go);
+							});
+						});
+					}
+				}
+			}
+		}
+	}
+    protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
+    {
+        Transform _tranform = transform;
+        List<Transform> _listcollider = new List<Transform>();
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+        {
+            foreach (string _target in target)
+            {
+                foreach (Transform _collider in Singleton<Gamemanager>.Instance.EnemyDataPosition[_target])
+                {
+                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        _listcollider.Add(_collider);
+                    }
+                }
+            }
+        }
+        else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
+        {
+            foreach (string _target in target)
+            {
+                foreach (Transform _collider in Singleton<Gamemanager>.Instance.PlayerDataPosition[_target])
+                {
+                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    {
+                        _listcollider.Add(_collider);
+                    }
+                }
+            }
+        }
+        if (_listcollider.Count == 0)
+        {
+            return null;
+        }
+
+        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        target2 = UltiGenerics.GetTransformDiffirent(_listcollider.Last(), _listcollider);
+        return _listcollider.Last();
+    }
+}
