@@ -8,7 +8,8 @@ public class Singleton<T> : MonoBehaviour
     private static T instance;
 
     /// <summary>
-    /// Return Instances
+    /// Return Instances: the cached object, otherwise one found in the scene, otherwise T added to
+    /// a new GameObject.
     /// </summary>
     public static T Instance
     {
@@ -17,6 +18,12 @@ public class Singleton<T> : MonoBehaviour
             if (instance == null)
             {
                 instance = FindObjectOfType<T>();
+
+                if (instance == null)
+                {
+                    var obj = new GameObject();
+                    instance = obj.AddComponent<T>();
+                }
             }
             return instance;
         }
