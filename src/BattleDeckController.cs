@@ -4,7 +4,6 @@ using System.Linq;
 using I2.Loc;
 using UnityEngine.UI;
 using DG.Tweening;
-using ExtraUlils.ReferenceData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -7,7 +7,6 @@ using MEC;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UTNUI.Tween;
 
 public class BattleTutorialController : MonoBehaviour
 {

@@ -7,7 +7,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UltimateGenerics;
 public class BubbleShowController : MonoBehaviour {
 
 	public GameObject Bubble;

@@ -1,4 +1,3 @@
-using ExtraUlils.ReferenceData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 public class ExtraSpeedInTarget : SkillBaseController
 {
     public float SpeedUpTime;

@@ -1,4 +1,3 @@
-using Fingers;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,4 @@
 using Firebase.Analytics;
-using ExtraUlils.ReferenceData;
-using MoreMountains.Feedbacks;
-using Stores;
 using UnityEngine;
 using DG.Tweening;
 

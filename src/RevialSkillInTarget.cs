@@ -3,7 +3,6 @@ using System.Linq;
 using EnemyStates;
 using UnityEngine;
 using MEC;
-using UltimateDebuggingTool;
 public class RevialSkillInTarget : SkillBaseController
 {
     [Header("Setting")] public float ActiveTime;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Firebase.Analytics;
 using MEC;
-using UltimateDebuggingTool;
 
 public class SlowSkillInRange : SkillBaseController
 {

@@ -1,6 +1,5 @@
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.AI;
 
 public class SpeedLinearSkillController : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.AI;
 using MEC;
 public class SpeedLinearSkillInRange : SkillBaseController
 {
