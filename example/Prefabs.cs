@@ -1,0 +1,64 @@
+// The prefabs, built in code once as assets (outside every scene) with the inspector values the
+// prefab files would hold. Instantiate makes the running copies.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+    public static class Prefabs
+    {
+        static GameObject gamemanager, guiMenuController, guiController;
+
+        static GameObject Asset(string name, System.Action<GameObject> build)
+        {
+            var go = GameObject.CreatePrefab(name);
+            Engine.Build(() => build(go));
+            return go;
+        }
+
+        /// <summary>The game manager with its data components and a new player's starting values.</summary>
+        public static GameObject Gamemanager => gamemanager ?? (gamemanager = Asset("Gamemanager", go =>
+        {
+            var initial = go.AddComponent<InitialDataCreate>();
+            initial.IdEnemy = new List<int> { 7, 8, 13, 14, 17, 18 };
+            initial.BattleDeckId = new List<int> { 14, 7, 18, 17, 8, 13 };
+            initial.InitSlotBattle = StaticDatagame.MaxSlotBattleDeck;
+            initial.Coin = 500;
+            initial.Gem = 50;
+            initial.Exp = 0;
+            initial.Level = 1;
+            initial.Stamina = 20;
+            initial.RangeActive = 11;
+            initial.CurrentRegion = 0;
+
+            var gm = go.AddComponent<global::Gamemanager>();
+            gm.InitialData = initial;
+            gm.ChestData = go.AddComponent<ChestRewardController>();
+            gm.ChestShopData = go.AddComponent<ChestShopController>();
+            gm.EnemyChestShopController = go.AddComponent<EnemyInChestShopController>();
+            gm.CardShopData = go.AddComponent<CardInShopController>();
+            gm.Tutorial = go.AddComponent<TutorialController>();
+            gm.Tutorial.StateTutorial = EStateTutorials.DONE;
+            gm.cloudSaveSystem = go.AddComponent<GPG_CloudSaveSystem>();
+            gm.Level = new int[StaticDatagame.MaxEnemyCount - 1];
+            gm.BottomSumCardReward = 2;
+            gm.TopSumCardReward = 4;
+            gm.MaxCardInchestFree = 2;
+            gm.MaxCardInchestRare = 3;
+            gm.MaxCardInchestEpic = 4;
+            gm.MaxCardInchestLegend = 5;
+        }));
+
+        /// <summary>The menu's GUI hub, kept across scenes.</summary>
+        public static GameObject GuiMenuController => guiMenuController ?? (guiMenuController = Asset("GuiMenuController", go =>
+        {
+            go.AddComponent<global::GuiMenuController>();
+        }));
+
+        /// <summary>The object the first scene makes once: the sound manager and its music source.</summary>
+        public static GameObject GuiController => guiController ?? (guiController = Asset("GuiController", go =>
+        {
+            go.AddComponent<SoundManager>().AudioResources = go.AddComponent<AudioSource>();
+        }));
+    }
+}

@@ -1,0 +1,49 @@
+// Runs the game as a player would: the example program in its own process, on a data folder of
+// the test's own, fed typed commands; returns what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    public sealed class Play : IDisposable
+    {
+        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        public Play() { Directory.CreateDirectory(DataPath); }
+
+        public string Run(string commands)
+        {
+            var start = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WorkingDirectory = DataPath,
+            };
+            start.Environment["GAME_DATA_PATH"] = DataPath;
+            using (var p = Process.Start(start))
+            {
+                var error = p.StandardError.ReadToEndAsync();
+                p.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
+                p.StandardInput.Close();
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output + error.Result;
+            }
+        }
+
+        /// <summary>An int the game saved in PlayerPrefs.</summary>
+        public int Saved(string key)
+        {
+            foreach (var line in File.ReadAllLines(Path.Combine(DataPath, "PlayerPrefs.txt")))
+            {
+                var parts = line.Split('\t');
+                if (parts[0] == "i" && parts[1] == key) return int.Parse(parts[2]);
+            }
+            throw new InvalidOperationException("not saved: " + key);
+        }
+
+        public void Dispose() { try { Directory.Delete(DataPath, true); } catch (IOException) { } }
+    }
+}
