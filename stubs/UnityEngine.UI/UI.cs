@@ -15,6 +15,7 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
         public bool overrideSorting { get; set; }
         public float scaleFactor { get; set; } = 1f;
+        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour

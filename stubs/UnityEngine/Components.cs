@@ -146,7 +146,8 @@ namespace UnityEngine
         public void Pause() { isPlaying = false; }
         public void Simulate(float t) { }
         public MainModule main => new MainModule();
-        public struct MainModule { public float duration => 1f; public bool loop { get; set; } }
+        public struct MainModule { public float duration => 1f; public bool loop { get; set; } public MinMaxCurve startLifetime { get; set; } public MinMaxCurve startRotation { get; set; } }
+        public struct MinMaxCurve { public float constantMax; public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve { constantMax = constant }; }
     }
 
     public class ScriptableObject : Object
