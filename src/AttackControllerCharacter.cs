@@ -88,7 +88,7 @@ public class AttackControllerCharacter : CharaterAbility
                         GameObject bullet;
 
                         var direct = Character.Data.Direction;
-                        if (direct == CharacterData.Directions.LAND)
+                        if (direct == CharacterData.MovingDirection.Left)
                         {
                             bullet =  Instantiate(Bullet, BulletPosition.position, Quaternion.identity);
                         }

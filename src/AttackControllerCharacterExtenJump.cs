@@ -79,7 +79,7 @@ public class AttackControllerCharacterExtenJump : AttackControllerCharacter
                 try
                 {
                     GameObject _bullet;
-                    if (Character.Data.Direction == CharacterData.DirectionCharacter.Right)
+                    if (Character.Data.Direction == CharacterData.MovingDirection.Left)
                     {
                         _bullet = Instantiate(Bullet, BulletPosition.position, Quaternion.identity);
                     }

@@ -22,7 +22,7 @@ public class BaseSpell : MonoBehaviour
 	{
 		List<Transform> targets = new List<Transform>();
 		Vector2 _pos = (Vector2)transform.position;
-		if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+		if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 		{
 			foreach (string _target in _character.Data.TargetLand)
 			{

@@ -43,7 +43,7 @@ public class KnockbackSkillInTarget : SkillBaseController
             {
                 return;
             }
-            if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+            if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
                 target.gameObject.GetComponent<KnockbackSkillController>().Active(ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback,root, DelayTimeActiveSkill);
             }
@@ -58,7 +58,7 @@ public class KnockbackSkillInTarget : SkillBaseController
 
             if (this.SkillEffect != null)
             {
-                if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
                         GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity) as GameObject;
@@ -78,7 +78,7 @@ public class KnockbackSkillInTarget : SkillBaseController
             }
             if (SkillEffectOnTarget != null)
             {
-                if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
                         GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity) as GameObject;
@@ -103,7 +103,7 @@ public class KnockbackSkillInTarget : SkillBaseController
     {
         Transform _tranform = transform;
         List<Transform> localEnemyTransList = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string targetTemp in target)
             {

@@ -38,7 +38,7 @@ public class MagnetSkillInTarget : SkillBaseController
             {
                 return;
             }
-            if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+            if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
                 target.gameObject.GetComponent<MagnetSkillController>().Active(ActiveTime, Speed, Vector2.left, OffSetVector.x, root.position.x, DelayTimePush, target.position);
             }
@@ -53,7 +53,7 @@ public class MagnetSkillInTarget : SkillBaseController
             
             if (this.SkillEffect != null)
             {
-                if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity);
                 }
@@ -65,7 +65,7 @@ public class MagnetSkillInTarget : SkillBaseController
                 
             if (SkillEffectOnTarget != null)
             {
-                if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     Instantiate(SkillEffectOnTarget, target.position + this.OffSetVectorOnTarget, Quaternion.identity);
                 }
@@ -82,7 +82,7 @@ public class MagnetSkillInTarget : SkillBaseController
     {
         Transform _tranform = transform;
         List<Transform> localEnemyTransList = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
             {

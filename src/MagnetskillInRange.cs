@@ -34,7 +34,7 @@ public class MagnetskillInRange : SkillBaseController
 
                 if (this.SkillEffect != null)
                 {
-                    if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                    if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                     {
                         Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity);
                     }
@@ -53,7 +53,7 @@ public class MagnetskillInRange : SkillBaseController
                         return;
                     }
 
-                    if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                    if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                     {
                         item.gameObject.GetComponent<MagnetSkillController>().Active(ActiveTime, Speed, Vector2.left, OffSetVector.x, root.position.x, DelayTimePush, item.position);
                     }
@@ -64,7 +64,7 @@ public class MagnetskillInRange : SkillBaseController
 
                     if (SkillEffectOnTarget != null)
                     {
-                        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                         {
                             Instantiate(SkillEffectOnTarget, item.position + this.OffSetVectorOnTarget, Quaternion.identity);
                         }
@@ -82,7 +82,7 @@ public class MagnetskillInRange : SkillBaseController
     {
         Transform _tranform = transform;
         List<Transform> localEnemyTransList = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
             {

@@ -40,7 +40,7 @@ public class MovingControllerCharacter : CharaterAbility
 
     public virtual void Move()
     {
-        if (Character.Data.Direction == CharacterData.DirectionCharacter.Right)
+        if (Character.Data.Direction == CharacterData.MovingDirection.Left)
         {
             _transform.localPosition += Character.Data.Speed * Vector3.right * Time.deltaTime;
         }

@@ -29,7 +29,7 @@ public class MovingControllerCharacterExtendMiner : MovingControllerCharacter
 		{
 			SpeedMoveinGround = 1;
 		}
-		if (Character.Data.Direction == CharacterData.DirectionCharacter.Right)
+		if (Character.Data.Direction == CharacterData.MovingDirection.Left)
 		{
 			_transform.localPosition += Character.Data.Speed * Vector3.right * Time.deltaTime*SpeedMoveinGround;
 		}

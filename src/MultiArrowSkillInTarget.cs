@@ -50,7 +50,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
                     if(IsRealyHasEffect == false)
                     {
                         IsRealyHasEffect = true;
-                        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+                        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                         {
                             try
                             {
@@ -138,7 +138,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
 
         Transform _tranform = transform;
         List<Transform> localEnemyTransList = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string targetTemp in target)
             {

@@ -97,7 +97,7 @@ public class MutaneController : MonoBehaviour {
 
         if (Effect != null)
         {
-            if (_kindOfEnemy == CharacterData.KindOfEnemy.Ally)
+            if (_kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
                 GameObject effect = Instantiate(Effect, this.transform.position + this.GetComponent<HealthBar>().HealthBarOffset, Quaternion.identity) as GameObject;
                 effect.transform.SetParent(this.transform);

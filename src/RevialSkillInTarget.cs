@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using EnemyStates;
+using static EnemyStates;
 using UnityEngine;
 using MEC;
 public class RevialSkillInTarget : SkillBaseController

@@ -316,7 +316,7 @@ public class RewardChest : MonoBehaviour
                         BtnX2Coins.onClick.RemoveAllListeners();
                     }
                 }
-                if (TutorialController.Instance.Step == Step.step0 && !Gamemanager.Instance.InitialData.IsSkipTutorial && TutorialController.Instance.StateTutorial == StateTutorial.none)
+                if (TutorialController.Instance.Step == TutorialController.StepProgress.Battle && !Gamemanager.Instance.InitialData.IsSkipTutorial && TutorialController.Instance.StateTutorial == EStateTutorials.INPROGRESS)
                 {
                     Gamemanager.Instance.UserData.CurrentLevel = 1;
                     PlayerPrefs.SetInt(StaticDatagame.CurrentLevel, Gamemanager.Instance.UserData.CurrentLevel);

@@ -1,4 +1,4 @@
-using EnemyStates;
+using static EnemyStates;
 using UnityEngine;
 
 

@@ -31,7 +31,7 @@ public class TeleportSkillController : MonoBehaviour
                 transform.position = NewPosition;
                 if (EffectVisible != null)
                 {
-                    if (_kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+                    if (_kindOfEnemy == CharacterData.KindOfEnemy.Player)
                     {
                         GameObject go = Instantiate(EffectVisible, transform.position + PositionShowEffect, Quaternion.identity) as GameObject;
                         go.transform.SetParent(transform, true);

@@ -35,7 +35,7 @@ public class TeleportSkillInTarget : SkillBaseController
 					}
 					if (SkillEffect != null)
 					{
-						if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+						if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 						{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
 							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
@@ -58,7 +58,7 @@ public class TeleportSkillInTarget : SkillBaseController
 						});
 					}
 					}
-						if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+						if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 						{
 							root.GetComponent<TeleportSkillController>().Active(ActiveTime, kindOfEnemy, target.position + new Vector3(DistanceTeleport, 0), root.Data.CharacterLand, SkillEffect, OffSetVector, DistanceAvableTeleportTower);
 						}
@@ -70,7 +70,7 @@ public class TeleportSkillInTarget : SkillBaseController
 
 						if (SkillEffectOnTarget != null)
 						{
-							if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+							if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 							{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
 							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity) as GameObject;
@@ -102,7 +102,7 @@ public class TeleportSkillInTarget : SkillBaseController
     {
         Transform _tranform = transform;
         List<Transform> _listcollider = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string _target in target)
             {

@@ -40,7 +40,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 				}
 				if (SkillEffect != null)
 				{
-					if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+					if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 					{
 						try
 						{
@@ -91,7 +91,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 
 				if (SkillEffectOnTarget != null)
 				{
-					if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+					if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 					{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
 							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity) as GameObject;
@@ -123,7 +123,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
     {
         Transform _tranform = transform;
         List<Transform> _listcollider = new List<Transform>();
-        if (kindOfEnemy == CharacterData.KindOfEnemy.Friend)
+        if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string _target in target)
             {

@@ -18,7 +18,7 @@ public class WinController : MonoBehaviour
     {
         Singleton<Gamemanager>.Instance.IsDefeat = false;
         Singleton<SoundManager>.Instance.StopSound();
-        if (SceneManager.GetActiveScene().name == "GameplayTutorial" && TutorialController.Instance.Step == ETutorialSteps.START_GAME_CLAIM_GIFT_CODE)
+        if (SceneManager.GetActiveScene().name == "GameplayTutorial" && TutorialController.Instance.Step == TutorialController.StepProgress.Battle)
         {
             var parametersMid = new[]
             {

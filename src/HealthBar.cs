@@ -1,0 +1,31 @@
+/*
+ * The bar over a unit that shows its health: Bar's fill follows Character.Data.CurrentHealth over
+ * Health. HealthBarOffset is where the bar (and the effects shown over the unit) sit relative to
+ * the unit; HideHeathBar hides the bar.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HealthBar : MonoBehaviour
+{
+    public Vector3 HealthBarOffset;
+
+    public Image Bar;
+
+    private void Update()
+    {
+        var character = GetComponent<Character>();
+        if (Bar != null && character != null && character.Data.Health > 0)
+        {
+            Bar.fillAmount = character.Data.CurrentHealth / character.Data.Health;
+        }
+    }
+
+    public void HideHeathBar()
+    {
+        if (Bar != null)
+        {
+            Bar.gameObject.SetActive(false);
+        }
+    }
+}
