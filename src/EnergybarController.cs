@@ -165,7 +165,7 @@ public class EnergybarController : MonoBehaviour
             Timing.KillCoroutines(CoHandle);
             IsFloating = false;
         }
-        else if (TutorialController.Instance.StateTutorial == TutorialController.StateTutorailControll.DRAGING && !Singleton<Gamemanager>.Instance.InitialData.IsSkipTutorial)
+        else if (TutorialController.Instance.StateTutorial == EStateTutorials.PLAYING && !Singleton<Gamemanager>.Instance.InitialData.IsSkipTutorial)
         {
             for (int i = 0; i < Singleton<GuiLevelController>.Instance.tutorial.SixModeController._enemySixModeButtonClickControllerArray.Length; i++)
             {

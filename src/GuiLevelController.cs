@@ -1,7 +1,9 @@
 /*
- * The battle scene's GUI hub: the energy bar, the spell area, the tutorial overlay, the level-up
- * view and messages; it ends the battle and takes the player back to the menu.
+ * The battle scene's GUI hub: the energy bar, the areas where cards are dropped, the card being
+ * dragged, the top bar and the gameplay panel, the tutorial overlay, the pause, win, defeat,
+ * level-up and user views, and messages. It ends the battle and takes the player back to the menu.
  */
+using MEC;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,15 +13,29 @@ public class GuiLevelController : Singleton<GuiLevelController>
 
     public EnergybarController EnergyBarController;
 
+    public RectTransform ChooseArea;
+
     public RectTransform SpellArea;
+
+    public Transform CardToMove;
+
+    public DotweenController Top;
+
+    public DotweenController MainGamePlay;
 
     public BattleTutorialController tutorial;
 
+    public GameObject CanvasBG;
+
+    public PauseController PausePanel;
+
+    public WinController WinPanel;
+
+    public DefeatController DefeatPanel;
+
     public LevelUpController ViewLevelUpController;
 
-    public GameObject ViewWin;
-
-    public GameObject ViewDefeat;
+    public ViewUserInfoController ViewUserController;
 
     public GameObject Message;
 
@@ -31,32 +47,58 @@ public class GuiLevelController : Singleton<GuiLevelController>
         Message.SetActive(true);
     }
 
+    public void HidePausePanel()
+    {
+        PausePanel.gameObject.SetActive(false);
+        StaticDatagame.IsPause = false;
+        Time.timeScale = 1f;
+    }
+
     /// <summary>Ends the battle: the win view when the player won, the defeat view otherwise.</summary>
     public void EndBattle(bool isWin)
     {
         StaticDatagame.IsPause = true;
-        Singleton<Gamemanager>.Instance.IsDefeat = !isWin;
-        (isWin ? ViewWin : ViewDefeat).SetActive(true);
+        Timing.KillCoroutines("GP");
+        CanvasBG.SetActive(true);
+        if (isWin)
+        {
+            WinPanel.gameObject.SetActive(true);
+        }
+        else
+        {
+            DefeatPanel.gameObject.SetActive(true);
+        }
     }
 
-    /// <summary>Shows the level-up view when the battle's experience raised the player's level.</summary>
+    /// <summary>Shows the level-up view when the battle's experience reached the next user level.</summary>
     public void UpgradeRequitment()
     {
-        if (ViewLevelUpController != null && Singleton<Gamemanager>.Instance.UserData.CurrentExp >= Singleton<Gamemanager>.Instance.UserData.ExpNeedUpgrade)
+        var user = Singleton<Gamemanager>.Instance.UserData;
+        if (ViewLevelUpController != null && user.CurrentExp >= user.ExpNeedUpgrade)
         {
             ViewLevelUpController.gameObject.SetActive(true);
         }
     }
 
+    /// <summary>Leaves the battle for the menu.</summary>
     public void BackMenu(int index)
     {
-        StaticDatagame.IsPause = false;
+        LeaveBattle();
+        Singleton<Gamemanager>.Instance.LoaderSceneByNameEvent("Menu", Loader);
+    }
+
+    /// <summary>Leaves the battle for the menu's upgrade tab.</summary>
+    public void BackMenu2(int index)
+    {
+        LeaveBattle();
         Singleton<Gamemanager>.Instance.LoaderSceneByNameEvent("Menu", Loader, true);
     }
 
-    public void BackMenu2(int index)
+    private void LeaveBattle()
     {
+        Timing.KillCoroutines();
+        Singleton<Gamemanager>.Instance.Clear();
         StaticDatagame.IsPause = false;
-        Singleton<Gamemanager>.Instance.LoaderSceneByNameEvent("Menu", Loader);
+        Time.timeScale = 1f;
     }
 }

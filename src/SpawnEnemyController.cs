@@ -103,7 +103,7 @@ public class SpawnEnemyController : BaseInputHelper
                         _click.Spell();
                         // In the ranking tutorial's obligatory Battle2 step, cancelling also hides
                         // the thunder arrow and locks the first three battle cards.
-                        if (TutorialController.Instance.StateTutorial == TutorialController.State.Ranking &&
+                        if (TutorialController.Instance.StateTutorial == EStateTutorials.INPROGRESS &&
                             TutorialController.Instance.Step == TutorialController.StepProgress.Battle2 &&
                             TutorialController.Instance.ExistObligatory)
                         {
@@ -302,7 +302,7 @@ public class SpawnEnemyController : BaseInputHelper
                 if (_click.IsSpell)
                 {
                     _click.Spell();
-                    if (TutorialController.Instance.StateTutorial == TutorialController.State.Ranking &&
+                    if (TutorialController.Instance.StateTutorial == EStateTutorials.INPROGRESS &&
                         TutorialController.Instance.Step == TutorialController.StepProgress.Battle2 &&
                         TutorialController.Instance.ExistObligatory)
                     {

@@ -44,6 +44,16 @@ namespace Game.Tests
             throw new InvalidOperationException("not saved: " + key);
         }
 
+        /// <summary>Changes an int in the saved PlayerPrefs file between runs.</summary>
+        public void SetSaved(string key, int value)
+        {
+            string path = Path.Combine(DataPath, "PlayerPrefs.txt");
+            var lines = File.ReadAllLines(path);
+            for (int i = 0; i < lines.Length; i++)
+                if (lines[i].StartsWith("i\t" + key + "\t")) lines[i] = "i\t" + key + "\t" + value;
+            File.WriteAllLines(path, lines);
+        }
+
         public void Dispose() { try { Directory.Delete(DataPath, true); } catch (IOException) { } }
     }
 }
