@@ -91,7 +91,7 @@ public class ButtonMoveController : BaseInputHelper
                         SoundManager.Instance.PlaySound(clipDoneDrag, GuiMenuController.Instance.Card.BattleDeckController.CardControllerArray[Gamemanager.Instance.UserData.CurrentBattleDeck]._cardButtonControllerArray[viTriId[0]].transform.position);
                         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MenuTutorial")
                         {
-                            if (TutorialController.Instance.StateTutorial == TutorialController.TutorialState.GUILD)
+                            if (TutorialController.Instance.StateTutorial == EStateTutorials.INPROGRESS)
                             {
                                 if (TutorialController.Instance.Step == TutorialController.StepProgress.Card2)
                                 {
@@ -128,7 +128,7 @@ public class ButtonMoveController : BaseInputHelper
                         GuiMenuController.Instance.CardToMove.position = transform.position;
                         int enemyId = GetComponent<CardButtonController>().Infomation.EnemyId;
                         EnemyUserData data = Gamemanager.Instance.UserData.EnemyUserData[enemyId];
-                        GuiMenuController.Instance.CardToMove.GetComponent<CardButtonController>().SetUpDataCardInfomation(data.EnemyLevel, data.EnemyId, data.EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[data.EnemyId][data.EnemyLevel].cardUpgrade, (int)Gamemanager.Instance.Enemydata[data.EnemyId].Mana, data.Type, useInforCard: true);
+                        GuiMenuController.Instance.CardToMove.GetComponent<CardButtonController>().SetUpDataCardInfomation(data.EnemyLevel, data.EnemyId, data.EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[data.EnemyId][data.EnemyLevel].cardUpgrade, (int)Gamemanager.Instance.Enemydata[data.EnemyId].Mana, data.Type, isGameplan: true);
                         GuiMenuController.Instance.CardScroll.enabled = false;
                     }
                 }
@@ -173,7 +173,7 @@ public class ButtonMoveController : BaseInputHelper
                     SoundManager.Instance.PlaySound(clipDoneDrag, GuiMenuController.Instance.Card.BattleDeckController.CardControllerArray[Gamemanager.Instance.UserData.CurrentBattleDeck]._cardButtonControllerArray[viTriId[0]].transform.position);
                     if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MenuTutorial")
                     {
-                        if (TutorialController.Instance.StateTutorial == TutorialController.TutorialState.GUILD)
+                        if (TutorialController.Instance.StateTutorial == EStateTutorials.INPROGRESS)
                         {
                             if (TutorialController.Instance.Step == TutorialController.StepProgress.Card2)
                             {
@@ -209,7 +209,7 @@ public class ButtonMoveController : BaseInputHelper
                     GuiMenuController.Instance.CardToMove.position = transform.position;
                     int enemyId = GetComponent<CardButtonController>().Infomation.EnemyId;
                     EnemyUserData data = Gamemanager.Instance.UserData.EnemyUserData[enemyId];
-                    GuiMenuController.Instance.CardToMove.GetComponent<CardButtonController>().SetUpDataCardInfomation(data.EnemyLevel, data.EnemyId, data.EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[data.EnemyId][data.EnemyLevel].cardUpgrade, (int)Gamemanager.Instance.Enemydata[data.EnemyId].Mana, data.Type, useInforCard: true);
+                    GuiMenuController.Instance.CardToMove.GetComponent<CardButtonController>().SetUpDataCardInfomation(data.EnemyLevel, data.EnemyId, data.EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[data.EnemyId][data.EnemyLevel].cardUpgrade, (int)Gamemanager.Instance.Enemydata[data.EnemyId].Mana, data.Type, isGameplan: true);
                     GuiMenuController.Instance.CardScroll.enabled = false;
                 }
             }

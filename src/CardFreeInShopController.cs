@@ -67,7 +67,7 @@ public class CardFreeInShopController : MonoBehaviour
             1,
             (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[idCardFree][1].cardUpgrade,
             (int)Singleton<Gamemanager>.Instance.Enemydata[idCardFree].Mana,
-            typeCard.ToString().ToLower(),
+            typeCard.ToString(),
             true);
         }
         else
@@ -84,7 +84,7 @@ public class CardFreeInShopController : MonoBehaviour
                         (int)Singleton<Gamemanager>.Instance
                         .DatalevelEnemy[idCardFree][Singleton<Gamemanager>.Instance.Level[idCardFree - 1]].cardUpgrade,
                         (int)Singleton<Gamemanager>.Instance.Enemydata[idCardFree].Mana,
-                        typeCard.ToString().ToLower(),
+                        typeCard.ToString(),
                         true);
             }
             else
@@ -94,7 +94,7 @@ public class CardFreeInShopController : MonoBehaviour
             1,
             (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[idCardFree][1].cardUpgrade,
             (int)Singleton<Gamemanager>.Instance.Enemydata[idCardFree].Mana,
-            typeCard.ToString().ToLower(),
+            typeCard.ToString(),
             true);
             }
         }

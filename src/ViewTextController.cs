@@ -53,6 +53,10 @@ public class ViewTextController : MonoBehaviour
             }
         }
     }
+    public void SnapTo(int index)
+    {
+        SnapTo(contentPanel.GetChild(index).GetComponent<RectTransform>());
+    }
     public void SnapTo(RectTransform target)
     {
         // Rebuilds layout first so the positions read below are current.

@@ -222,7 +222,7 @@ namespace FeatureFB
             if (FB.IsLoggedIn)
             {
                 yield return Timing.WaitForSeconds(0.2f);
-                StartCoroutine(CheckLogOutSuccesfull());
+                Timing.RunCoroutine(CheckLogOutSuccesfull().CancelWith(gameObject));
             }else
             {
                 profiles = defaultProfiles;
