@@ -230,7 +230,7 @@ public class LoadingController : MonoBehaviour {
 		// MaxLevelMap 40 gives 4.
 		StaticDatagame.CurrentMapIndex = Singleton<Gamemanager>.Instance.UserData.CurrentLevel / 10;
 		StaticDatagame.MaxMapIndex = Singleton<Gamemanager>.Instance.UserData.MaxLevelMap / 10;
-		for(int i = 1;i < enemyData.Count; i ++)
+		for(int i = 1;i < StaticDatagame.MaxEnemyCount; i ++)
 		{
 			Singleton<Gamemanager>.Instance.Level [i - 1] = PlayerPrefs.GetInt (StaticDatagame.EnemyLevel + i);
 
