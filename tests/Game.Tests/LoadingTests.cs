@@ -27,5 +27,20 @@ namespace Game.Tests
                 Assert.Equal(14, play.Saved(StaticDatagame.BattleDeck + "01"));
             }
         }
+
+        [Fact]
+        public void LaunchGoesToTheSceneOfTheSavedTutorialStep()
+        {
+            using (var play = new Play())
+            {
+                play.Run("wait 1");
+                play.SetSaved("TutorialsStep", "Card");
+                Assert.Contains("[scene] MenuTutorial", play.Run("wait 1"));
+                play.SetSaved("TutorialsStep", "Battle3");
+                Assert.Contains("[scene] GameplayTutorial", play.Run("wait 1"));
+                play.SetSaved(StaticDatagame.Tutorials, "DONE");
+                Assert.Contains("[scene] Menu\n", play.Run("wait 1").Replace("\r", ""));
+            }
+        }
     }
 }

@@ -44,13 +44,13 @@ namespace Game.Tests
             throw new InvalidOperationException("not saved: " + key);
         }
 
-        /// <summary>Changes an int in the saved PlayerPrefs file between runs.</summary>
-        public void SetSaved(string key, int value)
+        /// <summary>Changes a saved PlayerPrefs value between runs (an int, or a string).</summary>
+        public void SetSaved(string key, object value)
         {
             string path = Path.Combine(DataPath, "PlayerPrefs.txt");
             var lines = File.ReadAllLines(path);
             for (int i = 0; i < lines.Length; i++)
-                if (lines[i].StartsWith("i\t" + key + "\t")) lines[i] = "i\t" + key + "\t" + value;
+                if (lines[i].Split('\t')[1] == key) lines[i] = (value is int ? "i" : "s") + "\t" + key + "\t" + value;
             File.WriteAllLines(path, lines);
         }
 
