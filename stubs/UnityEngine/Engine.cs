@@ -23,8 +23,8 @@ namespace UnityEngine
         static readonly List<GameObject> pendingActivation = new List<GameObject>();
         static int suspended;
 
-        /// <summary>Called once a frame after Update (the physics and package schedulers hook in here).</summary>
-        public static event Action FixedStepHooks, UpdateHooks, LateUpdateHooks;
+        /// <summary>Called once a frame after Update (the package schedulers hook in here).</summary>
+        public static event Action UpdateHooks;
 
         internal static void Register(GameObject go) { objects.Add(go); if (suspended > 0) pendingActivation.Add(go); }
 
@@ -528,14 +528,12 @@ namespace UnityEngine
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (var mb in behaviours) if (Alive(mb)) Call(mb, "FixedUpdate");
             Physics2D.Simulate();
-            FixedStepHooks?.Invoke();
             RunCoroutines(Phase.Fixed);
             foreach (var mb in behaviours) if (Alive(mb) && mb.started) Call(mb, "Update");
             UpdateHooks?.Invoke();
             RunInvokes();
             RunCoroutines(Phase.Update);
             foreach (var mb in behaviours) if (Alive(mb) && mb.started) Call(mb, "LateUpdate");
-            LateUpdateHooks?.Invoke();
             RunCoroutines(Phase.EndOfFrame);
             EndOfFrame();
             Input.EndFrame();
