@@ -33,36 +33,18 @@ static public Dictionary<int, CardInShopData> Read(TextAsset data)
     static CardInShopData GetData(string input)
     {
         var values = Regex.Split (input, SPLIT_RE);
-        List<int> commonCards = new List<int>(Getdata(values[0]));
-        List<int> rareCards = new List<int>(Getdata(values[1]));
-        List<int> epicCards = new List<int>(Getdata(values[2]));
-        List<int> legendCards = new List<int>(Getdata(values[3]));
+        List<int> commonCards = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[0]));
+        List<int> rareCards = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[1]));
+        List<int> epicCards = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[2]));
+        List<int> legendCards = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[3]));
         int commonRate;int.TryParse (values [4], out commonRate);
         int rareRate;int.TryParse (values [5], out rareRate);
         int epicRate;int.TryParse (values [6], out epicRate);
         int legendRate;int.TryParse (values [7], out legendRate);
-        List<int> costCommons = new List<int>(Getdata(values[8]));
-        List<int> costRares = new List<int>(Getdata(values[9]));
-        List<int> costEpics = new List<int>(Getdata(values[10]));
-        List<int> costLegendaris = new List<int>(Getdata(values[11]));
+        List<int> costCommons = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[8]));
+        List<int> costRares = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[9]));
+        List<int> costEpics = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[10]));
+        List<int> costLegendaris = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[11]));
         return new CardInShopData(commonCards, rareCards, epicCards, legendCards, commonRate, rareRate, epicRate, legendRate, costCommons, costRares, costEpics, costLegendaris);
-    }
-
-    static  List<int> Getdata(string input)
-    {
-        var list = new List<int>();
-
-        input = input.Trim();
-        if (input.Length == 0)
-            return list;
-        var parts = Regex.Split(input, SPLIT_AT);
-        for (int i=0;i<parts.Length;i++)
-        {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
-        }
-        return list;
-
     }
 }

@@ -35,33 +35,15 @@ static public Dictionary<int, ChestData> Read(TextAsset data)
     static ChestData GetData(string input)
     {
         var values = Regex.Split (input, SPLIT_RE);
-        List<int> commonCard = new List<int>(Getdata(values[0]));
-        List<int> rareCard = new List<int>(Getdata(values[1]));
-        List<int> epicCard = new List<int>(Getdata(values[2]));
-        List<int> legendaryCard = new List<int>(Getdata(values[3]));
+        List<int> commonCard = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[0]));
+        List<int> rareCard = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[1]));
+        List<int> epicCard = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[2]));
+        List<int> legendaryCard = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[3]));
         List<float> ratios = new List<float>();
         for (int i = 4; i < 24; i++)
         {
             ratios.Add(float.Parse(values[i], CultureInfo.InvariantCulture));
         }
         return new ChestData(commonCard, rareCard, epicCard, legendaryCard, ratios);
-    }
-
-    static  List<int> Getdata(string input)
-    {
-        var list = new List<int>();
-
-        input = input.Trim();
-        if (input.Length == 0)
-            return list;
-        var parts = Regex.Split(input, SPLIT_AT);
-        for (int i=0;i<parts.Length;i++)
-        {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
-        }
-        return list;
-
     }
 }

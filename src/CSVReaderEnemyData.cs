@@ -46,26 +46,8 @@ static public Dictionary<int, Enemydata> Read(TextAsset data)
         float moveSpeed = float.Parse(values[8], CultureInfo.InvariantCulture);
         float attackRange = float.Parse(values[9], CultureInfo.InvariantCulture);
         float timeBetweenAttack = float.Parse(values[10], CultureInfo.InvariantCulture);
-        List<int> skill = new List<int>(Getdata(values[11]));
-        List<int> levelUpgradeSkill = new List<int>(Getdata(values[12]));
+        List<int> skill = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[11]));
+        List<int> levelUpgradeSkill = new List<int>(CSVReaderEnemyInChestShopData.Getdata(values[12]));
         return new Enemydata(id, type, kindOfEnemy, typeHero, target, isAttackRange, mana, reloadTime, moveSpeed, attackRange, timeBetweenAttack, skill, levelUpgradeSkill);
-    }
-
-    static  List<int> Getdata(string input)
-    {
-        var list = new List<int>();
-
-        input = input.Trim();
-        if (input.Length == 0)
-            return list;
-        var parts = Regex.Split(input, SPLIT_AT);
-        for (int i=0;i<parts.Length;i++)
-        {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
-        }
-        return list;
-
     }
 }

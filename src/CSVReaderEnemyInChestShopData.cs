@@ -43,7 +43,7 @@ static public Dictionary<int, EnemyInChestShopData> Read(TextAsset data)
         return new EnemyInChestShopData(idCommon,rateCommonReduction,idRare,rateRareReduction,idEpic,rateEpicReduction,idLegendary,rateLegendaryReduction);
     }
     
-    static  List<int> Getdata(string input)
+    public static List<int> Getdata(string input)
     {
         var list = new List<int>();
 
