@@ -43,6 +43,14 @@ namespace Example
             return button;
         }
 
+        /// <summary>Blank placeholder sprites named prefix1..prefixN.</summary>
+        public static Sprite[] Sprites(string prefix, int count)
+        {
+            var sprites = new Sprite[count];
+            for (int i = 0; i < count; i++) sprites[i] = Sprite.Create(prefix + (i + 1));
+            return sprites;
+        }
+
         public static Camera MainCamera(Vector3 position, float size = 5f)
         {
             var go = Object("Main Camera");

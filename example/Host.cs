@@ -1,4 +1,4 @@
-// The host's commands: wait, show, click, down/up, quit. Scenes come from Scenes.cs, prefabs from
+// The host's commands: wait, show, click, down/up/move, quit. Scenes come from Scenes.cs, prefabs from
 // Prefabs.cs; the text dump of the active hierarchy stands in for the renderer.
 using System;
 using System.Globalization;
@@ -33,8 +33,9 @@ namespace Example
                 case "click": Click(arg); break;
                 case "down":
                 case "up":
+                case "move":
                     var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                    Input.QueueMouse(parts[0] == "down", new Vector2(xy[0], xy[1]));
+                    Input.QueueMouse(parts[0] == "move" ? (bool?)null : parts[0] == "down", new Vector2(xy[0], xy[1]));
                     Engine.Step();
                     break;
                 case "quit": return false;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Example
 {
-    public static class Prefabs
+    public static partial class Prefabs
     {
         static GameObject gamemanager, guiMenuController, guiController;
 
@@ -47,7 +47,18 @@ namespace Example
             gm.MaxCardInchestRare = 3;
             gm.MaxCardInchestEpic = 4;
             gm.MaxCardInchestLegend = 5;
+            gm.IconEnemy = Build.Sprites("enemy", StaticDatagame.MaxEnemyCount - 1);
+            gm.IconEnemyLock = Build.Sprites("enemylock", StaticDatagame.MaxEnemyCount - 1);
+            gm.TypeCardBG = Build.Sprites("cardbg", 4);
+            gm.TypeCardBG2ForShop = Build.Sprites("shopcardbg", 4);
+            gm.IconBlackEnemy = Sprite.Create("enemyblack");
+            MenuParts(go, gm);
+            BattleParts(go, gm);
         }));
+
+        // Each scene's part of the game manager prefab, in the file of that scene's builder.
+        static partial void MenuParts(GameObject go, global::Gamemanager gm);
+        static partial void BattleParts(GameObject go, global::Gamemanager gm);
 
         /// <summary>The menu's GUI hub, kept across scenes.</summary>
         public static GameObject GuiMenuController => guiMenuController ?? (guiMenuController = Asset("GuiMenuController", go =>

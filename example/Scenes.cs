@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace Example
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {

@@ -41,6 +41,11 @@ public class GuiLevelController : Singleton<GuiLevelController>
 
     public Text MessageText;
 
+    // The hub belongs to its scene: Singleton's Awake would keep the first one and destroy the next scene's.
+    protected override void Awake()
+    {
+    }
+
     public void ShowMessage(string text)
     {
         MessageText.text = text;

@@ -1,5 +1,5 @@
 /*
- * The menu's GUI hub, kept across scenes: the tab buttons (map, shop, arena, upgrade, setting)
+ * The menu's GUI hub, which belongs to the menu scene and is built anew with it: the tab buttons (map, shop, arena, upgrade, setting)
  * and the panels they open, the views opened over them (card, user, preparation before a battle)
  * and what they share. CurrentIndex is the open tab: 0 shop, 1 cards, 2 arena, 3 map, 4 setting.
  */
@@ -67,6 +67,11 @@ public class GuiMenuController : Singleton<GuiMenuController>
     // The user view was opened from the map, which it hid.
     [HideInInspector]
     public bool IsPrebattleScene;
+
+    // The hub belongs to its scene: Singleton's Awake would keep the first one and destroy the next scene's.
+    protected override void Awake()
+    {
+    }
 
     /// <summary>
     /// Hides the panel of tab index, as the tab's button showed it.

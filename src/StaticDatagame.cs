@@ -59,7 +59,8 @@ public static class StaticDatagame
     public static bool IsCreatGuiController;
     public static bool IsGuest;
     public static bool IsPause;
-    public static bool IsFinishTouch;
+    // No camera move is under way: the menu's tabs answer.
+    public static bool IsFinishTouch = true;
     public static bool IsTouchInCard;
     public static bool IsInTouch;
     public static float ScaleTime = 1f;

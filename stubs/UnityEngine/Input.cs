@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's input and camera: the mouse comes from the host's commands
-// (down/up at a screen point); there are no touches. Camera.main is an orthographic camera over a
+// (down/up at a screen point, move while held: a drag); there are no touches. Camera.main is an orthographic camera over a
 // fixed 1920x1080 screen.
 using System.Collections.Generic;
 
@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly Queue<(bool down, Vector3 at)> queued = new Queue<(bool, Vector3)>();
+        static readonly Queue<(bool? down, Vector3 at)> queued = new Queue<(bool?, Vector3)>();
         static bool held, pressedThisFrame, releasedThisFrame;
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount => 0;
@@ -28,16 +28,16 @@ namespace UnityEngine
         public static float GetAxis(string axis) => 0f;
         public static bool anyKeyDown => pressedThisFrame;
 
-        /// <summary>Host: the left mouse button goes down (or up) at a screen point in the next frame.</summary>
-        public static void QueueMouse(bool down, Vector2 screenPoint) => queued.Enqueue((down, screenPoint));
+        /// <summary>Host: the left mouse button goes down (or up, or null: the mouse only moves) at a screen point in the next frame.</summary>
+        public static void QueueMouse(bool? down, Vector2 screenPoint) => queued.Enqueue((down, screenPoint));
 
         internal static void BeginFrame()
         {
             if (queued.Count == 0) return;
             var (down, at) = queued.Dequeue();
             mousePosition = at;
-            if (down) { held = true; pressedThisFrame = true; }
-            else { held = false; releasedThisFrame = true; }
+            if (down == true) { held = true; pressedThisFrame = true; }
+            else if (down == false) { held = false; releasedThisFrame = true; }
         }
 
         internal static void EndFrame() { pressedThisFrame = false; releasedThisFrame = false; }
