@@ -38,6 +38,7 @@ namespace Example
                     Input.QueueMouse(parts[0] == "move" ? (bool?)null : parts[0] == "down", new Vector2(xy[0], xy[1]));
                     Engine.Step();
                     break;
+                case "fight": Scenes.TemporaryFight(int.Parse(arg)); Engine.Step(); break; // TEMPORARY until the Menu scene is built
                 case "quit": return false;
                 default: Console.Out.WriteLine("unknown command: " + parts[0]); break;
             }

@@ -10,6 +10,7 @@ namespace Example
         public static void Register()
         {
             SceneManager.AddSceneBuilder("Loading", Loading);
+            RegisterGameplay();
         }
 
         /// <summary>The first scene: makes the game manager and the GUIs, then LoadingController

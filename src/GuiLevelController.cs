@@ -41,15 +41,36 @@ public class GuiLevelController : Singleton<GuiLevelController>
 
     public Text MessageText;
 
+    public UIGamePlayController PlayerTowerView, EnemyTowerView;
+
+    private bool _isEnded;
+
     // The hub belongs to its scene: Singleton's Awake would keep the first one and destroy the next scene's.
     protected override void Awake()
     {
+    }
+
+    // Starts the battle when its scene loads: the towers, their views and the enemy's game plan.
+    private void Start()
+    {
+        if (tutorial != null) return; // the tutorial runs its own start
+        Singleton<Gamemanager>.Instance.StartGame();
+        PlayerTowerView.Load(CharacterData.KindOfEnemy.Player);
+        EnemyTowerView.Load(CharacterData.KindOfEnemy.Enemy);
+        Singleton<Gamemanager>.Instance.StartGamePlan();
     }
 
     public void ShowMessage(string text)
     {
         MessageText.text = text;
         Message.SetActive(true);
+    }
+
+    public void ShowPausePanel()
+    {
+        PausePanel.gameObject.SetActive(true);
+        StaticDatagame.IsPause = true;
+        Time.timeScale = 0f;
     }
 
     public void HidePausePanel()
@@ -62,6 +83,8 @@ public class GuiLevelController : Singleton<GuiLevelController>
     /// <summary>Ends the battle: the win view when the player won, the defeat view otherwise.</summary>
     public void EndBattle(bool isWin)
     {
+        if (_isEnded) return;
+        _isEnded = true;
         StaticDatagame.IsPause = true;
         Timing.KillCoroutines("GP");
         CanvasBG.SetActive(true);

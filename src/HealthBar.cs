@@ -1,7 +1,7 @@
 /*
  * The bar over a unit that shows its health: Bar's fill follows Character.Data.CurrentHealth over
  * Health. HealthBarOffset is where the bar (and the effects shown over the unit) sit relative to
- * the unit; HideHeathBar hides the bar.
+ * the unit; HideHeathBar hides the bar until the unit is next seen damaged.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,6 +18,7 @@ public class HealthBar : MonoBehaviour
         if (Bar != null && character != null && character.Data.Health > 0)
         {
             Bar.fillAmount = character.Data.CurrentHealth / character.Data.Health;
+            if (Bar.fillAmount < 1f) Bar.gameObject.SetActive(true);
         }
     }
 

@@ -1,0 +1,144 @@
+// The battle's part of the prefabs: the two towers and one unit prefab per enemy id (1..19), all
+// built by one builder from a small table, with the inspector values the prefab files would hold.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Spine.Unity;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Prefabs
+    {
+        // Units that fly, and ranged units that fire a bullet (DataEnemy.csv's ids).
+        static readonly int[] Flying = { 4, 6, 9, 12 }, Ranged = { 2, 5, 6, 9, 13, 15, 18 };
+
+        // The skills a unit carries, one child each, in Skill.csv's id order (1..10).
+        static readonly Type[] SkillTypes =
+        {
+            typeof(PoisonSkillInTarget), typeof(FrozenSkillInTarget), typeof(SlowSkillInTarget), typeof(HealthSkillInTarGet),
+            typeof(DefenceInTarget), typeof(PowerfulSkillInTarget), typeof(KnockbackSkillInTarget), typeof(RocketSkillInTarget),
+            typeof(ThunderLightningSkillInTarget), typeof(TeleportSkillInTarget),
+        };
+
+        // The controllers on a unit that the skills of the other side look up.
+        static readonly Type[] Receivers =
+        {
+            typeof(PoisonSkillController), typeof(SlowSkillController), typeof(FrozenControllerCharacter), typeof(DefenceController),
+            typeof(PowerfulSkillController), typeof(KnockbackSkillController), typeof(TeleportSkillController), typeof(CriticalSkillController),
+        };
+
+        static partial void BattleParts(GameObject go, global::Gamemanager gm)
+        {
+            gm.TowerPlayer = Tower("TowerPlayer");
+            gm.TowerEnemy = Tower("TowerEnemy");
+            gm.OffsetPositionPlayerFollowTower = new Vector3(3f, 1.5f, 0f);
+            gm.OffsetPositionEnemyFollowTower = new Vector3(3f, -1.5f, 0f);
+            gm.newPosisitonBottom = 0f;
+            gm.newPositionTop = 0.5f;
+            gm.newRangeBottom = 0f;
+            gm.newRangeTop = 0.3f;
+            int count = StaticDatagame.MaxEnemyCount - 1;
+            gm.CharacterPrefabs = new GameObject[count];
+            gm.Yoffset = new float[count];
+            for (int id = 1; id <= count; id++)
+            {
+                gm.CharacterPrefabs[id - 1] = Unit(id);
+                gm.Yoffset[id - 1] = Array.IndexOf(Flying, id) >= 0 ? 3f : 0f;
+            }
+        }
+
+        static SkeletonDataAsset Skeleton(params (string name, float duration)[] animations)
+        {
+            var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+            foreach (var a in animations) asset.GetSkeletonData(true).animations.Add(new Spine.Animation(a.name, a.duration));
+            return asset;
+        }
+
+        /// <summary>A tower: Character, Health, its bar, tag Tower, a collider; child 3 turns when a unit comes out.</summary>
+        static GameObject Tower(string name) => Asset(name, go =>
+        {
+            go.tag = StaticDatagame.TowerTag;
+            go.AddComponent<Character>();
+            go.AddComponent<Health>();
+            go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+            go.AddComponent<BoxCollider2D>().size = new Vector2(3f, 6f);
+            go.AddComponent<HealthBar>().Bar = Build.Picture("HealthBar", go, "towerhealth");
+            go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton(("Idle", 1f), ("Attack", 1f));
+            go.AddComponent<AnimationController>();
+            for (int i = 0; i < 2; i++) Build.Object("Part" + i, go);
+            Build.Object("Magic", go).AddComponent<MagicArsenal.MagicRotation>();
+        });
+
+        /// <summary>One unit: ground or flying, melee (an attack area) or ranged (a bullet), or a spell (11 wind, 17 meteor).</summary>
+        static GameObject Unit(int id) => Asset("enemy" + id, go =>
+        {
+            bool fly = Array.IndexOf(Flying, id) >= 0, ranged = Array.IndexOf(Ranged, id) >= 0, spell = id == 11 || id == 17;
+            var character = go.AddComponent<Character>();
+            character.Data = new CharacterData(1f, 1f, 1f, 1f, 1f, new List<string> { "Ground" }, fly ? "Fly" : "Ground",
+                CharacterData.MovingDirection.Left, CharacterData.KindOfEnemy.Player);
+            go.AddComponent<Health>();
+            var body = go.AddComponent<Rigidbody2D>();
+            body.bodyType = RigidbodyType2D.Kinematic;
+            body.gravityScale = 0f;
+            var box = go.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(1f, 2f);
+            var skeleton = go.AddComponent<SkeletonAnimation>();
+            skeleton.skeletonDataAsset = spell ? Skeleton(("Spells", 2f)) : Skeleton(("Idle", 1f), ("Move", 1f), ("Attack", 0.8f), ("Dead", 0.6f));
+            go.AddComponent<AnimationController>();
+            if (spell)
+            {
+                box.isTrigger = true;
+                if (id == 11) { var wind = go.AddComponent<WindSpell>(); wind._direction = Vector3.right; wind.TimeBettwenTwiceAttack = 0.5f; }
+                else
+                {
+                    var meteor = go.AddComponent<MetoerSpell>();
+                    meteor.BoxSizeOverload = 1f;
+                    meteor.CoefficientTimeEndAttack = 1f;
+                    meteor.TimeStartAttack = 0.5f;
+                    meteor.CircleMagicLockThunder = Asset("MagicThunder", m => { });
+                }
+                return;
+            }
+            var skills = Build.Object("Skills", go);
+            skills.AddComponent<EnemySkillController>();
+            for (int s = 0; s < SkillTypes.Length; s++) Build.Object("Skill" + (s + 1), skills).AddComponent(SkillTypes[s]);
+            var attack = go.AddComponent<AttackControllerCharacter>();
+            if (ranged)
+            {
+                attack.BulletPosition = Build.Object("BulletPosition", go).transform;
+                attack.BulletPosition.localPosition = new Vector3(0.5f, 1f, 0f);
+                attack.Bullet = Asset("bullet" + id, b =>
+                {
+                    b.AddComponent<ArrowBulletController>();
+                    b.AddComponent<BulletIdentifier>().isAttackRange = true;
+                    b.AddComponent<DamageOnTouch>();
+                    b.AddComponent<BoxCollider2D>().isTrigger = true;
+                });
+                attack.AttackTime = 0.4f;
+            }
+            else
+            {
+                var effect = Build.Object("AttackEffect", go);
+                effect.tag = StaticDatagame.BoxAttackTag;
+                effect.transform.localPosition = new Vector3(1f, 0f, 0f);
+                effect.AddComponent<DamageOnTouch>();
+                effect.AddComponent<BoxCollider2D>().isTrigger = true;
+                effect.AddComponent<AutoDelayPlayHide>().TimeActiveEffect = 0.2f;
+                effect.SetActive(false);
+                attack.AttackEffect = effect;
+            }
+            Build.Object("Shadow", go);
+            go.AddComponent<MovingControllerCharacter>();
+            go.AddComponent<IdleControllerCharacter>();
+            go.AddComponent<DeathControllerCharacter>();
+            go.AddComponent<AiEnemyController>();
+            go.AddComponent<HealthBar>().Bar = Build.Picture("HealthBar", go, "healthbar");
+            var floating = go.AddComponent<DamageFloatingController>();
+            floating.Root = Build.Object("DamageRoot", go);
+            floating.DamageTextPrefab = Build.Label("Damage", floating.Root);
+            floating.DamageTextPrefab.gameObject.SetActive(false);
+            foreach (var receiver in Receivers) go.AddComponent(receiver);
+        });
+    }
+}

@@ -1,0 +1,147 @@
+// The battle scene, "Gameplay": the camera, the battle's hub (GuiLevelController) with its energy
+// bar, areas, hand of six cards, tower views, pause, win and defeat panels. UI objects sit at their
+// screen points (an overlay canvas: 1920x1080); the battlefield's world runs from x -31 to 31.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void RegisterGameplay()
+        {
+            SceneManager.AddSceneBuilder("Gameplay", Gameplay);
+        }
+
+        // TEMPORARY, until the Menu scene is built: what MapLevel.TaskOnClick and the Fight button
+        // do to the game manager, then the battle. Host command `fight LEVEL`.
+        public static void TemporaryFight(int level)
+        {
+            var gm = Singleton<global::Gamemanager>.Instance;
+            StaticDatagame.LevelId = level;
+            gm.LoadDataLevel(level);
+            gm.LoadCardRewardLevel();
+            gm.UserData.CurrentLevel = level;
+            StaticDatagame.ScaleTime = gm.Gameplan[0].TimeScale;
+            SceneManager.LoadScene("Gameplay");
+        }
+
+        static GameObject At(GameObject go, float x, float y, float w, float h)
+        {
+            go.transform.position = new Vector3(x, y, 0f);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(w, h);
+            return go;
+        }
+
+        static void Gameplay()
+        {
+            var shake = Build.MainCamera(new Vector3(0, 0, -10), 18f).gameObject.AddComponent<CameraShake>();
+            var canvas = Build.UI("Canvas");
+            shake.canvas = canvas.AddComponent<Canvas>();
+            var hub = canvas.AddComponent<GuiLevelController>();
+            hub.Loader = Build.Object("SceneLoader", canvas).AddComponent<bl_SceneLoader>();
+
+            var top = Build.UI("Top", canvas);
+            hub.Top = top.AddComponent<DotweenController>();
+            hub.PlayerTowerView = TowerView("PlayerTower", top, 200f);
+            hub.EnemyTowerView = TowerView("EnemyTower", top, 1720f);
+
+            var main = Build.UI("MainGamePlay", canvas);
+            hub.MainGamePlay = main.AddComponent<DotweenController>();
+            hub.ChooseArea = (RectTransform)At(Build.UI("ChooseArea", main), 960f, 650f, 1920f, 600f).transform;
+            hub.SpellArea = (RectTransform)Build.Picture("SpellArea", main, "spellarea").transform;
+            hub.SpellArea.gameObject.SetActive(false);
+
+            var bar = Build.UI("EnergyBar", main);
+            var energy = bar.AddComponent<EnergybarController>();
+            energy.EnergyBackground = (RectTransform)At(Build.UI("EnergyBackground", bar), 960f, 290f, 1000f, 40f).transform;
+            energy.NumberEnergy = Build.Label("NumberEnergy", bar);
+            energy.NumberEnergy.gameObject.AddComponent<SlidingNumber>();
+            energy.EnergyArray = new GameObject[energy.MaxEnergy];
+            for (int i = 0; i < energy.MaxEnergy; i++)
+            {
+                energy.EnergyArray[i] = Build.Picture("Energy" + (i + 1), bar, "energy").gameObject;
+                energy.EnergyArray[i].SetActive(i < energy.Current);
+            }
+            hub.EnergyBarController = energy;
+
+            var hand = Build.UI("Hand", main);
+            hand.AddComponent<DotweenController>();
+            var six = hand.AddComponent<EnemySixModeButtonController>();
+            six._enemySixModeButtonClickControllerArray = new EnemySixModeButtonClickController[6];
+            for (int i = 0; i < 6; i++) six._enemySixModeButtonClickControllerArray[i] = Card("Card" + i, hand, i, 460f + i * 200f);
+            Card("CardToMove", canvas, 0, -1000f, false);
+            hub.CardToMove = canvas.transform.Find("CardToMove");
+
+            Build.Button("Pause", canvas, hub.ShowPausePanel);
+            hub.CanvasBG = Build.Picture("CanvasBG", canvas, "canvasbg").gameObject;
+            hub.CanvasBG.SetActive(false);
+            hub.PausePanel = PausePanel(canvas);
+            var win = Build.UI("Win", canvas);
+            Build.Picture("ImageWin", Build.UI("Content", win).gameObject, "win");
+            var winController = win.AddComponent<WinController>();
+            winController.NameEvent = new System.Collections.Generic.List<string> { "win_1_10", "win_11_20", "win_21_30", "win_31_40", "win_41_50", "win_51_60" };
+            winController.RangeLevelTracking = 10;
+            win.SetActive(false);
+            hub.WinPanel = winController;
+            var defeat = Build.Picture("Defeat", canvas, "defeat").gameObject.AddComponent<DefeatController>();
+            defeat.NameEvent = new System.Collections.Generic.List<string> { "lose_1_10", "lose_11_20", "lose_21_30", "lose_31_40", "lose_41_50", "lose_51_60" };
+            defeat.RangeLevelTracking = 10;
+            defeat.btnRePlay = Build.Button("Replay", defeat.gameObject, defeat.Replay);
+            defeat.btnBack = Build.Button("Back", defeat.gameObject);
+            defeat.btnUpgrade = Build.Button("Upgrade", defeat.gameObject);
+            defeat.gameObject.SetActive(false);
+            hub.DefeatPanel = defeat;
+            hub.Message = Build.UI("Message", canvas);
+            hub.MessageText = Build.Label("MessageText", hub.Message);
+            hub.Message.SetActive(false);
+        }
+
+        static UIGamePlayController TowerView(string name, GameObject parent, float x)
+        {
+            var view = At(Build.UI(name, parent), x, 1000f, 300f, 100f).AddComponent<UIGamePlayController>();
+            view.Level = Build.Label("Level", view.gameObject);
+            view.Health = Build.Label("Health", view.gameObject);
+            view.Icon = Build.Picture("Icon", view.gameObject);
+            return view;
+        }
+
+        /// <summary>A card of the hand: cost, icons, level, border, the cooldown, and its touch zone.</summary>
+        static EnemySixModeButtonClickController Card(string name, GameObject parent, int index, float x, bool inHand = true)
+        {
+            var go = At(Build.UI(name, parent), x, 120f, 180f, 220f);
+            var card = inHand ? go.AddComponent<EnemySixModeButtonClickController>() : go.AddComponent<EnemyButtonClickController>();
+            card.IdButton = index;
+            card.Boder = Build.Picture("Border", go);
+            card.EnemyIconColor = Build.Picture("Icon", go);
+            card.EnergyToSpawnText = Build.Label("Cost", go);
+            card.Level = Build.Label("Level", go);
+            card.XSpell = Build.Picture("XSpell", go, "xspell");
+            card.XSpell.gameObject.SetActive(false);
+            card.EnemyIcon = Build.Picture("BlackIcon", go);
+            Build.UI("Scale", card.EnemyIcon.gameObject);
+            if (!inHand) return null;
+            Build.UI("Cooldown", go).AddComponent<CountDownTimeController>();
+            card.Initialization();
+            go.AddComponent<SpawnEnemyController>().TouchZone = (RectTransform)go.transform;
+            return (EnemySixModeButtonClickController)card;
+        }
+
+        static PauseController PausePanel(GameObject canvas)
+        {
+            var panel = Build.UI("PausePanel", canvas);
+            var pause = panel.AddComponent<PauseController>();
+            pause.Container = Build.UI("Container", panel);
+            Build.Button("Continue", pause.Container, pause.Continute);
+            Build.Button("Quit", pause.Container, pause.Quit);
+            Build.Button("QuitOK", pause.Container, pause.QuitOK);
+            Build.Button("QuitCancel", pause.Container, pause.QuitCancel);
+            pause.ImgPause = Build.Picture("ImgPause", panel, "pause");
+            pause.ImgQuit = Build.Picture("ImgQuit", panel, "quit");
+            pause.Title_Quit = Build.Label("TitleQuit", panel, "Quit the battle?");
+            panel.SetActive(false);
+            return pause;
+        }
+    }
+}
