@@ -10,6 +10,7 @@ namespace Example
         public static void Register()
         {
             SceneManager.AddSceneBuilder("Loading", Loading);
+            SceneManager.AddSceneBuilder("Menu", Menu);
         }
 
         /// <summary>The first scene: makes the game manager and the GUIs, then LoadingController
@@ -20,6 +21,7 @@ namespace Example
             var creator = Build.Object("CreatGameOBject").AddComponent<CreatGameOBject>();
             creator.Gamemanager = Prefabs.Gamemanager;
             creator.GuiMenuController = Prefabs.GuiMenuController;
+            Build.Object("FBManager").AddComponent<FeatureFB.FBManager>().defaultProfiles = Sprite.Create("profile");
             Build.Object("FirstSceneController").AddComponent<FirstSceneController>().GuiController = Prefabs.GuiController;
 
             var canvas = Build.UI("Canvas");

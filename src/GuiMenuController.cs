@@ -107,7 +107,7 @@ public class GuiMenuController : Singleton<GuiMenuController>
     {
         Map_Button.SetInteracable(interacable);
         Shop_Button.SetInteracable(interacable);
-        Arena_Button.SetInteracable(interacable);
+        Arena_Button.SetInteracable(interacable && !Arena_Button.GetComponent<LockButton>().isLock);
         Upgrade_Button.SetInteracable(interacable);
         Setting_Button.SetInteracable(interacable);
     }

@@ -18,6 +18,7 @@ public class InfomationUserController : MonoBehaviour
 
     private void OnEnable()
     {
+        SetData();
         LevelInfomationText.text = "" + Singleton<Gamemanager>.Instance.UserData.LevelUserInfomation;
         int des = Singleton<Gamemanager>.Instance.UserData.CurrentExp;
         int init = Singleton<Gamemanager>.Instance.UserData.ExpNeedUpgrade;
