@@ -154,8 +154,13 @@ namespace Example
         static SettingController Settings(GameObject canvas)
         {
             var setting = Hidden(Build.UI("Setting", canvas)).AddComponent<SettingController>();
-            setting.LogoutFacebook = Hidden(Build.Button("LogoutFacebook", setting.gameObject).gameObject);
+            var facebook = Build.UI("Facebook", setting.gameObject).AddComponent<FacebookController>();
+            facebook.FB_Off = Build.Button("FacebookLogin", facebook.gameObject, facebook.Login).gameObject;
+            facebook.FB_On = Hidden(Build.UI("FB_On", facebook.gameObject));
+            facebook.avatarUser = Build.Picture("Avatar", facebook.FB_On);
+            setting.LogoutFacebook = Hidden(Build.Button("LogoutFacebook", setting.gameObject, facebook.Logout).gameObject);
             setting.LogoutGoogle = Hidden(Build.Button("LogoutGoogle", setting.gameObject).gameObject);
+            setting.LogoutGoogle.GetComponent<Button>().onClick.AddListener(Minevik.social.LeaderboardManager.Logout);
             var music = Build.Button("MusicButton", setting.gameObject).gameObject.AddComponent<SoundButtonController>();
             music.clip = new AudioClip { name = "music" };
             return setting;

@@ -22,6 +22,11 @@ namespace Example
             creator.Gamemanager = Prefabs.Gamemanager;
             creator.GuiMenuController = Prefabs.GuiMenuController;
             Build.Object("FBManager").AddComponent<FeatureFB.FBManager>().defaultProfiles = Sprite.Create("profile");
+            var ids = ScriptableObject.CreateInstance<Minevik.social.LEADERBOARDIDS>();
+            ids.AddAndroidID();
+            var leaderboard = Build.Object("LeaderboardInit");
+            leaderboard.AddComponent<DontDestroyOnLoad>();
+            leaderboard.AddComponent<Minevik.social.LeaderboardInit>().leaderboardIds = ids;
             Build.Object("FirstSceneController").AddComponent<FirstSceneController>().GuiController = Prefabs.GuiController;
 
             var canvas = Build.UI("Canvas");

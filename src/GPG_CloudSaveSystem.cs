@@ -1,6 +1,7 @@
 /*
  * Saves the player's game (a SaveDataBundle that Gamemanager.InitDataBundleToSave fills) on this
- * device with SaveLoadBinaryController and, for a player signed in to Play Games, to the cloud.
+ * device with SaveLoadBinaryController and, for a player signed in to Play Games, to the cloud; on
+ * sign-in, LoadFromCloud restores it.
  * Gamemanager.cloudSaveSystem and Instance are the same component.
  */
 using System;
@@ -19,6 +20,13 @@ public class GPG_CloudSaveSystem : Singleton<GPG_CloudSaveSystem>
         {
             Debug.Log("Cloud save skipped: not signed in to Play Games");
         }
+    }
+
+    /// <summary>A signed-in player's saved game: the bundle saved with this game, written back into the saved state.</summary>
+    public void LoadFromCloud()
+    {
+        m_currentSaveBundle = SaveLoadBinaryController.Load();
+        Singleton<Gamemanager>.Instance.AcceptDataUser();
     }
 
     [Serializable]

@@ -37,7 +37,10 @@ namespace Minevik.social
         static void OnConnectionResponse(bool authenticated)
         {
             if (authenticated)
+            {
                 Singleton<GuiMenuController>.Instance.Setting.ChangeStateGoogle(true);
+                GPG_CloudSaveSystem.Instance.LoadFromCloud();
+            }
             else
             {
 
