@@ -14,19 +14,6 @@ namespace Example
             SceneManager.AddSceneBuilder("Gameplay", Gameplay);
         }
 
-        // TEMPORARY, until the Menu scene is built: what MapLevel.TaskOnClick and the Fight button
-        // do to the game manager, then the battle. Host command `fight LEVEL`.
-        public static void TemporaryFight(int level)
-        {
-            var gm = Singleton<global::Gamemanager>.Instance;
-            StaticDatagame.LevelId = level;
-            gm.LoadDataLevel(level);
-            gm.LoadCardRewardLevel();
-            gm.UserData.CurrentLevel = level;
-            StaticDatagame.ScaleTime = gm.Gameplan[0].TimeScale;
-            SceneManager.LoadScene("Gameplay");
-        }
-
         static GameObject At(GameObject go, float x, float y, float w, float h)
         {
             go.transform.position = new Vector3(x, y, 0f);

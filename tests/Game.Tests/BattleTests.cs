@@ -7,8 +7,8 @@ namespace Game.Tests
 {
     public class BattleTests
     {
-        // TEMPORARY: the host's fight command stands for the map's level button and Fight until the Menu scene is built.
-        const string Enter = "wait 1;fight 1;wait 0.5";
+        // As a player enters level 1: the map's level button, then Fight.
+        const string Enter = "wait 2;click Level1;click FightButton;wait 0.5";
 
         static Play PastTutorial()
         {
