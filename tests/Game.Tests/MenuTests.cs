@@ -79,6 +79,7 @@ namespace Game.Tests
                 Assert.Contains("UserLevel \"1\"", shows[1]);
                 Assert.Contains("UserCoins \"500\"", shows[1]);
                 Assert.Contains("UserGems \"50\"", shows[1]);
+                Assert.Contains("CardsFound \"6\"", shows[1]);
                 Assert.DoesNotContain("Level1 [button]", shows[1]);
                 Assert.DoesNotContain("Profile", shows[2]);
                 Assert.Contains("Level1 [button]", shows[2]);
