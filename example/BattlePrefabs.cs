@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 using Spine.Unity;
 using UnityEngine.UI;
 
@@ -30,6 +31,7 @@ namespace Example
 
         static partial void BattleParts(GameObject go, global::Gamemanager gm)
         {
+            gm.CountCardInChest = 2;
             gm.TowerPlayer = Tower("TowerPlayer");
             gm.TowerEnemy = Tower("TowerEnemy");
             gm.OffsetPositionPlayerFollowTower = new Vector3(3f, 1.5f, 0f);
@@ -48,7 +50,7 @@ namespace Example
             }
         }
 
-        static SkeletonDataAsset Skeleton(params (string name, float duration)[] animations)
+        internal static SkeletonDataAsset Skeleton(params (string name, float duration)[] animations)
         {
             var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
             foreach (var a in animations) asset.GetSkeletonData(true).animations.Add(new Spine.Animation(a.name, a.duration));
@@ -140,5 +142,50 @@ namespace Example
             floating.DamageTextPrefab.gameObject.SetActive(false);
             foreach (var receiver in Receivers) go.AddComponent(receiver);
         });
+        static GameObject cardShow, coinShow, expShow;
+
+        /// <summary>The win summary's prizes: each pops in, then asks the chest for the next (DotweenController.Next).</summary>
+        public static GameObject CardShow => cardShow ?? (cardShow = Show("CardShow", go =>
+        {
+            var card = go.AddComponent<LastCardata>();
+            card.Boder = Build.Picture("Border", go);
+            card.ImageIcon = Build.Picture("Icon", go);
+            card.CountCard = Build.Label("Count", go);
+            card.EffectPrefab = Build.UI("Effect", go);
+            card.NewCardImg = Build.Picture("New", go, "newcard");
+            card.EffectPrefab.SetActive(false);
+            card.NewCardImg.gameObject.SetActive(false);
+        }));
+
+        // The coins' text is child 2: x2 coins counts it up.
+        public static GameObject CoinShow => coinShow ?? (coinShow = Show("CoinShow", go =>
+        {
+            Build.Picture("Icon", go, "coin");
+            Build.UI("Glow", go);
+            var text = Build.Label("Coins", go);
+            text.gameObject.AddComponent<SlidingNumber>();
+            go.AddComponent<CoinCardData>().CoinText = text;
+        }));
+
+        public static GameObject ExpShow => expShow ?? (expShow = Show("ExpShow", go =>
+            go.AddComponent<ExpCardData>().ExText = Build.Label("Exp", go)));
+
+        static GameObject Show(string name, Action<GameObject> build) => Asset(name, go =>
+        {
+            go.AddComponent<RectTransform>();
+            build(go);
+            Pop(go, 0.3f).onComplete.AddPersistentListener(new Action(go.AddComponent<DotweenController>().Next));
+        });
+
+        /// <summary>A tween that scales its object up from half size, as the panels' DOTweenAnimation does.</summary>
+        public static DOTweenAnimation Pop(GameObject go, float seconds)
+        {
+            go.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+            var pop = go.AddComponent<DOTweenAnimation>();
+            pop.animationType = DOTweenAnimation.AnimationType.Scale;
+            pop.endValueV3 = Vector3.one;
+            pop.duration = seconds;
+            return pop;
+        }
     }
 }

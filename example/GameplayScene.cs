@@ -1,6 +1,10 @@
 // The battle scene, "Gameplay": the camera, the battle's hub (GuiLevelController) with its energy
 // bar, areas, hand of six cards, tower views, pause, win and defeat panels. UI objects sit at their
 // screen points (an overlay canvas: 1920x1080); the battlefield's world runs from x -31 to 31.
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -65,15 +69,12 @@ namespace Example
             hub.CanvasBG = Build.Picture("CanvasBG", canvas, "canvasbg").gameObject;
             hub.CanvasBG.SetActive(false);
             hub.PausePanel = PausePanel(canvas);
-            var win = Build.UI("Win", canvas);
-            Build.Picture("ImageWin", Build.UI("Content", win).gameObject, "win");
-            var winController = win.AddComponent<WinController>();
-            winController.NameEvent = new System.Collections.Generic.List<string> { "win_1_10", "win_11_20", "win_21_30", "win_31_40", "win_41_50", "win_51_60" };
-            winController.RangeLevelTracking = 10;
-            win.SetActive(false);
-            hub.WinPanel = winController;
+            hub.WinPanel = WinPanel(canvas);
+            hub.ViewLevelUpController = LevelUpView(canvas);
+            hub.GemLevelUp = 10;
+            Build.Object("AdmobController", canvas).AddComponent<AdmobController>();
             var defeat = Build.Picture("Defeat", canvas, "defeat").gameObject.AddComponent<DefeatController>();
-            defeat.NameEvent = new System.Collections.Generic.List<string> { "lose_1_10", "lose_11_20", "lose_21_30", "lose_31_40", "lose_41_50", "lose_51_60" };
+            defeat.NameEvent = new List<string> { "lose_1_10", "lose_11_20", "lose_21_30", "lose_31_40", "lose_41_50", "lose_51_60" };
             defeat.RangeLevelTracking = 10;
             defeat.btnRePlay = Build.Button("Replay", defeat.gameObject, defeat.Replay);
             defeat.btnBack = Build.Button("Back", defeat.gameObject);
@@ -83,6 +84,103 @@ namespace Example
             hub.Message = Build.UI("Message", canvas);
             hub.MessageText = Build.Label("MessageText", hub.Message);
             hub.Message.SetActive(false);
+        }
+
+        /// <summary>The win: its banner (pressed, it drops the chest), the level's chest whose presses reveal
+        /// two cards, the coins and the exp one at a time, and the summary with x2 coins and Next.</summary>
+        static WinController WinPanel(GameObject canvas)
+        {
+            var win = Build.UI("Win", canvas);
+            var controller = win.AddComponent<WinController>();
+            controller.NameEvent = new List<string> { "win_1_10", "win_11_20", "win_21_30", "win_31_40", "win_41_50", "win_51_60" };
+            controller.RangeLevelTracking = 10;
+            win.AddComponent<DotweenController>();
+            var chest = win.AddComponent<RewardChest>();
+            chest.btn = win.AddComponent<Button>();
+            var banner = Prefabs.Pop(Build.Picture("ImageWin", Build.UI("Banner", win), "win").gameObject, 0.5f);
+            banner.onComplete.AddListener(() => controller.GetChestReward("ChestDrop"));
+
+            chest.chest = Build.UI("Chest", win);
+            chest.ChestAnimation = chest.chest.AddComponent<Button>();
+            chest.chest.AddComponent<SfxButtonController>();
+            chest.ChestImage = chest.chest.AddComponent<ChestImageAnimationController>();
+            chest.ChestImage.TimeScales = new List<float> { 1f, 1f };
+            chest.ChestImage.ListChestAnimations = new List<ChestAnimationController>();
+            foreach (var kind in new[] { "ChestWood", "ChestGold" })
+            {
+                var go = Build.Picture(kind, chest.chest, kind.ToLower()).gameObject;
+                go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Prefabs.Skeleton(("Idle", 1f), ("animation2", 0.5f));
+                chest.ChestImage.ListChestAnimations.Add(go.AddComponent<ChestAnimationController>());
+                go.SetActive(false);
+            }
+            var drop = Prefabs.Pop(chest.chest, 0.5f);
+            drop.id = "ChestDrop";
+            drop.autoPlay = false;
+            drop.onComplete.AddPersistentListener(new Action(chest.LoadDataRewards));
+
+            chest.CardNumber1 = Reveal("CardNumber1", win, RevealCard);
+            chest.CardNumber2 = Reveal("CardNumber2", win, RevealCard);
+            chest.CoinNumber1 = Reveal("CoinNumber1", win, go => go.AddComponent<CoinCardData>().CoinText = Build.Label("Coins", go));
+            chest.ExpNumber1 = Reveal("ExpNumber1", win, go => go.AddComponent<ExpCardData>().ExText = Build.Label("Exp", go));
+
+            chest.Content = Build.UI("Content", win);
+            chest.contentTransform = Build.UI("Prizes", chest.Content).transform;
+            chest.CardPrefabShow = Prefabs.CardShow;
+            chest.CoinCardPrefabShow = Prefabs.CoinShow;
+            chest.ExPCardPrefabShow = Prefabs.ExpShow;
+            chest.HasUsingButtonX2Coin = true;
+            chest.BtnX2Coins = Build.Button("BtnX2Coins", chest.Content);
+            Build.Label("Amount", chest.BtnX2Coins.gameObject);
+            chest.BtnNextMenu = Build.Button("BtnNextMenu", chest.Content);
+            chest.BtnNextMenu.gameObject.SetActive(false);
+            chest.Content.SetActive(false);
+            win.SetActive(false);
+            return controller;
+        }
+
+        /// <summary>One prize shown out of the chest; when it has popped in, the chest can be pressed again.</summary>
+        static GameObject Reveal(string name, GameObject win, Action<GameObject> build)
+        {
+            var go = Build.UI(name, win);
+            build(go);
+            Prefabs.Pop(go, 0.3f).onComplete.AddPersistentListener(new Action(go.AddComponent<DotweenController>().SetInteracable));
+            go.SetActive(false);
+            return go;
+        }
+
+        static void RevealCard(GameObject go)
+        {
+            var card = go.AddComponent<ChestCardata>();
+            card.Boder = Build.Picture("Border", go);
+            card.ImageIcon = Build.Picture("Icon", go);
+            card.Name = Build.Label("Name", go);
+            card.Type = Build.Label("Type", go);
+            card.Level = Build.Label("Level", go);
+            card.BonusText = Build.Label("Bonus", go);
+            card.InfomationCardCollection = Build.Label("Collection", go);
+            card.NormalImage = Build.Picture("Bar", go, "cardbar").transform;
+            card.FullImage = Build.Picture("FullBar", go, "cardbarfull").transform;
+            card.NormalArrow = Build.UI("Arrow", go);
+            card.FullArrow = Build.UI("FullArrow", go);
+            card.EffectNew = Build.UI("EffectNew", go);
+            card.NewCard = Build.Picture("New", go, "newcard");
+            card.EffectNew.SetActive(false);
+            card.NewCard.gameObject.SetActive(false);
+        }
+
+        /// <summary>The view of a user level gained in the battle; once it has popped in, a press closes it.</summary>
+        static LevelUpController LevelUpView(GameObject canvas)
+        {
+            var view = Build.Button("LevelUp", canvas).gameObject.AddComponent<LevelUpController>();
+            view.PanelLevelUp = Build.Picture("PanelLevelUp", view.gameObject, "levelup").gameObject;
+            view.Spin = Build.Picture("Spin", view.gameObject, "spin").gameObject;
+            view.LevelUpImg = Build.Picture("LevelUpImg", view.gameObject, "levelupimg");
+            view.CharacterImg = Build.Picture("CharacterImg", view.gameObject, "hero");
+            view.HP = Build.Label("HP", view.gameObject);
+            view.GEM = Build.Label("GEM", view.gameObject);
+            Prefabs.Pop(view.gameObject, 0.5f).onComplete.AddPersistentListener(new Action(view.SetClose));
+            view.gameObject.SetActive(false);
+            return view;
         }
 
         static UIGamePlayController TowerView(string name, GameObject parent, float x)

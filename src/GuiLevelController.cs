@@ -90,6 +90,13 @@ public class GuiLevelController : Singleton<GuiLevelController>
         CanvasBG.SetActive(true);
         if (isWin)
         {
+            // The level's chest: its cards, coins and exp, loaded before the win opens it.
+            var chest = WinPanel.GetComponent<RewardChest>();
+            var manager = Singleton<Gamemanager>.Instance;
+            int level = manager.UserData.CurrentLevel;
+            manager.LoadCardRewardData(level, chest.KindOfChests, chest.KindOfChestSpecal, chest.rangeGetSpecalChest);
+            manager.LoadCoinAndExpRewardData(level);
+            chest.DataChest = manager.InitialData.GetDataChestReward(level);
             WinPanel.gameObject.SetActive(true);
         }
         else
@@ -98,13 +105,18 @@ public class GuiLevelController : Singleton<GuiLevelController>
         }
     }
 
-    /// <summary>Shows the level-up view when the battle's experience reached the next user level.</summary>
+    /// <summary>Gems that a user level gained in a battle pays.</summary>
+    public int GemLevelUp;
+
+    /// <summary>Shows the level-up view once the battle's experience raised the user level: the tower's added health and the gems.</summary>
     public void UpgradeRequitment()
     {
-        var user = Singleton<Gamemanager>.Instance.UserData;
-        if (ViewLevelUpController != null && user.CurrentExp >= user.ExpNeedUpgrade)
+        var manager = Singleton<Gamemanager>.Instance;
+        int level = manager.UserData.LevelUserInfomation;
+        if (ViewLevelUpController != null)
         {
             ViewLevelUpController.gameObject.SetActive(true);
+            ViewLevelUpController.SetUpView(manager.DataTowers[level].Health - manager.DataTowers[level - 1].Health, GemLevelUp);
         }
     }
 

@@ -106,7 +106,7 @@ public class RewardChest : MonoBehaviour
             }
             else
             {
-                CountCardInChest = Gamemanager.Instance.InitialData.ListDataChestReward[Gamemanager.Instance.UserData.CurrentLevel]
+                CountCardInChest = Gamemanager.Instance.InitialData.ListDataChestReward[Gamemanager.Instance.UserData.CurrentLevel - 1]
                     .CountCardReward;
             }
             _checkDataChest = true;
