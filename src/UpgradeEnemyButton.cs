@@ -71,6 +71,7 @@ public class UpgradeEnemyButton : MonoBehaviour
         SIS.DBManager.IncreaseFunds(StaticDatagame.Coin, -coinNeeded);
         Singleton<Gamemanager>.Instance.UserData.Coin = SIS.DBManager.GetFunds("coins");
         PlayerPrefs.SetInt(StaticDatagame.Coin, Singleton<Gamemanager>.Instance.UserData.Coin);
+        Singleton<GuiMenuController>.Instance.InfomationUserController.UpdateInfo(2);
         FirebaseAnalytics.LogEvent("UpgradeCard", "upgradecard", _view.EnemyId);
 
         _view.Level++;
