@@ -156,7 +156,7 @@ public class ViewCardController : MonoBehaviour
                     Skill[i].transform.parent.GetComponent<ViewInformationSkill>().idSkill = spriteId;
                     Skill[i].transform.parent.GetComponent<Image>().sprite = Singleton<GuiMenuController>.Instance.IconSkills[spriteId - 1];
                     Skill[i].GetComponent<Image>().sprite = Singleton<GuiMenuController>.Instance.IconSkillLocks[spriteId - 1];
-                    Skill[i].GetComponentInChildren<Text>().text = "LEVEL " + Singleton<Gamemanager>.Instance.Enemydata[EnemyId].LevelUpgradeSkill[i];
+                    Skill[i].GetComponentInChildren<Text>(true).text = "LEVEL " + Singleton<Gamemanager>.Instance.Enemydata[EnemyId].LevelUpgradeSkill[i];
                 }
             }
             else
