@@ -147,7 +147,8 @@ namespace Example
             Build.Label("CoinTradeText", upgrade.CoinTrade, "Not enough coins. Get more?");
             Build.Button("CoinTradeYes", upgrade.CoinTrade, upgrade.TaskOnClickButtonYesCoinTrade);
 
-            // One previewed unit per enemy id, hidden until its card is viewed.
+            // One previewed unit per enemy id, hidden until its card is viewed, with the unit's animations.
+            var units = Prefabs.Gamemanager.GetComponent<global::Gamemanager>().CharacterPrefabs;
             var preview = gui.EnemyPreview;
             preview.Position = Build.Object("PreviewSpot", panel).transform;
             preview.YPositionIndex = 1f;
@@ -156,9 +157,7 @@ namespace Example
             {
                 var unit = Hidden(Build.Object("Preview" + (k + 1), preview.gameObject));
                 var skeleton = preview.EnemyArray[k] = unit.AddComponent<SkeletonAnimation>();
-                skeleton.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-                foreach (var name in new[] { "Idle", "Attack", "Move" })
-                    skeleton.skeletonDataAsset.GetSkeletonData(true).animations.Add(new Spine.Animation(name, 1f));
+                skeleton.skeletonDataAsset = units[k].GetComponent<SkeletonAnimation>().skeletonDataAsset;
                 skeleton.AnimationName = "Idle";
                 skeleton.loop = true;
                 unit.AddComponent<AnimationController>();
