@@ -46,7 +46,7 @@ namespace Example
             gm.MaxCardInchestFree = 2;
             gm.MaxCardInchestRare = 3;
             gm.MaxCardInchestEpic = 4;
-            gm.MaxCardInchestLegend = 5;
+            gm.MaxCardInchestLegend = 4;
             gm.IconEnemy = Build.Sprites("enemy", StaticDatagame.MaxEnemyCount - 1);
             gm.IconEnemyLock = Build.Sprites("enemylock", StaticDatagame.MaxEnemyCount - 1);
             gm.TypeCardBG = Build.Sprites("cardbg", 4);
@@ -54,11 +54,13 @@ namespace Example
             gm.IconBlackEnemy = Sprite.Create("enemyblack");
             MenuParts(go, gm);
             BattleParts(go, gm);
+            ShopParts(go, gm);
         }));
 
         // Each scene's part of the game manager prefab, in the file of that scene's builder.
         static partial void MenuParts(GameObject go, global::Gamemanager gm);
         static partial void BattleParts(GameObject go, global::Gamemanager gm);
+        static partial void ShopParts(GameObject go, global::Gamemanager gm);
 
         /// <summary>The menu's GUI hub, kept across scenes.</summary>
         public static GameObject GuiMenuController => guiMenuController ?? (guiMenuController = Asset("GuiMenuController", go =>

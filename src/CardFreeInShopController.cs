@@ -2,7 +2,7 @@
  * Picks a free shop card of one rarity for the player's region and shows it on a card button. On
  * the first enable, guarded by a PlayerPrefs flag, InitGenericCardFreeInShop draws a random id
  * from the region's pool for typeCard. It then fills the button through initDataForCardButton and
- * passes the id to the DailyDealController on the same object.
+ * passes the id to the DailyDealController on the same object; a later enable shows the kept id.
  */
 using UnityEngine;
 
@@ -24,7 +24,16 @@ public class CardFreeInShopController : MonoBehaviour
             PlayerPrefs.SetInt("InitFreeCardInShop", 1);
             InitGenericCardFreeInShop();
         }
+        else if (PlayerPrefs.HasKey(KeyCardFree))
+        {
+            idCardFree = PlayerPrefs.GetInt(KeyCardFree);
+            initDataForCardButton();
+            GetComponent<DailyDealController>().cardId = this.idCardFree;
+        }
     }
+
+    // The drawn card is kept from one launch to the next, one for each kind of deal.
+    string KeyCardFree => "InitFreeCardInShop" + GetComponent<DailyDealController>().typeCard;
 
     public void InitGenericCardFreeInShop()
     {
@@ -52,6 +61,7 @@ public class CardFreeInShopController : MonoBehaviour
                 break;
         }
 
+        PlayerPrefs.SetInt(KeyCardFree, idCardFree);
         initDataForCardButton();
         GetComponent<DailyDealController>().cardId = this.idCardFree;
     }

@@ -627,6 +627,42 @@ public class CardInShopController : MonoBehaviour
                 }
             }
         }
+        // The ids follow the types into price order, so each is saved beside its own type.
+        CurrentIdCardAvaiable = new List<int>(Temp);
+    }
+
+    /// <summary>Shows offer index on its shop item: the card and its price, or sold out.</summary>
+    public void ShowOffer(int index, SIS.IAPItem root)
+    {
+        int id = CurrentIdCardAvaiable[index];
+        var card = root.GetComponentInChildren<CardButtonController>(true);
+        card.gameObject.SetActive(id > 0);
+        root.SoldOut.SetActive(id < 0);
+        root.GetComponent<Button>().interactable = id > 0;
+        if (id < 0)
+        {
+            root.HideDetail();
+            return;
+        }
+        var data = CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1];
+        var costs = new[] { data.CostCommons, data.CostRares, data.CostEpics, data.CostLegendaris }[(int)ListTypeCardInShop[index]];
+        SIS.IAPManager.GetIAPObject(root.productId).price = costs[StateCardForRangeLevel[id]];
+        root.price[0].text = string.Empty + costs[StateCardForRangeLevel[id]];
+        card.SetUpDataCardInfomation(1, id, 1, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[id][1].cardUpgrade,
+            (int)Singleton<Gamemanager>.Instance.Enemydata[id].Mana, ListTypeCardInShop[index].ToString(), false);
+    }
+
+    /// <summary>A bought offer: its price in coins is paid, the card given, and the offer's price raised or sold out.</summary>
+    public void BuyOffer(int index, SIS.IAPItem root)
+    {
+        int id = CurrentIdCardAvaiable[index];
+        SIS.DBManager.IncreaseFunds(StaticDatagame.Coin, -SIS.IAPManager.GetIAPObject(root.productId).price);
+        if (Singleton<Gamemanager>.Instance.UserData.IsNewcard(id))
+            Singleton<Gamemanager>.Instance.UserData.AddNewCard(id, 1);
+        else
+            Singleton<Gamemanager>.Instance.UserData.UpdateData(id, 1);
+        ChangeStateForCardId(id, PlayerPrefs.GetString(StaticDatagame.TypeCardInShop + index), root);
+        ShowOffer(index, root);
     }
 
     public void ReciveOldData()
@@ -711,7 +747,7 @@ public class CardInShopController : MonoBehaviour
             case TypeCardInShop.Epic:
                 return "epic";
             case TypeCardInShop.Legendary:
-                return "legend";
+                return "legendary";
         }
 
         return string.Empty;

@@ -3,7 +3,7 @@
  * empty value means claimable, "Standby" means just claimed, and any other value is the time of
  * day the cooldown began, with the day stored under "_date". Start either enables the button or
  * runs CheckTime, which waits for TimeManager.getTime and then calls updateTime to record a new
- * start, free the reward on a later day, or compute the remaining time. Update then drains the
+ * start (and count down from it), free the reward on a later day, or compute the remaining time. Update then drains the
  * progress fill, schedules a reminder and counts down the label until CheckTime runs again.
  */
 using System;
@@ -66,6 +66,7 @@ public class DailyReward : MonoBehaviour
         if (PlayerPrefs.GetString(KeyTimer) == string.Empty)
         {
             // First run!
+            Singleton<GuiMenuController>.Instance.GetComponent<NotifficationController>().Setup();
             enableButton();
         }
         else
@@ -85,7 +86,7 @@ public class DailyReward : MonoBehaviour
         {
             PlayerPrefs.SetString(KeyTimer, TimeManager.sharedInstance.getCurrentTimeNow());
             PlayerPrefs.SetInt("_date", TimeManager.sharedInstance.getCurrentDateNow());
-
+            _configTimerSettings();
         }
         else if (PlayerPrefs.GetString(KeyTimer) != string.Empty && PlayerPrefs.GetString(KeyTimer) != "Standby")
         {

@@ -6,6 +6,9 @@ namespace SIS
     //This script listens for messages from IAPManager and ShopManager and responds accordingly.
     public class IAPListener : MonoBehaviour
     {
+        // The listener lives on an object kept across scenes, so this runs once.
+        void Start() { Init(); }
+
         //For adding listeners to events
         public void Init()
         {
@@ -67,39 +70,22 @@ namespace SIS
                     DBManager.IncreaseFunds("gems", 2500);
                     Singleton<Gamemanager>.Instance.PlayAudioBuyInShop(gameObject.transform.position);
                     ShowMessage("You got 2500 gems");
-                    // Mở rương kỳ diệu
-                    Button _OpenChest = ShopManager.instance.errorWindow.GetComponent<ConfirmController>().Claim;
-                    _OpenChest.gameObject.SetActive(true);
-                    ShopManager.instance.Xbutton.onClick.AddListener(delegate {
-                        // Có IAP con này -> Mở rương ngay
-                        Singleton<GuiMenuController>.Instance.InitChestInShop(RewardChest.KindOfChest.Magic);
-                        Singleton<GuiMenuController>.Instance.ShopBuyChestObject.SetActive(true);
-                        // Tắt Listener đi
-                        ShopManager.instance.Xbutton.onClick.RemoveAllListeners();
-                        _OpenChest.onClick.RemoveAllListeners();
-                    });
-                    _OpenChest.onClick.AddListener(delegate {
-                        // Có IAP con này -> Mở rương ngay
-                        Singleton<GuiMenuController>.Instance.InitChestInShop(RewardChest.KindOfChest.Magic);
-                        Singleton<GuiMenuController>.Instance.ShopBuyChestObject.SetActive(true);
-                        // Tắt Button này đi
-                        _OpenChest.gameObject.SetActive(false);
-                        // Tắt Listener đi
-                        _OpenChest.onClick.RemoveAllListeners();
-                        ShopManager.instance.Xbutton.onClick.RemoveAllListeners();
-                    });
+                    OpenChest(RewardChest.KindOfChest.Magic);
                     break;
                 case "rare_chest_1":
                     DBManager.IncreaseFunds("gems", -210);
                     ShowMessage("Buy Chest Rare Success!");
+                    OpenChest(RewardChest.KindOfChest.Silver);
                     break;
                 case "epic_chest_1":
                     DBManager.IncreaseFunds("gems", -320);
                     ShowMessage("Buy Chest Epic Success!");
+                    OpenChest(RewardChest.KindOfChest.Gold);
                     break;
                 case "legend_chest_1":
                     DBManager.IncreaseFunds("gems", -1600);
                     ShowMessage("Buy Chest Legendary Success!");
+                    OpenChest(RewardChest.KindOfChest.Magic);
                     break;
                 case "coin_pack_1":
                     DBManager.IncreaseFunds("coins", 1000);
@@ -119,7 +105,36 @@ namespace SIS
                     Singleton<Gamemanager>.Instance.PlayAudioBuyInShop(gameObject.transform.position);
                     ShowMessage("Buy 100000 Coins Success!");
                     break;
+                default:
+                    if (id.StartsWith("card_offer_"))
+                        Singleton<Gamemanager>.Instance.CardShopData.BuyOffer(int.Parse(id.Substring(11)), _IAPItem);
+                    break;
             }
+        }
+
+        // The bought chest opens when the message's Claim or X is pressed.
+        private void OpenChest(RewardChest.KindOfChest kind)
+        {
+            Button _OpenChest = ShopManager.instance.errorWindow.GetComponent<ConfirmController>().Claim;
+            _OpenChest.gameObject.SetActive(true);
+            ShopManager.instance.Xbutton.onClick.AddListener(delegate {
+                // Có IAP con này -> Mở rương ngay
+                Singleton<GuiMenuController>.Instance.InitChestInShop(kind);
+                Singleton<GuiMenuController>.Instance.ShopBuyChestObject.SetActive(true);
+                // Tắt Listener đi
+                ShopManager.instance.Xbutton.onClick.RemoveAllListeners();
+                _OpenChest.onClick.RemoveAllListeners();
+            });
+            _OpenChest.onClick.AddListener(delegate {
+                // Có IAP con này -> Mở rương ngay
+                Singleton<GuiMenuController>.Instance.InitChestInShop(kind);
+                Singleton<GuiMenuController>.Instance.ShopBuyChestObject.SetActive(true);
+                // Tắt Button này đi
+                _OpenChest.gameObject.SetActive(false);
+                // Tắt Listener đi
+                _OpenChest.onClick.RemoveAllListeners();
+                ShopManager.instance.Xbutton.onClick.RemoveAllListeners();
+            });
         }
 
         private void ShowMessage(string text) {

@@ -30,5 +30,8 @@ namespace SIS
             if (instance.errorText != null) instance.errorText.text = text;
             if (instance.errorWindow != null) instance.errorWindow.SetActive(true);
         }
+
+        /// <summary>Closes the message window (the call of its close button).</summary>
+        public void CloseMessage() => errorWindow.SetActive(false);
     }
 }
