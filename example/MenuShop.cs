@@ -38,8 +38,8 @@ namespace Example
             string[] coins = { "60", "500", "4500" };
             for (int i = 0; i < coins.Length; i++) Item("CoinPack" + (i + 1), "coin_pack_" + (i + 1), list.GetChild(3).gameObject, coins[i]);
 
-            var store = Build.UI("Store", shop).AddComponent<ShopManager>();
-            store.errorWindow = Hidden(Build.Picture("Message", store.gameObject, "message").gameObject);
+            var store = shop.AddComponent<ShopManager>();
+            store.errorWindow = Hidden(Build.Picture("Message", shop, "message").gameObject);
             store.errorText = Build.Label("MessageText", store.errorWindow);
             store.Xbutton = Build.Button("MessageX", store.errorWindow, store.CloseMessage);
             var confirm = store.errorWindow.AddComponent<ConfirmController>();
