@@ -1,0 +1,106 @@
+// The shop as the host builds it, for a player past the tutorial: chests and coin packs for gems,
+// gem packs that billing leaves unpaid, the card offers and the free card deal.
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests
+    {
+        const string Open = "wait 2;click ShopButton;wait 0.5;";
+
+        [Fact]
+        public void ChestForGemsOpensRevealsAndSavesOrFailsWithoutGems()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                Assert.Contains("MessageText \"Insufficient funds\"", play.Run(Open + "click RareChest;show"));
+                Assert.Equal(50, play.Saved(StaticDatagame.Gem));
+
+                play.SetSaved(StaticDatagame.Gem, 300);
+                string shown = play.Run(Open + "click RareChest;show;click OpenChest;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 2;show;click ChestReward;wait 1");
+                Assert.Contains("Buy Chest Rare Success!", shown);
+                Assert.Equal(90, play.Saved(StaticDatagame.Gem));
+                Assert.Equal(3, Regex.Matches(shown, "ChestCardShown").Count);
+                Assert.Contains("ChestCoinShown", shown);
+                Assert.True(play.Saved(StaticDatagame.Coin) > 500);
+                Assert.True(play.Saved(StaticDatagame.Enemycard + "1") > 0 && play.Saved(StaticDatagame.EnemyLevel + "1") > 0);
+                Assert.True(File.Exists(Path.Combine(play.DataPath, "infdefBundle.lu")));
+            }
+        }
+
+        [Fact]
+        public void CoinPackTakesGemsOrFailsWithoutThem()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                play.SetSaved(StaticDatagame.Gem, 59);
+                Assert.Contains("Insufficient funds", play.Run(Open + "click CoinPack1;show"));
+                Assert.Equal(500, play.Saved(StaticDatagame.Coin));
+                play.SetSaved(StaticDatagame.Gem, 60);
+                Assert.Contains("Buy 1000 Coins Success!", play.Run(Open + "click CoinPack1;show"));
+                Assert.Equal(1500, play.Saved(StaticDatagame.Coin));
+                Assert.Equal(0, play.Saved(StaticDatagame.Gem));
+            }
+        }
+
+        [Fact]
+        public void GemPacksAreNotPaid()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                string shown = play.Run(Open + "click GemPack1;show;click MonthlyPack;show");
+                Assert.Contains("Billing: not rebuilt here; gem_pack_1 is not paid for", shown);
+                Assert.Contains("Billing: not rebuilt here; monthly_pack is not paid for", shown);
+                Assert.Contains("MessageText \"Purchase failed: billing is not available\"", shown);
+                Assert.Equal(50, play.Saved(StaticDatagame.Gem));
+                Assert.DoesNotContain("ShopBuyChest", shown);
+            }
+        }
+
+        [Fact]
+        public void CardOfferGivesTheCardAndRaisesItsPrice()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // The offers are drawn at launch; the last (dearest) one always holds a card.
+                string shown = play.Run(Open + "show;click CardOffer3;show");
+                var prices = Regex.Matches(shown, "CardOffer3 \\[button\\]\\n +Price \"(\\d+)\"\\n.*\\n +Icon \\[image enemy(\\d+)\\]");
+                int price = int.Parse(prices[0].Groups[1].Value), id = int.Parse(prices[0].Groups[2].Value);
+                Assert.True(int.Parse(prices[1].Groups[1].Value) > price);
+                Assert.Equal(500 - price, play.Saved(StaticDatagame.Coin));
+                Assert.Equal(1, play.Saved(StaticDatagame.StateCardInShop + id));
+                Assert.True(play.Saved(StaticDatagame.Enemycard + id) > 0);
+
+                play.SetSaved(StaticDatagame.Coin, 1);
+                Assert.Contains("Insufficient funds", play.Run(Open + "click CardOffer3;show"));
+                Assert.Equal(1, play.Saved(StaticDatagame.Coin));
+            }
+        }
+
+        [Fact]
+        public void FreeCardClaimStartsTheCooldownThatLastsAcrossLaunches()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                string shown = play.Run(Open + "show;click FreeDealClaim;wait 1;show;click FreeDealClaim");
+                int id = int.Parse(Regex.Match(shown, "FreeDealCard .*\\n +Icon \\[image enemy(\\d+)\\]").Groups[1].Value);
+                int cards = play.Saved(StaticDatagame.Enemycard + id);
+                Assert.Contains("Count \"2\"", shown.Split("[Menu]")[1]);
+                Assert.Matches("FreeDealClaim \\[button, off\\]\\n.*NOT READY\"\\n +Cooldown \"03:59:5", shown.Split("[Menu]")[2]);
+                Assert.Contains("Count \"1\"", shown.Split("[Menu]")[2]);
+                Assert.Contains("no active button named FreeDealClaim", shown);
+
+                shown = play.Run(Open + "show");
+                Assert.Contains("Notifications: not rebuilt here; #10 \"Free card\"", shown);
+                Assert.Matches("Cooldown \"03:59:", shown);
+                Assert.Contains("Icon [image enemy" + id + "]", shown);
+
+                play.SetSaved("_date", 20200101);
+                play.Run(Open + "click FreeDealClaim");
+                Assert.Equal(cards + 1, play.Saved(StaticDatagame.Enemycard + id));
+            }
+        }
+    }
+}
