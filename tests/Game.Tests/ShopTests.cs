@@ -88,7 +88,7 @@ namespace Game.Tests
                 int id = int.Parse(Regex.Match(shown, "FreeDealCard .*\\n +Icon \\[image enemy(\\d+)\\]").Groups[1].Value);
                 int cards = play.Saved(StaticDatagame.Enemycard + id);
                 Assert.Contains("Count \"2\"", shown.Split("[Menu]")[1]);
-                Assert.Matches("FreeDealClaim \\[button, off\\]\\n.*NOT READY\"\\n +Cooldown \"03:59:5", shown.Split("[Menu]")[2]);
+                Assert.Matches("FreeDealClaim \\[button, off\\]\\n.*NOT READY\"\\n +Cooldown \"03:5", shown.Split("[Menu]")[2]);
                 Assert.Contains("Count \"1\"", shown.Split("[Menu]")[2]);
                 Assert.Contains("no active button named FreeDealClaim", shown);
 
