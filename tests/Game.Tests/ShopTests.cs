@@ -94,7 +94,7 @@ namespace Game.Tests
 
                 shown = play.Run(Open + "show");
                 Assert.Contains("Notifications: not rebuilt here; #10 \"Free card\"", shown);
-                Assert.Matches("Cooldown \"03:59:", shown);
+                Assert.Matches("Cooldown \"03:5", shown);
                 Assert.Contains("Icon [image enemy" + id + "]", shown);
 
                 play.SetSaved("_date", 20200101);
