@@ -1,5 +1,5 @@
 // The services around the stand-ins that are not rebuilt: Play Games sign-in and Facebook login
-// (refused), the rate data file.
+// (refused), the saved game's bundle and its restore, the rate data file, analytics.
 using System;
 using System.IO;
 using Xunit;
@@ -18,6 +18,31 @@ namespace Game.Tests
                 Assert.Contains("Facebook: not rebuilt here; login fails", shown);
                 Assert.Contains("FacebookLogin [button]", shown);
                 Assert.DoesNotContain("FB_On", shown);
+            }
+        }
+
+        [Fact]
+        public void AnUpgradeSavesTheBundleAndItsRestoreWritesThePlayerBack()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                play.SetSaved(StaticDatagame.Enemycard + "7", 2);
+                Assert.Contains("Analytics (not rebuilt here): UpgradeCard upgradecard=7", play.Run("wait 2;click UpgradeButton;click Collection1;wait 1;click UpgradeCard;wait 1"));
+                play.SetSaved(StaticDatagame.Coin, 5);
+                play.SetSaved(StaticDatagame.EnemyLevel + "7", 1);
+
+                // The game itself, in this process, on the player's data: its bundle, written back.
+                Environment.SetEnvironmentVariable("GAME_DATA_PATH", play.DataPath);
+                var bundle = SaveLoadBinaryController.Load();
+                Assert.Equal(480, bundle.coinUser);
+                Assert.Equal(50, bundle.gemUser);
+                Assert.Equal(1, bundle.userLevel);
+                Assert.Equal(2, bundle.cardCollection[7].EnemyLevel);
+                Example.Host.Boot();
+                UnityEngine.Engine.Run(2);
+                GPG_CloudSaveSystem.Instance.LoadFromCloud();
+                Assert.Equal(480, UnityEngine.PlayerPrefs.GetInt(StaticDatagame.Coin));
+                Assert.Equal(2, UnityEngine.PlayerPrefs.GetInt(StaticDatagame.EnemyLevel + "7"));
             }
         }
 
