@@ -34,6 +34,8 @@ namespace Example
             gm.CountCardInChest = 2;
             gm.TowerPlayer = Tower("TowerPlayer");
             gm.TowerEnemy = Tower("TowerEnemy");
+            gm.BossPrefabs = new[] { Tower("Boss", Boss) };
+            gm.DataBosss = new List<InitialDataCreate.DataBoss> { new InitialDataCreate.DataBoss(1, 0, Vector3.zero) };
             gm.OffsetPositionPlayerFollowTower = new Vector3(3f, 1.5f, 0f);
             gm.OffsetPositionEnemyFollowTower = new Vector3(3f, -1.5f, 0f);
             gm.newPosisitonBottom = 0f;
@@ -58,7 +60,7 @@ namespace Example
         }
 
         /// <summary>A tower: Character, Health, its bar, tag Tower, a collider; child 3 turns when a unit comes out.</summary>
-        static GameObject Tower(string name) => Asset(name, go =>
+        static GameObject Tower(string name, Action<GameObject> more = null) => Asset(name, go =>
         {
             go.tag = StaticDatagame.TowerTag;
             go.AddComponent<Character>();
@@ -70,6 +72,7 @@ namespace Example
             go.AddComponent<AnimationController>();
             for (int i = 0; i < 2; i++) Build.Object("Part" + i, go);
             Build.Object("Magic", go).AddComponent<MagicArsenal.MagicRotation>();
+            more?.Invoke(go);
         });
 
         /// <summary>One unit: ground or flying, melee (an attack area) or ranged (a bullet), or a spell (11 wind, 17 meteor).</summary>

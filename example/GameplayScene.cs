@@ -15,7 +15,7 @@ namespace Example
     {
         static void RegisterGameplay()
         {
-            SceneManager.AddSceneBuilder("Gameplay", Gameplay);
+            SceneManager.AddSceneBuilder("Gameplay", () => Gameplay());
         }
 
         static GameObject At(GameObject go, float x, float y, float w, float h)
@@ -25,7 +25,7 @@ namespace Example
             return go;
         }
 
-        static void Gameplay()
+        static void Gameplay(bool tutorial = false)
         {
             var shake = Build.MainCamera(new Vector3(0, 0, -10), 18f).gameObject.AddComponent<CameraShake>();
             var canvas = Build.UI("Canvas");
@@ -76,7 +76,7 @@ namespace Example
             var defeat = Build.Picture("Defeat", canvas, "defeat").gameObject.AddComponent<DefeatController>();
             defeat.NameEvent = new List<string> { "lose_1_10", "lose_11_20", "lose_21_30", "lose_31_40", "lose_41_50", "lose_51_60" };
             defeat.RangeLevelTracking = 10;
-            defeat.btnRePlay = Build.Button("Replay", defeat.gameObject, defeat.Replay);
+            defeat.btnRePlay = Build.Button("Replay", defeat.gameObject, tutorial ? defeat.ReplayTutorial : defeat.Replay);
             defeat.btnBack = Build.Button("Back", defeat.gameObject);
             defeat.btnUpgrade = Build.Button("Upgrade", defeat.gameObject);
             defeat.gameObject.SetActive(false);

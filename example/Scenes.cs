@@ -11,6 +11,8 @@ namespace Example
         {
             SceneManager.AddSceneBuilder("Loading", Loading);
             SceneManager.AddSceneBuilder("Menu", Menu);
+            SceneManager.AddSceneBuilder("MenuTutorial", MenuTutorial);
+            SceneManager.AddSceneBuilder("GameplayTutorial", GameplayTutorial);
             RegisterGameplay();
         }
 

@@ -199,6 +199,7 @@ public class BattleTutorialController : MonoBehaviour
 
 		if(IsCheck)
 		{
+			TutorialController.Instance.StateTutorial = EStateTutorials.PLAYING;
 			PreviousScaleTime = StaticDatagame.ScaleTime;
 			StaticDatagame.ScaleTime = 0;
 		}

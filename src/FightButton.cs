@@ -46,6 +46,7 @@ public class FightButton : MonoBehaviour
 
         _rectTransform.GetComponent<DOTweenAnimation>().DOPlay();
 
+        TutorialController.Instance.Done(TutorialController.StepProgress.Map2);
         loader.LoadLevel(NextSceneName);
     }
 

@@ -53,11 +53,12 @@ public class GuiLevelController : Singleton<GuiLevelController>
     // Starts the battle when its scene loads: the towers, their views and the enemy's game plan.
     private void Start()
     {
-        if (tutorial != null) return; // the tutorial runs its own start
         Singleton<Gamemanager>.Instance.StartGame();
         PlayerTowerView.Load(CharacterData.KindOfEnemy.Player);
         EnemyTowerView.Load(CharacterData.KindOfEnemy.Enemy);
-        Singleton<Gamemanager>.Instance.StartGamePlan();
+        // Battle1's guided play starts the game plan itself (BattleTutorialController.StartTutorial2).
+        if (tutorial == null || TutorialController.Instance.Step != TutorialController.StepProgress.Battle1)
+            Singleton<Gamemanager>.Instance.StartGamePlan();
     }
 
     public void ShowMessage(string text)
@@ -124,7 +125,9 @@ public class GuiLevelController : Singleton<GuiLevelController>
     public void BackMenu(int index)
     {
         LeaveBattle();
-        Singleton<Gamemanager>.Instance.LoaderSceneByNameEvent("Menu", Loader);
+        // A tutorial battle goes on to the scene of the saved step (the Menu once the tutorial is done).
+        if (tutorial != null) Singleton<Gamemanager>.Instance.CheckTutorial(Loader, "Gameplay", "Menu");
+        else Singleton<Gamemanager>.Instance.LoaderSceneByNameEvent("Menu", Loader);
     }
 
     /// <summary>Leaves the battle for the menu's upgrade tab.</summary>

@@ -65,6 +65,7 @@ public class MapLevel : MonoBehaviour
         Singleton<GuiMenuController>.Instance.Level.gameObject.SetActive(false);
 
         StaticDatagame.LevelId = Level;
+        TutorialController.Instance.Done(TutorialController.StepProgress.Map1);
         Singleton<GuiMenuController>.Instance.ButtonControllerArea.SetActive(false);
         Singleton<GuiMenuController>.Instance.InfomationUserController.gameObject.SetActive(false);
         Singleton<Gamemanager>.Instance.LoadDataLevel(StaticDatagame.LevelId);

@@ -38,6 +38,7 @@ public class ShopButton : MonoBehaviour
             return;
 
         DotAnim.DORestart();
+        TutorialController.Instance.Done(TutorialController.StepProgress.Shop);
 
         Singleton<GuiMenuController>.Instance.InfomationUserController.gameObject.SetActive(true);
         Singleton<GuiMenuController>.Instance.DisableCanvas(Singleton<GuiMenuController>.Instance.CurrentIndex);

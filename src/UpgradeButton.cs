@@ -57,6 +57,7 @@ public class UpgradeButton : MonoBehaviour
         Singleton<GuiMenuController>.Instance.InfomationUserController.gameObject.SetActive(true);
 
         Singleton<GuiMenuController>.Instance.CurrentIndex = 1;
+        TutorialController.Instance.Done(TutorialController.StepProgress.Card);
 
     }
 

@@ -59,6 +59,7 @@ public class WinController : MonoBehaviour
     {
         Singleton<Gamemanager>.Instance.InitDataBundleToSave();
         GPG_CloudSaveSystem.Instance.SaveToCloud();
+        TutorialController.Instance.Done(TutorialController.Instance.Step);
         Singleton<GuiLevelController>.Instance.BackMenu(1);
     }
 
