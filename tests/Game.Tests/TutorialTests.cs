@@ -1,0 +1,69 @@
+// The tutorial: a new player from the intro through the tutorial battles and the menu steps to the
+// Menu, each step saved when reached so a relaunch resumes there.
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialTests
+    {
+        // Plays the hand until the enemy tower falls, opens the chest and goes on.
+        static readonly string Win = string.Join(";", Enumerable.Range(0, 60).Select(i => $"down {460 + 200 * (i % 3)} 120;up {460 + 200 * (i % 3)} 120;wait 2"))
+            + ";wait 1;click ImageWin;wait 1;click Chest;wait 1;click Win;wait 1;click Win;wait 1;click Win;wait 2;click BtnNextMenu;wait 2";
+
+        // Drags the first card of the collection to a point of the Cards tab (y 840: the deck's first slot).
+        static string Drag(int y) => $"down 510 390;move 910 390;move 1110 {y};up 1110 {y};wait 1;";
+
+        static string Saved(Play play, string key) =>
+            File.ReadAllLines(Path.Combine(play.DataPath, "PlayerPrefs.txt")).Select(l => l.Split('\t')).First(l => l[1] == key)[2];
+
+        [Fact]
+        public void ANewPlayerPlaysTheTutorialToTheMenu()
+        {
+            using (var play = new Play())
+            {
+                string battle = play.Run("wait 2;click Intro;wait 1;show;" + Win);
+                Assert.Contains("Boss(Clone)", battle);
+                Assert.Contains("win_1_10 level_0=1", battle);
+                Assert.EndsWith("[scene] MenuTutorial", battle.Trim());
+                Assert.Equal("Card", Saved(play, "TutorialsStep"));
+
+                play.Run("wait 2;click UpgradeButton;" + Drag(540));
+                Assert.Equal("Card2", Saved(play, "TutorialsStep"));
+
+                // The deck's new card, then the shop, a level of the map, Fight: the spell card 3 once unit 8 is in the box.
+                string battle2 = play.Run("wait 2;click UpgradeButton;" + Drag(840) + "click ShopButton;click MapButton;click Level1;click FightButton;wait 13;show;down 1060 120;up 1060 120;down 1260 650;up 1260 650;wait 1;show;" + Win);
+                var shows = battle2.Split("[GameplayTutorial]");
+                Assert.Contains("BackScene", shows[1]);
+                Assert.Matches("Card0\\n(.*\\n){4}.*BlackIcon", shows[1]);
+                Assert.Contains("enemy8(Clone)", shows[1]);
+                Assert.DoesNotContain("enemy8(Clone)", shows[2]);
+                Assert.Contains("win_1_10 level_1=1", battle2);
+                Assert.Equal(1, play.Saved(StaticDatagame.BattleDeck + "01"));
+                Assert.Equal("Battle3", Saved(play, "TutorialsStep"));
+
+                Assert.EndsWith("[scene] Menu", play.Run("wait 2;" + Win).Trim());
+                Assert.Equal("DONE", Saved(play, StaticDatagame.Tutorials));
+                Assert.Equal(3, play.Saved(StaticDatagame.CurrentLevel));
+                Assert.Contains("[scene] Menu\n", play.Run("wait 2").Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void ALaunchResumesTheFirstBattleAndReplayPlaysItAgain()
+        {
+            using (var play = new Play())
+            {
+                play.Run("wait 1");
+                var shows = play.Run("wait 242;click Replay;wait 2;show").Split("[scene] ");
+                Assert.Equal(4, shows.Length);
+                Assert.Contains("lose_1_10", shows[2]);
+                Assert.StartsWith("GameplayTutorial", shows[3]);
+                Assert.Contains("Boss(Clone)", shows[3]);
+                Assert.DoesNotContain("Exception", shows[3]);
+                Assert.Equal("Battle", Saved(play, "TutorialsStep"));
+            }
+        }
+    }
+}
