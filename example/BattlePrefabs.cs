@@ -145,7 +145,10 @@ namespace Example
         static GameObject cardShow, coinShow, expShow;
 
         /// <summary>The win summary's prizes: each pops in, then asks the chest for the next (DotweenController.Next).</summary>
-        public static GameObject CardShow => cardShow ?? (cardShow = Show("CardShow", go =>
+        public static GameObject CardShow => cardShow ?? (cardShow = Show("CardShow", SummaryCard));
+
+        /// <summary>A card in a chest's final list, with every part LastCardata sets.</summary>
+        static void SummaryCard(GameObject go)
         {
             var card = go.AddComponent<LastCardata>();
             card.Boder = Build.Picture("Border", go);
@@ -155,7 +158,7 @@ namespace Example
             card.NewCardImg = Build.Picture("New", go, "newcard");
             card.EffectPrefab.SetActive(false);
             card.NewCardImg.gameObject.SetActive(false);
-        }));
+        }
 
         // The coins' text is child 2: x2 coins counts it up.
         public static GameObject CoinShow => coinShow ?? (coinShow = Show("CoinShow", go =>

@@ -148,7 +148,8 @@ namespace Example
             return go;
         }
 
-        static void RevealCard(GameObject go)
+        /// <summary>A card revealed from a chest, with every part ChestCardata sets.</summary>
+        internal static void RevealCard(GameObject go)
         {
             var card = go.AddComponent<ChestCardata>();
             card.Boder = Build.Picture("Border", go);

@@ -148,22 +148,7 @@ namespace Example
         public static GameObject ChestCard => chestCard ?? (chestCard = Asset("ChestCard", go =>
         {
             go.AddComponent<RectTransform>();
-            var card = go.AddComponent<ChestCardata>();
-            card.ImageIcon = go.AddComponent<Image>();
-            card.Name = Build.Label("Name", go);
-            card.InfomationCardCollection = Build.Label("Cards", go);
-            card.Level = Build.Label("Level", go);
-            card.Type = Build.Label("Type", go);
-            card.Boder = Build.Picture("Border", go);
-            card.BonusText = Build.Label("Bonus", go);
-            card.EffectNew = Build.UI("NewEffect", go);
-            card.NewCard = Build.Picture("New", go, "new");
-            card.EffectNew.SetActive(false);
-            card.NewCard.gameObject.SetActive(false);
-            card.FullArrow = Build.UI("FullArrow", go);
-            card.FullImage = Build.Picture("Full", go, "cardfull").transform;
-            card.NormalArrow = Build.UI("Arrow", go);
-            card.NormalImage = Build.Picture("Bar", go, "cardbar").transform;
+            Scenes.RevealCard(go);
             PopIn(go, true);
         }));
 
@@ -171,14 +156,7 @@ namespace Example
         public static GameObject ChestCardShown => chestCardShown ?? (chestCardShown = Asset("ChestCardShown", go =>
         {
             go.AddComponent<RectTransform>();
-            var card = go.AddComponent<LastCardata>();
-            card.ImageIcon = go.AddComponent<Image>();
-            card.Boder = Build.Picture("Border", go);
-            card.CountCard = Build.Label("Count", go);
-            card.EffectPrefab = Build.UI("NewEffect", go);
-            card.NewCardImg = Build.Picture("New", go, "new");
-            card.EffectPrefab.SetActive(false);
-            card.NewCardImg.gameObject.SetActive(false);
+            SummaryCard(go);
             PopIn(go, false);
         }));
 
