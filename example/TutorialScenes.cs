@@ -28,12 +28,24 @@ namespace Example
                 t.ListEffectObligatory.Add(Hidden(Build.Picture("Obligatory", card.gameObject, "obligatory").gameObject));
                 // The card's last child: the arrow that guides the player to a card that can be played.
                 t.ListArrowGuide.Add(Hidden(Build.Picture("Arrow", card.gameObject, "arrow").gameObject));
-                var punch = card.gameObject.AddComponent<DOTweenAnimation>();
-                punch.id = "punch" + card.IdButton;
-                punch.animationType = DOTweenAnimation.AnimationType.Scale;
-                punch.endValueV3 = Vector3.one;
-                punch.duration = 0.3f;
-                punch.autoPlay = false;
+                Tween(card.Boder.gameObject, "punch" + card.IdButton);
+            }
+            // Battle1: a card played plays its tween (SpawnEnemyController.Doplay), whose end introduces
+            // the card, lets the battle go on and makes the next card the obligatory one.
+            for (int i = 0; i < 3; i++)
+            {
+                int index = i;
+                var card = t.ListCardBattle[i];
+                var played = Tween(card.gameObject, null).onComplete;
+                if (i == 0) played.AddListener(() => t.ActiveGuide(false));
+                if (i == 0) played.AddListener(() => t.StartTutorial2(index));
+                played.AddListener(() => t.ResetAllCard(index));
+                played.AddListener(t.ResetFrozenAllMap);
+                played.AddListener(t.ContinuteCoroutineGp);
+                played.AddListener(() => t.ListEffectObligatory[index].SetActive(false));
+                played.AddListener(() => t.BackScene.SetActive(false));
+                played.AddListener(() => t.ActiveCanvasBattle1(card));
+                if (i < 2) played.AddListener(() => t.ChangeStateCardBattleToObligatory(index + 1));
             }
             t.PercentReductionTimeReloads = new List<float> { 50f, 50f, 50f, 50f, 0f, 0f };
             t.PercentIncreaseTimeHaveEnergy = new List<float> { 0f, 0f, 0f, 0f, 0f, 0f };
@@ -41,7 +53,8 @@ namespace Example
             t.TimeDelayObligatorySelect1 = t.TimeDelayObligatorySelect2 = t.TimeDelayObligatorySelect4 = 1f;
             t.TimeReloadForSpell = 1f;
             var S = BattleTutorialController.StateSlotCard.Normal;
-            t.StateListCardBattle = new List<BattleTutorialController.StateSlotCard> { BattleTutorialController.StateSlotCard.ObligatorySelect, S, S };
+            var L = BattleTutorialController.StateSlotCard.Lock;
+            t.StateListCardBattle = new List<BattleTutorialController.StateSlotCard> { BattleTutorialController.StateSlotCard.ObligatorySelect, L, L };
             t.StateListCardBattle2 = new List<BattleTutorialController.StateSlotCard> { S, S, S, BattleTutorialController.StateSlotCard.Avaiable };
             t.ListIdCardFixRecive = new List<BattleTutorialController.FixIdCardReward>
             {
@@ -65,7 +78,8 @@ namespace Example
             t.CanvasIntroCard = Hidden(Build.UI("CanvasIntroCard", canvas));
             var panel = Build.UI("IntroCard", t.CanvasIntroCard);
             var intro = t.introduceCardController = panel.AddComponent<IntroduceCardController>();
-            panel.AddComponent<DotweenController>();
+            var close = panel.AddComponent<DotweenController>();
+            Tween(panel, "scaslfsgsgfa1").onComplete.AddListener(() => close.DisableObject(t.CanvasIntroCard));
             intro.imageInfoBgCard = Build.Picture("CardBg", panel);
             intro.imageInfoCard = Build.Picture("CardImage", panel);
             intro.nameInfoCard = Build.Label("CardName", panel).gameObject.AddComponent<Localize>();
@@ -85,6 +99,18 @@ namespace Example
             spell.SpellArea = hub.SpellArea;
             spell.LockChooseSpellArea = (RectTransform)At(Hidden(Build.UI("LockChooseSpellArea", canvas)), 1260f, 650f, 400f, 600f).transform;
             spell.defautChooseArea = (RectTransform)At(Hidden(Build.UI("DefaultChooseArea", canvas)), 960f, 650f, 1920f, 600f).transform;
+        }
+
+        /// <summary>A short tween, played from code by its id (or, without one, by the object it sits on).</summary>
+        static DOTweenAnimation Tween(GameObject go, string id)
+        {
+            var tween = go.AddComponent<DOTweenAnimation>();
+            tween.id = id;
+            tween.animationType = DOTweenAnimation.AnimationType.Scale;
+            tween.endValueV3 = Vector3.one;
+            tween.duration = 0.3f;
+            tween.autoPlay = false;
+            return tween;
         }
 
         static ProfileController Profile(string name, GameObject parent, string who)

@@ -199,7 +199,6 @@ public class BattleTutorialController : MonoBehaviour
 
 		if(IsCheck)
 		{
-			TutorialController.Instance.StateTutorial = EStateTutorials.PLAYING;
 			PreviousScaleTime = StaticDatagame.ScaleTime;
 			StaticDatagame.ScaleTime = 0;
 		}
@@ -329,6 +328,7 @@ public class BattleTutorialController : MonoBehaviour
 	void InitBattle1()
 	{
 		
+		TutorialController.Instance.StateTutorial = EStateTutorials.PLAYING;
 		for (int i = 3; i < ListCardBattle.Count; i++)
 			ListCardBattle[i].gameObject.SetActive(false);
 		for (int i = 1; i < 3; i++)

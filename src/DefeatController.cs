@@ -76,9 +76,9 @@ public class DefeatController : MonoBehaviour
         Gamemanager.Instance.FrozenAllMap();
         Gamemanager.Instance.Clear();
         Gamemanager.Instance.LoadCardRewardLevel();
-        // The level to reload depends on the tutorial step: Battle loads intro data 1, Battle2
+        // The level to reload depends on the tutorial step: Battle and Battle1 load intro data 1, Battle2
         // loads level 1, Battle3 loads level 2, and any other step loads the current LevelId.
-        if (TutorialController.Instance.Step == TutorialController.StepProgress.Battle)
+        if (TutorialController.Instance.Step <= TutorialController.StepProgress.Battle1)
             Gamemanager.Instance.LoadDataLevelIntro(1);
         else if (TutorialController.Instance.Step == TutorialController.StepProgress.Battle2)
             Gamemanager.Instance.LoadDataLevel(1);

@@ -1747,7 +1747,8 @@ public class Gamemanager : Singleton<Gamemanager>
             switch (UltiGenerics.ConvertToStepProgress(PlayerPrefs.GetString("TutorialsStep")))
             {
                 case TutorialController.StepProgress.Battle:
-                    TutorialController.Instance.Step = TutorialController.StepProgress.Battle;
+                case TutorialController.StepProgress.Battle1:
+                    TutorialController.Instance.Step = UltiGenerics.ConvertToStepProgress(PlayerPrefs.GetString("TutorialsStep"));
                     Singleton<Gamemanager>.Instance.LoadDataLevelIntro(1);
                     StaticDatagame.ScaleTime = Singleton<Gamemanager>.Instance.Gameplan[0].TimeScale;
                     loader.IsLoadBattle = true;

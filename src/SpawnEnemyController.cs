@@ -424,13 +424,13 @@ public class SpawnEnemyController : BaseInputHelper
     }
 
     /// <summary>
-    /// Plays this card's DOTweenAnimation only in the GameplayTutorial scene during the Intro step,
+    /// Plays this card's DOTweenAnimation only in the GameplayTutorial scene during the Battle1 step,
     /// and only when that component exists.
     /// </summary>
     private void Doplay()
     {
         if (SceneManager.GetActiveScene().name == "GameplayTutorial" &&
-            TutorialController.Instance.Step == TutorialController.StepProgress.Intro &&
+            TutorialController.Instance.Step == TutorialController.StepProgress.Battle1 &&
             GetComponent<DOTweenAnimation>())
             GetComponent<DOTweenAnimation>().DOPlay();
     }

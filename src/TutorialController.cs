@@ -27,8 +27,8 @@ public class TutorialController : Singleton<TutorialController>
 
     public bool ExistObligatory;
 
-    // The steps in the order in which Gamemanager.CheckTutorial routes them.
-    static readonly StepProgress[] Order = { StepProgress.Battle, StepProgress.Card, StepProgress.Card2, StepProgress.Shop, StepProgress.Map1, StepProgress.Map2, StepProgress.Battle2, StepProgress.Battle3 };
+    // The steps in the order in which Gamemanager.CheckTutorial routes them (Battle1 with Battle).
+    static readonly StepProgress[] Order = { StepProgress.Battle, StepProgress.Battle1, StepProgress.Card, StepProgress.Card2, StepProgress.Shop, StepProgress.Map1, StepProgress.Map2, StepProgress.Battle2, StepProgress.Battle3 };
 
     /// <summary>The task of this step is done: the next step is saved, so the next start resumes there; after the last one the tutorial is DONE.</summary>
     public void Done(StepProgress step)

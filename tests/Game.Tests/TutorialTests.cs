@@ -10,7 +10,7 @@ namespace Game.Tests
     {
         // Plays the hand until the enemy tower falls, opens the chest and goes on.
         static readonly string Win = string.Join(";", Enumerable.Range(0, 60).Select(i => $"down {460 + 200 * (i % 3)} 120;up {460 + 200 * (i % 3)} 120;wait 2"))
-            + ";wait 1;click ImageWin;wait 1;click Chest;wait 1;click Win;wait 1;click Win;wait 1;click Win;wait 2;click BtnNextMenu;wait 2";
+            + ";wait 1;click ImageWin;wait 1;click Chest;wait 1;click Win;wait 1;click Win;wait 1;click Win;wait 2;click BtnNextMenu;wait 2;";
 
         // Drags the first card of the collection to a point of the Cards tab (y 840: the deck's first slot).
         static string Drag(int y) => $"down 510 390;move 910 390;move 1110 {y};up 1110 {y};wait 1;";
@@ -26,10 +26,17 @@ namespace Game.Tests
                 string battle = play.Run("wait 2;click Intro;wait 1;show;" + Win);
                 Assert.Contains("Boss(Clone)", battle);
                 Assert.Contains("win_1_10 level_0=1", battle);
-                Assert.EndsWith("[scene] MenuTutorial", battle.Trim());
-                Assert.Equal("Card", Saved(play, "TutorialsStep"));
+                Assert.EndsWith("[scene] GameplayTutorial", battle.Trim());
+                Assert.Equal("Battle1", Saved(play, "TutorialsStep"));
 
-                play.Run("wait 2;click UpgradeButton;" + Drag(540));
+                // The story, then each of the first three cards obligatory in turn, introduced once played; then the Cards tab.
+                string battle1 = play.Run("wait 1;show;click HightLightIntro;click HightLightIntro;wait 1.5;show;"
+                    + string.Concat(new[] { 460, 660, 860 }.Select(x => $"down {x} 120;up {x} 120;wait 1.5;click IntroCardOk;wait 3;"))
+                    + "click HightLightIntro;" + Win + "click UpgradeButton;" + Drag(540));
+                Assert.Contains("Text \"IntroPlayer1\"", battle1);
+                Assert.Matches("Card0\\n(.*\\n){4}.*Obligatory(.*\\n)+.*Card1\\n(.*\\n){4}.*BlackIcon", battle1);
+                Assert.Contains("win_1_10 level_1=1", battle1);
+                Assert.Contains("[scene] MenuTutorial", battle1);
                 Assert.Equal("Card2", Saved(play, "TutorialsStep"));
 
                 // The deck's new card, then the shop, a level of the map, Fight: the spell card 3 once unit 8 is in the box.
