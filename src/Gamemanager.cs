@@ -1000,6 +1000,7 @@ public class Gamemanager : Singleton<Gamemanager>
         PlayerDataPosition[GroundName].Clear();
         PlayerDataPosition[Flyname].Clear();
         Gameplan.Clear();
+        IsStartGPforTutorial = false;
     }
 
     /// <summary>

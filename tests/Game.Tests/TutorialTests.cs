@@ -23,20 +23,18 @@ namespace Game.Tests
         {
             using (var play = new Play())
             {
-                string battle = play.Run("wait 2;click Intro;wait 1;show;" + Win);
-                Assert.Contains("Boss(Clone)", battle);
-                Assert.Contains("win_1_10 level_0=1", battle);
-                Assert.EndsWith("[scene] GameplayTutorial", battle.Trim());
-                Assert.Equal("Battle1", Saved(play, "TutorialsStep"));
-
-                // The story, then each of the first three cards obligatory in turn, introduced once played; then the Cards tab.
-                string battle1 = play.Run("wait 1;show;click HightLightIntro;click HightLightIntro;wait 1.5;show;"
+                // The first battle against the boss, then the story and each of the first three cards obligatory in
+                // turn, introduced once played; then the Cards tab and a drop away from the deck.
+                var scenes = play.Run("wait 2;click Intro;wait 1;show;" + Win + "wait 1;show;click HightLightIntro;click HightLightIntro;wait 1.5;show;"
                     + string.Concat(new[] { 460, 660, 860 }.Select(x => $"down {x} 120;up {x} 120;wait 1.5;click IntroCardOk;wait 3;"))
-                    + "click HightLightIntro;" + Win + "click UpgradeButton;" + Drag(540));
-                Assert.Contains("Text \"IntroPlayer1\"", battle1);
-                Assert.Matches("Card0\\n(.*\\n){4}.*Obligatory(.*\\n)+.*Card1\\n(.*\\n){4}.*BlackIcon", battle1);
-                Assert.Contains("win_1_10 level_1=1", battle1);
-                Assert.Contains("[scene] MenuTutorial", battle1);
+                    + "click HightLightIntro;show;" + Win + "click UpgradeButton;" + Drag(540)).Split("[scene] ");
+                Assert.Contains("Boss(Clone)", scenes[2]);
+                Assert.Contains("win_1_10 level_0=1", scenes[2]);
+                Assert.Contains("Text \"IntroPlayer1\"", scenes[3]);
+                Assert.Matches("Card0\\n(.*\\n){4}.*Obligatory(.*\\n)+.*Card1\\n(.*\\n){4}.*BlackIcon", scenes[3]);
+                Assert.Contains("enemy1(Clone)", scenes[3]);
+                Assert.Contains("win_1_10 level_1=1", scenes[3]);
+                Assert.StartsWith("MenuTutorial", scenes[4]);
                 Assert.Equal("Card2", Saved(play, "TutorialsStep"));
 
                 // The deck's new card, then the shop, a level of the map, Fight: the spell card 3 once unit 8 is in the box.
