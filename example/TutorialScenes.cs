@@ -48,7 +48,6 @@ namespace Example
                 if (i < 2) played.AddListener(() => t.ChangeStateCardBattleToObligatory(index + 1));
             }
             t.PercentReductionTimeReloads = new List<float> { 50f, 50f, 50f, 50f, 0f, 0f };
-            t.PercentIncreaseTimeHaveEnergy = new List<float> { 0f, 0f, 0f, 0f, 0f, 0f };
             t.TimeFrozenForSelectCard = 3f;
             t.TimeDelayObligatorySelect1 = t.TimeDelayObligatorySelect2 = t.TimeDelayObligatorySelect4 = 1f;
             t.TimeReloadForSpell = 1f;
@@ -56,19 +55,12 @@ namespace Example
             var L = BattleTutorialController.StateSlotCard.Lock;
             t.StateListCardBattle = new List<BattleTutorialController.StateSlotCard> { BattleTutorialController.StateSlotCard.ObligatorySelect, L, L };
             t.StateListCardBattle2 = new List<BattleTutorialController.StateSlotCard> { S, S, S, BattleTutorialController.StateSlotCard.Avaiable };
-            t.ListIdCardFixRecive = new List<BattleTutorialController.FixIdCardReward>
-            {
-                new BattleTutorialController.FixIdCardReward { IdFirst = 13, IdSecond = 8 },
-                new BattleTutorialController.FixIdCardReward { IdFirst = 17, IdSecond = 13 },
-                new BattleTutorialController.FixIdCardReward { IdFirst = 18, IdSecond = 14 },
-            };
             t.BackScene = Hidden(Build.Picture("BackScene", canvas, "backscene").gameObject);
             t.ArrowGuideThunder = Hidden(Build.Picture("ArrowGuideThunder", canvas, "arrow").gameObject);
 
             // The story: the two speakers' dialogs over the battle; a press on either goes on.
             t.StoryCanvas = Hidden(Build.UI("StoryCanvas", canvas));
             t.BackgroundStory = Build.Picture("BackgroundStory", t.StoryCanvas, "story");
-            t.bgSpriteStory = t.BackgroundStory.sprite;
             t.HightLightIntro = Build.Picture("HightLightIntro", t.StoryCanvas);
             t.HightLightIntro.gameObject.AddComponent<Button>();
             t.ProfilePlayer = Profile("ProfilePlayer", t.StoryCanvas, "player");
@@ -122,7 +114,6 @@ namespace Example
             profile.backgroundDialog = Build.Picture("Dialog", go);
             profile.backgroundDialog.gameObject.AddComponent<Button>();
             profile.DialogSprites = new List<Sprite>(Build.Sprites(who + "dialog", 2));
-            profile.hand = Build.Picture("Hand", go, "hand");
             profile.textDialog = Build.Label("Text", profile.backgroundDialog.gameObject);
             profile.textDialog.gameObject.AddComponent<Localize>();
             profile.textDialog.gameObject.AddComponent<TW_Regular>();
@@ -142,7 +133,6 @@ namespace Example
         /// <summary>The boss that stands for the enemy tower in the first tutorial battle: it attacks as each unit comes out.</summary>
         static void Boss(GameObject go)
         {
-            go.GetComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton(("Idle", 1f), ("Attack", 1f), ("Move", 1f));
             go.AddComponent<TowerAnimationController>();
             var effect = Build.Object("BossEffect", go);
             effect.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton(("aniamtion", 0.5f));
