@@ -215,6 +215,7 @@ public class RewardChestInShop : RewardChest
         ConfirmController1.gameObject.SetActive(false);
         ConfirmController2.gameObject.SetActive(false);
         GuiMenuController.Instance.ShopBuyChestObject.gameObject.SetActive(false);
+        GuiMenuController.Instance.InfomationUserController.SetData();
         Gamemanager.Instance.InitDataBundleToSave();
         GPG_CloudSaveSystem.Instance.SaveToCloud();
         btn.onClick.RemoveAllListeners();

@@ -110,6 +110,8 @@ namespace SIS
                         Singleton<Gamemanager>.Instance.CardShopData.BuyOffer(int.Parse(id.Substring(11)), _IAPItem);
                     break;
             }
+            // The top bar (and UserData's copy of the funds) shows what the purchase left.
+            Singleton<GuiMenuController>.Instance.InfomationUserController.SetData();
         }
 
         // The bought chest opens when the message's Claim or X is pressed.

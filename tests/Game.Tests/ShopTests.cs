@@ -39,7 +39,9 @@ namespace Game.Tests
                 Assert.Contains("Insufficient funds", play.Run(Open + "click CoinPack1;show"));
                 Assert.Equal(500, play.Saved(StaticDatagame.Coin));
                 play.SetSaved(StaticDatagame.Gem, 60);
-                Assert.Contains("Buy 1000 Coins Success!", play.Run(Open + "click CoinPack1;show"));
+                string shown = play.Run(Open + "click CoinPack1;wait 2;show");
+                Assert.Contains("Buy 1000 Coins Success!", shown);
+                Assert.Contains("Coins \"1500\"", shown);
                 Assert.Equal(1500, play.Saved(StaticDatagame.Coin));
                 Assert.Equal(0, play.Saved(StaticDatagame.Gem));
             }
