@@ -646,8 +646,9 @@ public class CardInShopController : MonoBehaviour
         }
         var data = CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1];
         var costs = new[] { data.CostCommons, data.CostRares, data.CostEpics, data.CostLegendaris }[(int)ListTypeCardInShop[index]];
-        SIS.IAPManager.GetIAPObject(root.productId).price = costs[StateCardForRangeLevel[id]];
-        root.price[0].text = string.Empty + costs[StateCardForRangeLevel[id]];
+        int price = costs[StateCardForRangeLevel[id]];
+        SIS.IAPManager.GetIAPObject(root.productId).price = price;
+        root.price[0].text = string.Empty + price;
         card.SetUpDataCardInfomation(1, id, 1, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[id][1].cardUpgrade,
             (int)Singleton<Gamemanager>.Instance.Enemydata[id].Mana, ListTypeCardInShop[index].ToString(), false);
     }

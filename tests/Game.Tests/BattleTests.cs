@@ -10,20 +10,12 @@ namespace Game.Tests
         // As a player enters level 1: the map's level button, then Fight.
         const string Enter = "wait 2;click Level1;click FightButton;wait 0.5";
 
-        static Play PastTutorial()
-        {
-            var play = new Play();
-            play.Run("wait 1");
-            play.SetSaved(StaticDatagame.Tutorials, "DONE");
-            return play;
-        }
-
         static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
         [Fact]
         public void PlayingACardSpawnsItsUnitAndSpendsItsCost()
         {
-            using (var play = PastTutorial())
+            using (var play = MenuTests.PastTutorial())
             {
                 string shown = play.Run(Enter + ";show;down 460 120;up 460 120;show;wait 4;show");
                 var shows = shown.Split("[Gameplay]");
@@ -40,7 +32,7 @@ namespace Game.Tests
         [Fact]
         public void ACardThatCostsMoreThanTheEnergyDoesNothing()
         {
-            using (var play = PastTutorial())
+            using (var play = MenuTests.PastTutorial())
             {
                 string shown = play.Run(Enter + ";down 460 120;up 460 120;down 1060 120;up 1060 120;down 960 650;up 960 650;show");
                 Assert.Contains("NumberEnergy \"4\"", shown);
@@ -51,7 +43,7 @@ namespace Game.Tests
         [Fact]
         public void ATowerFallingEndsTheBattleOnce()
         {
-            using (var play = PastTutorial())
+            using (var play = MenuTests.PastTutorial())
             {
                 string lost = play.Run(Enter + ";wait 240;show");
                 Assert.Equal(1, Count(lost, "lose_1_10"));

@@ -34,12 +34,17 @@ namespace Game.Tests
         }
 
         /// <summary>An int the game saved in PlayerPrefs.</summary>
-        public int Saved(string key)
+        public int Saved(string key) => int.Parse(Saved(key, "i"));
+
+        /// <summary>A string the game saved in PlayerPrefs.</summary>
+        public string SavedText(string key) => Saved(key, "s");
+
+        string Saved(string key, string type)
         {
             foreach (var line in File.ReadAllLines(Path.Combine(DataPath, "PlayerPrefs.txt")))
             {
                 var parts = line.Split('\t');
-                if (parts[0] == "i" && parts[1] == key) return int.Parse(parts[2]);
+                if (parts[0] == type && parts[1] == key) return parts[2];
             }
             throw new InvalidOperationException("not saved: " + key);
         }

@@ -1,6 +1,5 @@
 // The tutorial: a new player from the intro through the tutorial battles and the menu steps to the
 // Menu, each step saved when reached so a relaunch resumes there.
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -14,9 +13,6 @@ namespace Game.Tests
 
         // Drags the first card of the collection to a point of the Cards tab (y 840: the deck's first slot).
         static string Drag(int y) => $"down 510 390;move 910 390;move 1110 {y};up 1110 {y};wait 1;";
-
-        static string Saved(Play play, string key) =>
-            File.ReadAllLines(Path.Combine(play.DataPath, "PlayerPrefs.txt")).Select(l => l.Split('\t')).First(l => l[1] == key)[2];
 
         [Fact]
         public void ANewPlayerPlaysTheTutorialToTheMenu()
@@ -35,7 +31,7 @@ namespace Game.Tests
                 Assert.Contains("enemy1(Clone)", scenes[3]);
                 Assert.Contains("win_1_10 level_1=1", scenes[3]);
                 Assert.StartsWith("MenuTutorial", scenes[4]);
-                Assert.Equal("Card2", Saved(play, "TutorialsStep"));
+                Assert.Equal("Card2", play.SavedText("TutorialsStep"));
 
                 // The deck's new card, then the shop, a level of the map, Fight: the spell card 3 once unit 8 is in the box.
                 string battle2 = play.Run("wait 2;click UpgradeButton;" + Drag(840) + "click ShopButton;click MapButton;click Level1;click FightButton;wait 13;show;down 1060 120;up 1060 120;down 1260 650;up 1260 650;wait 1;show;" + Win);
@@ -46,10 +42,10 @@ namespace Game.Tests
                 Assert.DoesNotContain("enemy8(Clone)", shows[2]);
                 Assert.Contains("win_1_10 level_1=1", battle2);
                 Assert.Equal(1, play.Saved(StaticDatagame.BattleDeck + "01"));
-                Assert.Equal("Battle3", Saved(play, "TutorialsStep"));
+                Assert.Equal("Battle3", play.SavedText("TutorialsStep"));
 
                 Assert.EndsWith("[scene] Menu", play.Run("wait 2;" + Win).Trim());
-                Assert.Equal("DONE", Saved(play, StaticDatagame.Tutorials));
+                Assert.Equal("DONE", play.SavedText(StaticDatagame.Tutorials));
                 Assert.Equal(3, play.Saved(StaticDatagame.CurrentLevel));
                 Assert.Contains("[scene] Menu\n", play.Run("wait 2").Replace("\r", ""));
             }
@@ -67,7 +63,7 @@ namespace Game.Tests
                 Assert.StartsWith("GameplayTutorial", shows[3]);
                 Assert.Contains("Boss(Clone)", shows[3]);
                 Assert.DoesNotContain("Exception", shows[3]);
-                Assert.Equal("Battle", Saved(play, "TutorialsStep"));
+                Assert.Equal("Battle", play.SavedText("TutorialsStep"));
             }
         }
     }
