@@ -18,5 +18,6 @@ public class BattleSelectButton : MonoBehaviour
         Singleton<Gamemanager>.Instance.UserData.CurrentBattleDeck = ButtonId;
         PlayerPrefs.SetInt(StaticDatagame.BattleDeck, ButtonId);
         GetComponentInParent<BattleDeckController>().SetUpButton(ButtonId);
+        Singleton<GuiMenuController>.Instance.Card.CardCollectionController.Initialization();
     }
 }

@@ -109,5 +109,6 @@ public class CardController : MonoBehaviour
         _cardButtonControllerArray[index].SetUpDataCardInfomation(enemy.EnemyLevel, enemy.EnemyId,
             enemy.EnemyCard, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[enemy.EnemyId][enemy.EnemyLevel].cardUpgrade,
             (int)Singleton<Gamemanager>.Instance.Enemydata[enemy.EnemyId].Mana, enemy.Type);
+        _cardButtonControllerArray[index].gameObject.SetActive(true);
     }
 }
