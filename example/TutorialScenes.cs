@@ -88,7 +88,7 @@ namespace Example
             collider.size = new Vector2(1f, 20f);
             collider.enabled = false;
             var spell = t.BoxTutorial = box.AddComponent<BoxTutorialController>();
-            spell.SpellArea = hub.SpellArea;
+            spell.SpellArea = hub.ChooseArea;
             spell.LockChooseSpellArea = (RectTransform)At(Hidden(Build.UI("LockChooseSpellArea", canvas)), 1260f, 650f, 400f, 600f).transform;
             spell.defautChooseArea = (RectTransform)At(Hidden(Build.UI("DefaultChooseArea", canvas)), 960f, 650f, 1920f, 600f).transform;
         }

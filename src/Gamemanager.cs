@@ -1784,6 +1784,7 @@ public class Gamemanager : Singleton<Gamemanager>
                 case TutorialController.StepProgress.Battle2:
                     TutorialController.Instance.Step = TutorialController.StepProgress.Battle2;
                     Singleton<Gamemanager>.Instance.LoadDataLevel(1);
+                    Singleton<Gamemanager>.Instance.UserData.CurrentLevel = 1;
                     StaticDatagame.ScaleTime = Singleton<Gamemanager>.Instance.Gameplan[0].TimeScale;
                     loader.IsLoadBattle = true;
                     loader.LoadLevel(NextSceneNameBattle + StaticDatagame.Tutorial);
@@ -1792,6 +1793,7 @@ public class Gamemanager : Singleton<Gamemanager>
                 case TutorialController.StepProgress.Battle3:
                     TutorialController.Instance.Step = TutorialController.StepProgress.Battle3;
                     Singleton<Gamemanager>.Instance.LoadDataLevel(2);
+                    Singleton<Gamemanager>.Instance.UserData.CurrentLevel = 2;
                     StaticDatagame.ScaleTime = Singleton<Gamemanager>.Instance.Gameplan[0].TimeScale;
                     loader.IsLoadBattle = true;
                     loader.LoadLevel(NextSceneNameBattle + StaticDatagame.Tutorial);

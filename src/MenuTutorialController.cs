@@ -9,7 +9,6 @@ public class MenuTutorialController : MonoBehaviour
 {
     public void DoneGuideCard()
     {
-        TutorialController.Instance.Step = TutorialController.StepProgress.Shop;
-        PlayerPrefs.SetString(StaticDatagame.Tutorials + "Step", "Shop");
+        TutorialController.Instance.Done(TutorialController.StepProgress.Card2);
     }
 }

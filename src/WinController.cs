@@ -59,7 +59,8 @@ public class WinController : MonoBehaviour
     {
         Singleton<Gamemanager>.Instance.InitDataBundleToSave();
         GPG_CloudSaveSystem.Instance.SaveToCloud();
-        TutorialController.Instance.Done(TutorialController.Instance.Step);
+        var step = TutorialController.Instance.Step;
+        if (step >= TutorialController.StepProgress.Battle && step <= TutorialController.StepProgress.Battle3) TutorialController.Instance.Done(step);
         Singleton<GuiLevelController>.Instance.BackMenu(1);
     }
 

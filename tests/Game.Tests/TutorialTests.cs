@@ -33,8 +33,10 @@ namespace Game.Tests
                 Assert.StartsWith("MenuTutorial", scenes[4]);
                 Assert.Equal("Card2", play.SavedText("TutorialsStep"));
 
-                // The deck's new card, then the shop, a level of the map, Fight: the spell card 3 once unit 8 is in the box.
-                string battle2 = play.Run("wait 2;click UpgradeButton;" + Drag(840) + "click ShopButton;click MapButton;click Level1;click FightButton;wait 13;show;down 1060 120;up 1060 120;down 1260 650;up 1260 650;wait 1;show;" + Win);
+                // The deck's new card, then the shop, a level of the map, Fight; a launch resumes the battle: the spell card 3
+                // once unit 8 is in the box, cast outside the locked area (nothing), then in it.
+                string battle2 = play.Run("wait 2;click UpgradeButton;" + Drag(840) + "click ShopButton;click MapButton;click Level1;click FightButton;wait 1")
+                    + play.Run("wait 12;show;down 1060 120;up 1060 120;down 500 650;up 500 650;down 1260 650;up 1260 650;wait 1;show;" + Win);
                 var shows = battle2.Split("[GameplayTutorial]");
                 Assert.Contains("BackScene", shows[1]);
                 Assert.Matches("Card0\\n(.*\\n){4}.*BlackIcon", shows[1]);
