@@ -62,10 +62,13 @@ namespace Example
         static partial void BattleParts(GameObject go, global::Gamemanager gm);
         static partial void ShopParts(GameObject go, global::Gamemanager gm);
 
-        /// <summary>The menu's GUI hub, kept across scenes.</summary>
+        /// <summary>The GUI hub that Loading makes, with the Google logout control that a Play Games sign-in answered there shows.</summary>
         public static GameObject GuiMenuController => guiMenuController ?? (guiMenuController = Asset("GuiMenuController", go =>
         {
-            go.AddComponent<global::GuiMenuController>();
+            var setting = Build.UI("Setting", go).AddComponent<SettingController>();
+            go.AddComponent<global::GuiMenuController>().Setting = setting;
+            setting.LogoutGoogle = Build.Button("LogoutGoogle", setting.gameObject).gameObject;
+            setting.LogoutGoogle.SetActive(false);
         }));
 
         /// <summary>The object the first scene makes once: the sound manager and its music source.</summary>

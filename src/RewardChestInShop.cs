@@ -104,14 +104,7 @@ public class RewardChestInShop : RewardChest
         
         if (DataChest != null)
         {
-            if (Gamemanager.Instance.StateMaps[Gamemanager.Instance.UserData.CurrentLevel-1]!=1)
-            {
-                MaxTurnGetcard = DataChest.EnemyIds.Count;
-            }
-            else
-            {
-                MaxTurnGetcard = 0;
-            }
+            MaxTurnGetcard = DataChest.EnemyIds.Count;
 
             MaxTurnGetCoin = DataChest.Coins.Count;
             MaxTurnGetExp = 0;

@@ -2,6 +2,7 @@
 // (refused), the saved game's bundle and its restore, the rate data file, analytics.
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -28,10 +29,9 @@ namespace Game.Tests
             {
                 play.SetSaved(StaticDatagame.Enemycard + "7", 2);
                 Assert.Contains("Analytics (not rebuilt here): UpgradeCard upgradecard=7", play.Run("wait 2;click UpgradeButton;click Collection1;wait 1;click UpgradeCard;wait 1"));
-                play.SetSaved(StaticDatagame.Coin, 5);
-                play.SetSaved(StaticDatagame.EnemyLevel + "7", 1);
+                File.Delete(Path.Combine(play.DataPath, "PlayerPrefs.txt"));
 
-                // The game itself, in this process, on the player's data: its bundle, written back.
+                // The game itself, in this process, reinstalled over its bundle: a sign-in answered in Loading writes it back.
                 Environment.SetEnvironmentVariable("GAME_DATA_PATH", play.DataPath);
                 var bundle = SaveLoadBinaryController.Load();
                 Assert.Equal(480, bundle.coinUser);
@@ -40,7 +40,7 @@ namespace Game.Tests
                 Assert.Equal(2, bundle.cardCollection[7].EnemyLevel);
                 Example.Host.Boot();
                 UnityEngine.Engine.Run(2);
-                GPG_CloudSaveSystem.Instance.LoadFromCloud();
+                typeof(Minevik.social.LeaderboardManager).GetMethod("OnConnectionResponse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
                 Assert.Equal(480, UnityEngine.PlayerPrefs.GetInt(StaticDatagame.Coin));
                 Assert.Equal(2, UnityEngine.PlayerPrefs.GetInt(StaticDatagame.EnemyLevel + "7"));
             }

@@ -19,6 +19,7 @@ namespace Game.Tests
                 Assert.Equal(50, play.Saved(StaticDatagame.Gem));
 
                 play.SetSaved(StaticDatagame.Gem, 300);
+                play.SetSaved(StaticDatagame.CurrentLevel + "0", 1);
                 string shown = play.Run(Open + "click RareChest;show;click OpenChest;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 2;show;click ChestReward;wait 1");
                 Assert.Contains("Buy Chest Rare Success!", shown);
                 Assert.Equal(90, play.Saved(StaticDatagame.Gem));
