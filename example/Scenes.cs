@@ -24,7 +24,10 @@ namespace Example
             var creator = Build.Object("CreatGameOBject").AddComponent<CreatGameOBject>();
             creator.Gamemanager = Prefabs.Gamemanager;
             creator.GuiMenuController = Prefabs.GuiMenuController;
-            Build.Object("FBManager").AddComponent<FeatureFB.FBManager>().defaultProfiles = Sprite.Create("profile");
+            // Nobody logged in: the picture and name that the profile shows a guest (ViewUserButton's "Hero").
+            var fb = Build.Object("FBManager").AddComponent<FeatureFB.FBManager>();
+            fb.profiles = fb.defaultProfiles = Sprite.Create("profile");
+            fb.userName = "Hero";
             var ids = ScriptableObject.CreateInstance<Minevik.social.LEADERBOARDIDS>();
             ids.AddAndroidID();
             var leaderboard = Build.Object("LeaderboardInit");
