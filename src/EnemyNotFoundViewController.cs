@@ -22,10 +22,6 @@ public class EnemyNotFoundViewController : MonoBehaviour
         gameObject.SetActive(true);
         Icon.sprite = Singleton<Gamemanager>.Instance.IconEnemyLock[enemyId - 1];
         GetComponent<EnemyCardLockInfomation>().SetupData(1, enemyId, 0, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[enemyId][1].cardUpgrade, type);
-        int index = type == "Rare" ? 1 : type == "Epic" ? 2 : type == "Legendary" ? 3 : 0;
-        if (Frame != null && index < RarityFrames.Length)
-        {
-            Frame.sprite = RarityFrames[index];
-        }
+        Frame.sprite = RarityFrames[type == "Rare" ? 1 : type == "Epic" ? 2 : type == "Legendary" ? 3 : 0];
     }
 }

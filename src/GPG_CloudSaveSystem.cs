@@ -14,7 +14,6 @@ public class GPG_CloudSaveSystem : Singleton<GPG_CloudSaveSystem>
 
     public void SaveToCloud()
     {
-        if (m_currentSaveBundle == null) return;
         SaveLoadBinaryController.Save(m_currentSaveBundle);
         if (!Social.localUser.authenticated)
         {

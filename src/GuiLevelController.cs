@@ -114,11 +114,8 @@ public class GuiLevelController : Singleton<GuiLevelController>
     {
         var manager = Singleton<Gamemanager>.Instance;
         int level = manager.UserData.LevelUserInfomation;
-        if (ViewLevelUpController != null)
-        {
-            ViewLevelUpController.gameObject.SetActive(true);
-            ViewLevelUpController.SetUpView(manager.DataTowers[level].Health - manager.DataTowers[level - 1].Health, GemLevelUp);
-        }
+        ViewLevelUpController.gameObject.SetActive(true);
+        ViewLevelUpController.SetUpView(manager.DataTowers[level].Health - manager.DataTowers[level - 1].Health, GemLevelUp);
     }
 
     /// <summary>Leaves the battle for the menu.</summary>

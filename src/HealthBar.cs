@@ -15,7 +15,7 @@ public class HealthBar : MonoBehaviour
     private void Update()
     {
         var character = GetComponent<Character>();
-        if (Bar != null && character != null && character.Data.Health > 0)
+        if (character.Data.Health > 0)
         {
             Bar.fillAmount = character.Data.CurrentHealth / character.Data.Health;
             if (Bar.fillAmount < 1f) Bar.gameObject.SetActive(true);
@@ -24,9 +24,6 @@ public class HealthBar : MonoBehaviour
 
     public void HideHeathBar()
     {
-        if (Bar != null)
-        {
-            Bar.gameObject.SetActive(false);
-        }
+        Bar.gameObject.SetActive(false);
     }
 }

@@ -21,10 +21,6 @@ public class SoundManager : Singleton<SoundManager>
     protected override void Awake()
     {
         base.Awake();
-        if (AudioResources == null)
-        {
-            AudioResources = gameObject.AddComponent<AudioSource>();
-        }
         MusicOn = PlayerPrefs.GetString("MusicState", "On") == "On";
         SfxOn = PlayerPrefs.GetString("SfxState", "On") == "On";
     }
@@ -38,7 +34,7 @@ public class SoundManager : Singleton<SoundManager>
 
     public void PlaySound(AudioClip clip, Vector3 position, bool loop = false)
     {
-        if (!SfxOn || clip == null) return;
+        if (!SfxOn) return;
         GameObject sfx = new GameObject("Sfx " + clip.name);
         sfx.transform.position = position;
         AudioSource source = sfx.AddComponent<AudioSource>();
