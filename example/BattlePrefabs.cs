@@ -22,11 +22,11 @@ namespace Example
             typeof(ThunderLightningSkillInTarget), typeof(TeleportSkillInTarget),
         };
 
-        // The controllers on a unit that the skills of the other side look up.
+        // The controllers on a unit (and a tower) that the skills of either side look up.
         static readonly Type[] Receivers =
         {
             typeof(PoisonSkillController), typeof(SlowSkillController), typeof(FrozenControllerCharacter), typeof(DefenceController),
-            typeof(PowerfulSkillController), typeof(KnockbackSkillController), typeof(TeleportSkillController), typeof(CriticalSkillController),
+            typeof(PowerfulSkillController), typeof(KnockbackSkillController), typeof(CriticalSkillController),
         };
 
         static partial void BattleParts(GameObject go, global::Gamemanager gm)
@@ -72,6 +72,7 @@ namespace Example
             go.AddComponent<AnimationController>();
             for (int i = 0; i < 2; i++) Build.Object("Part" + i, go);
             Build.Object("Magic", go).AddComponent<MagicArsenal.MagicRotation>();
+            foreach (var receiver in Receivers) go.AddComponent(receiver);
             more?.Invoke(go);
         });
 
@@ -107,7 +108,9 @@ namespace Example
             }
             var skills = Build.Object("Skills", go);
             skills.AddComponent<EnemySkillController>();
-            for (int s = 0; s < SkillTypes.Length; s++) Build.Object("Skill" + (s + 1), skills).AddComponent(SkillTypes[s]);
+            float range = CSVReaderEnemyData.Read("Data/DataEnemy")[id].AttackRange;
+            for (int s = 0; s < SkillTypes.Length; s++)
+                SkillValues((SkillBaseController)Build.Object("Skill" + (s + 1), skills).AddComponent(SkillTypes[s]), character, range);
             var attack = go.AddComponent<AttackControllerCharacter>();
             if (ranged)
             {
@@ -129,11 +132,18 @@ namespace Example
                 effect.transform.localPosition = new Vector3(1f, 0f, 0f);
                 effect.AddComponent<DamageOnTouch>();
                 effect.AddComponent<BoxCollider2D>().isTrigger = true;
-                effect.AddComponent<AutoDelayPlayHide>().TimeActiveEffect = 0.2f;
+                // Shown at half the 0.8 s attack, it stays past the attack's end, where Reset re-arms its DamageOnTouch.
+                effect.AddComponent<AutoDelayPlayHide>().TimeActiveEffect = 0.5f;
                 effect.SetActive(false);
                 attack.AttackEffect = effect;
             }
-            Build.Object("Shadow", go);
+            // What the skills look up on their own unit: Teleport hides its renderer and shadow while it
+            // moves, Heal plays the healer's passive animation.
+            var teleport = go.AddComponent<TeleportSkillController>();
+            teleport.ShadowObject = Build.Object("Shadow", go);
+            teleport.ListBoxAttack = new List<GameObject>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent<HealingHealSkillPassiveController>().NameAniamtionSkillPassive = "Attack";
             go.AddComponent<MovingControllerCharacter>();
             go.AddComponent<IdleControllerCharacter>();
             go.AddComponent<DeathControllerCharacter>();
@@ -145,6 +155,78 @@ namespace Example
             floating.DamageTextPrefab.gameObject.SetActive(false);
             foreach (var receiver in Receivers) go.AddComponent(receiver);
         });
+
+        /// <summary>A skill's inspector values: it acts on every second attack, within the unit's attack range
+        /// (DataEnemy.csv), and the skills whose code takes their effect away again show one on the target.</summary>
+        static void SkillValues(SkillBaseController skill, Character root, float range)
+        {
+            skill.ActiveSkillPercent = 50f;
+            skill.GetTargetListRange = range;
+            switch (skill)
+            {
+                case PoisonSkillInTarget poison:
+                    poison.PoisonRateActive = 100f;
+                    poison.IsUseDameBaseReduction = true;
+                    poison.DamageReduction = 50f;
+                    poison.ActiveTime = 3f;
+                    poison.TimeBettwenTwicePoison = 1f;
+                    poison.DelayTimeActiveEffect = 0.4f;
+                    poison.root = root;
+                    poison.SkillEffectOnTarget = Effect("poison");
+                    break;
+                case FrozenSkillInTarget frozen:
+                    frozen.RateFozen = 100f;
+                    frozen.FrozenTime = 1.5f;
+                    frozen.MinLengthtoActive = range;
+                    frozen.DelayTimeActiveEffect = 0.4f;
+                    frozen.SkillEffectOnTarget = Effect("frozen");
+                    break;
+                case HealthSkillInTarGet heal:
+                    heal.PercentHealthRevive = 20f;
+                    heal.MinLengthtoActive = range;
+                    break;
+                case DefenceInTarget defence:
+                    defence.RateActive = 100f;
+                    defence.DefenceTime = 2f;
+                    defence.MinLengthtoActive = range;
+                    defence.root = root;
+                    defence.SkillEffectOnTarget = Effect("defence");
+                    break;
+                case PowerfulSkillInTarget powerful:
+                    powerful.RateActiveSkill = 100f;
+                    powerful.MinLengthtoActive = range;
+                    powerful.ActiveTime = 3f;
+                    powerful.IncreaseDamageRate = 50f;
+                    powerful.isIncreaseDame = true;
+                    powerful.root = root;
+                    break;
+                case KnockbackSkillInTarget knockback:
+                    knockback.RateActiveSkill = 100f;
+                    knockback.ActiveTime = 0.5f;
+                    knockback.SpeedKnockback = 4f;
+                    knockback.DistanceKnockback = 2f;
+                    knockback.DelayTimeActiveSkill = 0.4f;
+                    knockback.DelayTimeActiveEffect = 0.4f;
+                    knockback.root = root;
+                    knockback.SkillEffectOnTarget = Effect("knockback");
+                    break;
+                case RocketSkillInTarget rocket:
+                    rocket.root = root.transform;
+                    break;
+                case TeleportSkillInTarget teleport:
+                    teleport.TeleportRateActive = 100f;
+                    teleport.DistanceTeleport = 2f;
+                    teleport.DistanceAvableTeleportTower = new Vector3(3f, 0f, 0f);
+                    teleport.ActiveTime = 0.5f;
+                    teleport.root = root;
+                    teleport.SkillEffectOnTarget = Effect("teleport");
+                    break;
+            }
+        }
+
+        /// <summary>A skill's effect: a picture named after it.</summary>
+        static GameObject Effect(string name) => Asset(name, go => go.AddComponent<Image>().sprite = Sprite.Create(name));
+
         static GameObject cardShow, coinShow, expShow;
 
         /// <summary>The win summary's prizes: each pops in, then asks the chest for the next (DotweenController.Next).</summary>

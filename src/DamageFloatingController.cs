@@ -26,8 +26,8 @@ public class DamageFloatingController : MonoBehaviour
 
     public void CreateDamageText(float damage, CharacterData.KindOfEnemy kindOfEnemy, StateDamage state)
     {
-        if (DamageTextPrefab == null || Root == null) return;
         Text text = Instantiate(DamageTextPrefab, Root.transform);
+        text.gameObject.SetActive(true);
         text.text = (state == StateDamage.CRITICAL ? "Critical " : "") + "-" + (int)damage;
         text.color = state == StateDamage.POISON ? Color.green : state == StateDamage.CRITICAL ? Color.yellow : Color.red;
         Destroy(text.gameObject, TimeShow);

@@ -111,7 +111,7 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
                     if (Value(foo.position, _tranform.position) <= GetTargetListRange)
                     {
@@ -124,7 +124,7 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
                     if (Value(foo.position, _tranform.position) <= GetTargetListRange)
                     {

@@ -41,6 +41,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MeleeUnitsHitOnEveryAttack()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                var shows = play.Run(Enter + ";down 1260 120;up 1260 120;wait 13.25;show;wait 1.25;show").Split("[Gameplay]");
+                Assert.Contains("healthbar fill 0.86]", shows[1]);
+                Assert.Contains("healthbar fill 0.71]", shows[2]);
+            }
+        }
+
+        [Fact]
+        public void ACardAtItsSkillLevelPoisonsItsTarget()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                play.SetSaved("EnemyLevel13", 4);
+                string shown = play.Run(Enter + ";down 1460 120;up 1460 120;wait 16;show").Replace("\r", "");
+                Assert.Matches("enemy8\\(Clone\\)\n(  .*\n)*  Poison \\[image poison\\]", shown);
+            }
+        }
+
+        [Fact]
         public void ATowerFallingEndsTheBattleOnce()
         {
             using (var play = MenuTests.PastTutorial())
