@@ -8,11 +8,9 @@ namespace Game.Tests
 {
     public class BattleEndTests
     {
-        const string Enter = "wait 2;click Level1;click FightButton;wait 0.5;";
-
         // Plays the hand until the enemy tower falls, then presses the banner, the chest and the win four times.
         static readonly int[] Hand = { 860, 1460, 460, 1260, 660 };
-        static readonly string Win = Enter + string.Join(";", Enumerable.Range(0, 100).Select(i => $"down {Hand[i % 5]} 120;up {Hand[i % 5]} 120;wait 2"))
+        static readonly string Win = Play.Enter + string.Join(";", Enumerable.Range(0, 100).Select(i => $"down {Hand[i % 5]} 120;up {Hand[i % 5]} 120;wait 2"))
             + ";wait 1;click ImageWin;wait 1;click Chest;wait 1;click Win;wait 1;click Win;wait 1;click Win;wait 2;show";
 
         static int Cards(Play play) => Enumerable.Range(1, StaticDatagame.MaxEnemyCount - 1).Sum(id => play.Saved(StaticDatagame.Enemycard + id));
@@ -24,6 +22,7 @@ namespace Game.Tests
             {
                 int cards = Cards(play);
                 string won = play.Run(Win + ";click BtnX2Coins;wait 1;click BtnNextMenu;wait 1");
+                Assert.Single(won.Split("win_1_10").Skip(1));
                 Assert.Contains("CardShow(Clone)", won);
                 Assert.Contains("Amount \"+ 25\"", won);
                 Assert.Contains("Ads: ", won);
@@ -63,10 +62,10 @@ namespace Game.Tests
             using (var play = MenuTests.PastTutorial())
             {
                 string saved = File.ReadAllText(Path.Combine(play.DataPath, "PlayerPrefs.txt"));
-                var shows = play.Run(Enter + "down 460 120;up 460 120;wait 240;click Replay;wait 3;down 460 120;up 460 120;wait 1;show;wait 240;click Upgrade;wait 1;show")
+                var shows = play.Run(Play.Enter + "down 460 120;up 460 120;wait 240;click Replay;wait 3;down 460 120;up 460 120;wait 1;show;wait 240;click Upgrade;wait 1;show")
                     .Split("[scene] ");
                 Assert.Equal(6, shows.Length);
-                Assert.Contains("lose_1_10", shows[3]);
+                Assert.Single(shows[3].Split("lose_1_10").Skip(1));
                 Assert.Contains("Health \"1000\"", shows[4]);
                 Assert.Contains("NumberEnergy \"6\"", shows[4]);
                 Assert.Contains("enemy14(Clone)", shows[4]);

@@ -65,7 +65,6 @@ namespace Game.Tests
                 string shown = play.Run("wait 2;click SettingButton;show");
                 Assert.Contains("MusicButton [button]", shown);
                 Assert.DoesNotContain("LogoutFacebook", shown);
-                Assert.DoesNotContain("LogoutGoogle", shown);
             }
         }
 

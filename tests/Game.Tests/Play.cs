@@ -10,6 +10,9 @@ namespace Game.Tests
     {
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>As a player enters level 1: the map's level button, then Fight.</summary>
+        public const string Enter = "wait 2;click Level1;click FightButton;wait 0.5;";
+
         public Play() { Directory.CreateDirectory(DataPath); }
 
         public string Run(string commands)

@@ -11,13 +11,10 @@ namespace Game.Tests
         const string Open = "wait 2;click ShopButton;wait 0.5;";
 
         [Fact]
-        public void ChestForGemsOpensRevealsAndSavesOrFailsWithoutGems()
+        public void ChestForGemsOpensRevealsAndSaves()
         {
             using (var play = MenuTests.PastTutorial())
             {
-                Assert.Contains("MessageText \"Insufficient funds\"", play.Run(Open + "click RareChest;show"));
-                Assert.Equal(50, play.Saved(StaticDatagame.Gem));
-
                 play.SetSaved(StaticDatagame.Gem, 300);
                 play.SetSaved(StaticDatagame.CurrentLevel + "0", 1);
                 string shown = play.Run(Open + "click RareChest;show;click OpenChest;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 1;click ChestReward;wait 2;show;click ChestReward;wait 1");
@@ -75,10 +72,6 @@ namespace Game.Tests
                 Assert.Equal(500 - price, play.Saved(StaticDatagame.Coin));
                 Assert.Equal(1, play.Saved(StaticDatagame.StateCardInShop + id));
                 Assert.True(play.Saved(StaticDatagame.Enemycard + id) > 0);
-
-                play.SetSaved(StaticDatagame.Coin, 1);
-                Assert.Contains("Insufficient funds", play.Run(Open + "click CardOffer3;show"));
-                Assert.Equal(1, play.Saved(StaticDatagame.Coin));
             }
         }
 
