@@ -1,5 +1,5 @@
-// The host's commands: wait, show, click, down/up/move, quit. Scenes come from Scenes.cs, prefabs from
-// Prefabs.cs; the text dump of the active hierarchy stands in for the renderer.
+// The host's commands: wait, show, click, down/up/move, quit. Scenes come from Scenes, prefabs from
+// Prefabs; the text dump of the active hierarchy stands in for the renderer.
 using System;
 using System.Globalization;
 using System.Linq;

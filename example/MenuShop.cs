@@ -130,8 +130,8 @@ namespace Example
         static GameObject chestCard, chestCardShown;
         static readonly Dictionary<string, GameObject> chestCoins = new Dictionary<string, GameObject>();
 
-        // The store's product table (prices in gems as the purchase listener takes them; no fund: real
-        // money) and the listener that pays out each purchase.
+        // The store's product table (prices in gems as the purchase listener takes them; card offers in
+        // coins; no fund: real money) and the listener that pays out each purchase.
         static partial void ShopParts(GameObject go, global::Gamemanager gm)
         {
             var store = go.AddComponent<IAPManager>();

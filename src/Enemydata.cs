@@ -1,7 +1,7 @@
 /*
  * One enemy card kind (Data/DataEnemy, one line per enemy id): its rarity Type ("Common", "Rare", "Epic",
  * "Legendary"), the land it stands on (KindOfEnemy: "Ground", "Fly" or "Spell"), its hero type for the AI
- * (TypeHero: "Tank", "Range", "Fly"), the lands it attacks, its mana cost and card reload time, movement
+ * (TypeHero: "Tank", "Range", "Fly", "Spell"), the lands it attacks, its mana cost and card reload time, movement
  * and attack values, and its skills with the card level that unlocks each.
  */
 using System.Collections.Generic;

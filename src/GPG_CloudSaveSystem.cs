@@ -1,7 +1,7 @@
 /*
  * Saves the player's game (a SaveDataBundle that Gamemanager.InitDataBundleToSave fills) on this
- * device with SaveLoadBinaryController and, for a player signed in to Play Games, to the cloud; on
- * sign-in, LoadFromCloud restores it.
+ * device with SaveLoadBinaryController (Play Games' cloud is not rebuilt here); on sign-in,
+ * LoadFromCloud restores it.
  * Gamemanager.cloudSaveSystem and Instance are the same component.
  */
 using System;

@@ -65,7 +65,7 @@ public static class UltiGenerics
         return new List<string>(input.Trim().Split('&'));
     }
 
-    /// <summary>The item's type as the shop's price switch names it ("common", "rare", ...).</summary>
+    /// <summary>The item's type, trimmed, for the shop's price switch.</summary>
     public static string TypeItem(string type)
     {
         return type.Trim();

@@ -1,5 +1,5 @@
 // Stand-in for Simple IAP System's IAPObject: one product of the shop, with its price. A price in a
-// fund (fund "gems") is paid from that fund; a product without a fund costs real money.
+// fund (fund "gems" or "coins") is paid from that fund; a product without a fund costs real money.
 using System;
 using UnityEngine.Purchasing;
 

@@ -19,7 +19,7 @@ namespace UnityEngine.Events
         public int GetPersistentEventCount() => persistent.Count;
         public void RemoveAllListeners() => runtime.Clear();
 
-        /// <summary>Host: wires a call as the scene or prefab file would; the target must be a scene object.</summary>
+        /// <summary>Host: wires a call as the scene or prefab file would; the target must be an Object.</summary>
         public void AddPersistentListener(Delegate call)
         {
             if (!(call.Target is Object target)) throw new ArgumentException("A persistent listener needs an Object target.");

@@ -238,7 +238,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        /// <summary>Seeds the generator (tests use it for repeatable runs).</summary>
+        /// <summary>Seeds the generator.</summary>
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Float range: min..max inclusive.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
