@@ -1,6 +1,5 @@
 // Stand-in for DOTween's Tween: something that runs over a duration (with loops, an ease and an id),
 // renders its eased progress, and calls OnComplete at its end (then is killed unless told to stay).
-using System;
 using UnityEngine;
 
 namespace DG.Tweening

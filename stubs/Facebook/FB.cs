@@ -10,7 +10,7 @@ namespace Facebook.Unity
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, POST }
 
     public static class FB
     {

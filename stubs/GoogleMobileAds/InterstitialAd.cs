@@ -12,7 +12,6 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request) { loaded = true; }
-        public bool IsLoaded() => loaded;
 
         public void Show()
         {

@@ -5,7 +5,6 @@ namespace Spine
     {
         public string name;
         public float duration;
-        public string Name => name;
         public float Duration => duration;
 
         public Animation(string name, float duration) { this.name = name; this.duration = duration; }

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
         internal readonly List<Delegate> runtime = new List<Delegate>();
-
-        public int GetPersistentEventCount() => persistent.Count;
         public void RemoveAllListeners() => runtime.Clear();
 
         /// <summary>Host: wires a call as the scene or prefab file would; the target must be an Object.</summary>
@@ -52,15 +50,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void Invoke() => InvokeAll(new object[0]);
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
-        public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });
     }
 }

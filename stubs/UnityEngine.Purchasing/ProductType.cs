@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Purchasing's ProductType: the kind of an in-app product.
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
 }

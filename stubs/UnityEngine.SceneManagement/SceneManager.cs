@@ -7,22 +7,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public int handle { get; internal set; }
-        public bool isLoaded => handle != 0;
-        public bool IsValid() => handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.Roots) if (go.slot == handle) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public static class SceneManager
@@ -36,22 +27,14 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => buildOrder.Count;
 
         /// <summary>Host: the code that builds a scene's objects, by scene name.</summary>
         public static void AddSceneBuilder(string name, Action build) { builders[name] = build; if (!buildOrder.Contains(name)) buildOrder.Add(name); }
 
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => active.name == name ? active : default(Scene);
-        internal static Scene SceneOf(GameObject go) => go.slot == active.handle ? active : go.slot == Engine.DontDestroySlot ? new Scene { name = "DontDestroyOnLoad", handle = Engine.DontDestroySlot, buildIndex = -1 } : default(Scene);
 
         public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-        public static void LoadScene(int buildIndex) => LoadScene(buildOrder[buildIndex]);
         public static void LoadScene(string name, LoadSceneMode mode) { pending = name; }
-        public static AsyncOperation LoadSceneAsync(string name) { pending = name; return pendingOperation = new AsyncOperation { isDone = false }; }
-        public static AsyncOperation LoadSceneAsync(int buildIndex) => LoadSceneAsync(buildOrder[buildIndex]);
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) => LoadSceneAsync(name);
 
         internal static void LoadPending()
         {

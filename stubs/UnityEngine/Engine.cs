@@ -228,16 +228,6 @@ namespace UnityEngine
             return Invoke(mb, m, arg);
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool broadcast)
-        {
-            Action<GameObject> send = g =>
-            {
-                foreach (var c in g.components.ToArray())
-                    if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, name, arg);
-            };
-            if (broadcast) Walk(go, send); else send(go);
-        }
-
         // ---------------------------------------------------------------- coroutines and invoke
 
         internal sealed class InvokeEntry
@@ -402,7 +392,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, hideFlags = src.hideFlags };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelfFlag = src.activeSelfFlag;
             if (src.transform is RectTransform srt)
             {
@@ -584,12 +574,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
     public enum ForceMode2D { Force, Impulse }
 
     public class Collider2D : Behaviour
@@ -17,9 +17,6 @@ namespace UnityEngine
         public Vector2 offset { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual Rect WorldBox() { var p = transform.position; return new Rect(p.x, p.y, 0, 0); }
-        public Bounds bounds { get { var r = WorldBox(); return new Bounds(new Vector3(r.center.x, r.center.y, transform.position.z), new Vector3(r.width, r.height, 0)); } }
-        public bool OverlapPoint(Vector2 p) { var r = WorldBox(); return p.x >= r.xMin && p.x <= r.xMax && p.y >= r.yMin && p.y <= r.yMax; }
-        public bool IsTouching(Collider2D other) => Physics2D.Overlaps(this, other);
     }
 
     public class BoxCollider2D : Collider2D
@@ -49,42 +46,18 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public RigidbodyType2D bodyType { get; set; }
         public bool simulated { get; set; } = true;
-        public bool freezeRotation { get; set; }
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
             velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
-        public void MovePosition(Vector2 p) => position = p;
-        public void Sleep() { velocity = Vector2.zero; }
-        public void WakeUp() { }
-    }
-
-    public struct RaycastHit2D
-    {
-        public Collider2D collider;
-        public Vector2 point;
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
-    }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static int GetMask(params string[] names) => -1;
-        public static int NameToLayer(string name) => 0;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 
     public static class Physics2D
@@ -139,25 +112,6 @@ namespace UnityEngine
             if (!self || !other) return;
             foreach (var mb in self.gameObject.GetComponents<MonoBehaviour>())
                 if (!mb.destroyed && mb.enabled) Engine.Call(mb, message, other);
-        }
-
-        public static Collider2D OverlapPoint(Vector2 p) => Object.FindObjectsOfType<Collider2D>().Where(Live).FirstOrDefault(c => c.OverlapPoint(p));
-        public static Collider2D[] OverlapPointAll(Vector2 p) => Object.FindObjectsOfType<Collider2D>().Where(Live).Where(c => c.OverlapPoint(p)).ToArray();
-        public static Collider2D[] OverlapCircleAll(Vector2 p, float r)
-        {
-            var probe = new Rect(p.x - r, p.y - r, 2 * r, 2 * r);
-            return Object.FindObjectsOfType<Collider2D>().Where(Live).Where(c => { var x = c.WorldBox(); return x.xMin <= probe.xMax && x.xMax >= probe.xMin && x.yMin <= probe.yMax && x.yMax >= probe.yMin; }).ToArray();
-        }
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, 1000f);
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-        {
-            direction = direction.normalized;
-            for (float d = 0; d <= distance; d += 0.1f)
-            {
-                var c = OverlapPoint(origin + direction * d);
-                if (c != null) return new RaycastHit2D { collider = c, point = origin + direction * d };
-            }
-            return default(RaycastHit2D);
         }
     }
 }

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -17,14 +16,9 @@ namespace UnityEngine
         public const float FrameStep = 1f / 30f;
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => FrameStep * timeScale;
-        public static float unscaledDeltaTime => FrameStep;
         public static float fixedDeltaTime { get; set; } = FrameStep;
-        public static float fixedUnscaledDeltaTime => FrameStep;
-        public static float smoothDeltaTime => deltaTime;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float fixedTime => time;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         static float levelLoadTime;
@@ -32,27 +26,14 @@ namespace UnityEngine
         internal static void LevelLoaded() { levelLoadTime = time; }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
-        public static bool isDebugBuild => true;
 
         static void Write(LogType type, object message)
         {
@@ -62,25 +43,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer, OSXEditor }
-    public enum SystemLanguage { English, Vietnamese, Unknown }
-
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static string version => "1.0";
-        public static string identifier => "game";
-        public static string productName => "Game";
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 
         /// <summary>GAME_DATA_PATH if set, else the folder "GameData" under the working directory.</summary>
         public static string persistentDataPath
@@ -97,24 +62,15 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         internal static void Report(string text, LogType type) => logMessageReceived?.Invoke(text, "", type);
-
-        public static event Action quitting;
-        public static void Quit() { quitting?.Invoke(); Debug.Log("Application.Quit"); }
-        public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static float dpi => 160f;
         public static int sleepTimeout { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     /// <summary>Key/value store kept in a file (PlayerPrefs.txt) under Application.persistentDataPath.</summary>
@@ -169,10 +125,8 @@ namespace UnityEngine
         static void Set(string key, object value) { Values[key] = value; Save(); }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
@@ -194,7 +148,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 
@@ -203,7 +156,6 @@ namespace UnityEngine
     {
         public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
         public Texture2D texture { get; set; }
-        public Vector4 border => default(Vector4);
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0));
         public static Sprite Create(string name) => new Sprite { name = name };
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "", texture = texture, rect = rect };
@@ -213,29 +165,12 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public void Apply() { }
-        public bool LoadImage(byte[] data) => true;
-        public byte[] EncodeToPNG() => new byte[0];
-        public void ReadPixels(Rect source, int x, int y) { }
-    }
-    public class Material : Object { public Color color { get; set; } = Color.white; public Material() { } public Material(Material m) { name = m?.name ?? ""; } }
-    public class Font : Object { }
-
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public struct Bounds
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-        public bool Intersects(Bounds b) => min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y;
     }
 
     public static class Resources
@@ -254,7 +189,6 @@ namespace UnityEngine
         }
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
             if (type == typeof(Object) || type == typeof(TextAsset))
@@ -269,13 +203,5 @@ namespace UnityEngine
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(100, 100) { name = name };
             return null;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Path.Combine(Root, path);
-            if (typeof(T) == typeof(TextAsset) && Directory.Exists(dir))
-                return Directory.GetFiles(dir).OrderBy(f => f).Select(f => (T)(Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
-            return new T[0];
-        }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 }
