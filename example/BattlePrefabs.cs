@@ -45,9 +45,10 @@ namespace Example
             int count = StaticDatagame.MaxEnemyCount - 1;
             gm.CharacterPrefabs = new GameObject[count];
             gm.Yoffset = new float[count];
+            var data = CSVReaderEnemyData.Read("Data/DataEnemy");
             for (int id = 1; id <= count; id++)
             {
-                gm.CharacterPrefabs[id - 1] = Unit(id);
+                gm.CharacterPrefabs[id - 1] = Unit(id, data[id].AttackRange);
                 gm.Yoffset[id - 1] = Array.IndexOf(Flying, id) >= 0 ? 3f : 0f;
             }
         }
@@ -76,8 +77,8 @@ namespace Example
             more?.Invoke(go);
         });
 
-        /// <summary>One unit: ground or flying, melee (an attack area) or ranged (a bullet), or a spell (11 wind, 17 meteor).</summary>
-        static GameObject Unit(int id) => Asset("enemy" + id, go =>
+        /// <summary>One unit: ground or flying, melee (an attack area) or ranged (a bullet), or a spell (11 wind, 17 meteor); range (DataEnemy) is its skills' reach.</summary>
+        static GameObject Unit(int id, float range) => Asset("enemy" + id, go =>
         {
             bool fly = Array.IndexOf(Flying, id) >= 0, ranged = Array.IndexOf(Ranged, id) >= 0, spell = id == 11 || id == 17;
             var character = go.AddComponent<Character>();
@@ -108,7 +109,6 @@ namespace Example
             }
             var skills = Build.Object("Skills", go);
             skills.AddComponent<EnemySkillController>();
-            float range = CSVReaderEnemyData.Read("Data/DataEnemy")[id].AttackRange;
             for (int s = 0; s < SkillTypes.Length; s++)
                 SkillValues((SkillBaseController)Build.Object("Skill" + (s + 1), skills).AddComponent(SkillTypes[s]), character, range);
             var attack = go.AddComponent<AttackControllerCharacter>();
