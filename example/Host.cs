@@ -1,4 +1,4 @@
-// The host's commands: wait, show, click, down/up/move, quit. Scenes come from Scenes, prefabs from
+// The host's commands: wait, show, click, where, down/up/move, quit. Scenes come from Scenes, prefabs from
 // Prefabs; the text dump of the active hierarchy stands in for the renderer.
 using System;
 using System.Globalization;
@@ -31,6 +31,7 @@ namespace Example
                 case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "show": Console.Out.Write(Show()); break;
                 case "click": Click(arg); break;
+                case "where": var found = GameObject.Find(arg); Console.Out.WriteLine(found ? arg + " at x " + found.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) : "no object named " + arg); break;
                 case "down":
                 case "up":
                 case "move":

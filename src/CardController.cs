@@ -37,12 +37,11 @@ public class CardController : MonoBehaviour
 
     public void SetUp(int index, int enemyId, bool active = true)
     {
-        if(!active)
-            _cardButtonControllerArray[index].gameObject.SetActive(false);
-        else
+        if(active)
             _cardButtonControllerArray[index].SetUpDataCardInfomation(Singleton<Gamemanager>.Instance.UserData.EnemyUserData[enemyId].EnemyLevel, Singleton<Gamemanager>.Instance.UserData.EnemyUserData[enemyId].EnemyId,
                 Singleton<Gamemanager>.Instance.UserData.EnemyUserData[enemyId].EnemyCard, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[enemyId][Singleton<Gamemanager>.Instance.UserData.EnemyUserData[enemyId].EnemyLevel].cardUpgrade,
                 (int)Singleton<Gamemanager>.Instance.Enemydata[enemyId].Mana, Singleton<Gamemanager>.Instance.UserData.EnemyUserData[enemyId].Type);
+        _cardButtonControllerArray[index].gameObject.SetActive(active);
     }
 
     public void AddCard(int enemyId)

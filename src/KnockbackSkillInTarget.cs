@@ -45,11 +45,11 @@ public class KnockbackSkillInTarget : SkillBaseController
             }
             if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
-                target.gameObject.GetComponent<KnockbackSkillController>().Active(ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback,root, DelayTimeActiveSkill);
+                target.gameObject.GetComponent<KnockbackSkillController>().Active(ActiveTime, SpeedKnockback, Vector2.right, DistanceKnockback,root, DelayTimeActiveSkill);
             }
             else
             {
-                target.gameObject.GetComponent<KnockbackSkillController>().Active(ActiveTime, SpeedKnockback, Vector2.right, DistanceKnockback, root,  DelayTimeActiveSkill);
+                target.gameObject.GetComponent<KnockbackSkillController>().Active(ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback, root,  DelayTimeActiveSkill);
             }
             if (this.audioClip != null)
             {

@@ -1,4 +1,6 @@
 // The battle, through the Gameplay scene as the host builds it, for a player past the tutorial.
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -52,6 +54,9 @@ namespace Game.Tests
                 play.SetSaved("EnemyLevel13", 4);
                 string shown = play.Run(Play.Enter + "down 1460 120;up 1460 120;wait 16;show").Replace("\r", "");
                 Assert.Matches("enemy8\\(Clone\\)\n(  .*\n)*  Poison \\[image poison\\]", shown);
+                play.SetSaved("EnemyLevel7", 4);
+                var where = Regex.Matches(play.Run(Play.Enter + "down 660 120;up 660 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
+                Assert.True(float.Parse(where[1].Groups[1].Value, CultureInfo.InvariantCulture) > float.Parse(where[0].Groups[1].Value, CultureInfo.InvariantCulture) + 0.5f, where[0].Value + " -> " + where[1].Value);
             }
         }
     }

@@ -25,7 +25,7 @@ namespace Game.Tests
         {
             using (var play = CardsPlayer())
             {
-                var shows = play.Run("wait 2;click UpgradeButton;show;" + Drag + "540;up 1110 540;show;" + Drag + "840;up 1110 840;show;click BattleSelect2;show;down 1110 390;move 1510 390;move 1210 840;up 1210 840;show").Split("[Menu]");
+                var shows = play.Run("wait 2;click Level1;click PrepareX;click UpgradeButton;show;" + Drag + "540;up 1110 540;show;" + Drag + "840;up 1110 840;show;click BattleSelect2;show;down 1110 390;move 1510 390;move 1210 840;up 1210 840;show;click MapButton;wait 1;click Level1;show").Split("[Menu]");
                 Assert.Equal(7, Regex.Matches(shows[1], "Collection\\d+ \\[").Count);
                 Assert.Equal(12, Regex.Matches(shows[1], "NotFound\\d+ \\[").Count);
                 Assert.Matches("Deck1Card1 .*\\n.*enemy14(.*\\n)+.*Deck1Card2 .*\\n.*enemy7(.*\\n)+.*Deck1Card3 .*\\n.*enemy18(.*\\n)+.*Deck1Card4 .*\\n.*enemy17(.*\\n)+.*Deck1Card5 .*\\n.*enemy8(.*\\n)+.*Deck1Card6 .*\\n.*enemy13", shows[1]);
@@ -36,6 +36,8 @@ namespace Game.Tests
                 Assert.Matches("Collection5 .*\\n.*enemy14\\]\\n(.*\\n){3}.*Collection6", shows[3]);
                 Assert.DoesNotContain("InDeck", shows[4]);
                 Assert.Matches("Deck2Card2 .*\\n.*enemy14(.*\\n)+.*Collection5 .*\\n.*enemy14\\]\\n(.*\\n){3}.*InDeck", shows[5]);
+                Assert.Matches("Preparation(.*\\n)+.*Deck2Slot2\n.*Deck2Card2 .*\n.*enemy14", shows[6]);
+                Assert.DoesNotContain("Deck2Slot1", shows[6]);
                 Assert.Equal(1, play.Saved(StaticDatagame.BattleDeck + "01"));
                 Assert.Equal(14, play.Saved(StaticDatagame.BattleDeck + "12"));
                 Assert.Equal(1, play.Saved(StaticDatagame.BattleDeck));
