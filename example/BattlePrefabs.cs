@@ -6,6 +6,7 @@ using UnityEngine;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine.UI;
+using DigitalRuby.ThunderAndLightning;
 
 namespace Example
 {
@@ -17,9 +18,9 @@ namespace Example
         // The skills a unit carries, one child each, in Skill.csv's id order (1..10).
         static readonly Type[] SkillTypes =
         {
-            typeof(PoisonSkillInTarget), typeof(FrozenSkillInTarget), typeof(SlowSkillInTarget), typeof(HealthSkillInTarGet),
+            typeof(PoisonSkillInTarget), typeof(FrozenSkillInTarget), typeof(SlowSkillInRange), typeof(HealthSkillInTarGet),
             typeof(DefenceInTarget), typeof(PowerfulSkillInTarget), typeof(KnockbackSkillInTarget), typeof(RocketSkillInTarget),
-            typeof(ThunderLightningSkillInTarget), typeof(TeleportSkillInTarget),
+            typeof(ThunderLightningSkillInRange), typeof(TeleportSkillInTarget),
         };
 
         // The controllers on a unit (and a tower) that the skills of either side look up.
@@ -28,6 +29,13 @@ namespace Example
             typeof(PoisonSkillController), typeof(SlowSkillController), typeof(FrozenControllerCharacter), typeof(DefenceController),
             typeof(PowerfulSkillController), typeof(KnockbackSkillController), typeof(CriticalSkillController),
         };
+
+        /// <summary>The receivers, and the lightning's end point on this unit or tower (ThunderLightningSkillController).</summary>
+        static void Receive(GameObject go)
+        {
+            foreach (var receiver in Receivers) go.AddComponent(receiver);
+            go.AddComponent<ThunderLightningSkillController>().EndLightning = Build.Object("EndLightning", go);
+        }
 
         static partial void BattleParts(GameObject go, global::Gamemanager gm)
         {
@@ -73,7 +81,7 @@ namespace Example
             go.AddComponent<AnimationController>();
             for (int i = 0; i < 2; i++) Build.Object("Part" + i, go);
             Build.Object("Magic", go).AddComponent<MagicArsenal.MagicRotation>();
-            foreach (var receiver in Receivers) go.AddComponent(receiver);
+            Receive(go);
             more?.Invoke(go);
         });
 
@@ -153,7 +161,7 @@ namespace Example
             floating.Root = Build.Object("DamageRoot", go);
             floating.DamageTextPrefab = Build.Label("Damage", floating.Root);
             floating.DamageTextPrefab.gameObject.SetActive(false);
-            foreach (var receiver in Receivers) go.AddComponent(receiver);
+            Receive(go);
         });
 
         /// <summary>A skill's inspector values: it acts on every second attack, within the unit's attack range
@@ -180,6 +188,13 @@ namespace Example
                     frozen.MinLengthtoActive = range;
                     frozen.DelayTimeActiveEffect = 0.4f;
                     frozen.SkillEffectOnTarget = Effect("frozen");
+                    break;
+                case SlowSkillInRange slow:
+                    slow.RateActiveSkillSlow = 100f;
+                    slow.SpeedSlowDecrease = 50f;
+                    slow.ActiveTime = 3f;
+                    slow.DelayTimeActiveEffect = 0.4f;
+                    slow.SkillEffectOnTarget = Effect("slow");
                     break;
                 case HealthSkillInTarGet heal:
                     heal.PercentHealthRevive = 20f;
@@ -212,6 +227,20 @@ namespace Example
                     break;
                 case RocketSkillInTarget rocket:
                     rocket.root = root.transform;
+                    break;
+                case ThunderLightningSkillInRange thunder:
+                    thunder.ActiveTime = 1f;
+                    thunder.DelayTimeActive = 0.2f;
+                    thunder.DelayTimeActiveEffect = 0.2f;
+                    thunder.TimeFrozen = 1.5f;
+                    thunder.DameReductionAffect = 50f;
+                    thunder.root = root;
+                    // The caster's bolt to its target, shown while it strikes; the bolt from there on to a second target.
+                    thunder.Lightning = Build.Object("Lightning", root.gameObject);
+                    thunder.Lightning.AddComponent<LightningBoltPrefabScript>();
+                    thunder.Lightning.SetActive(false);
+                    thunder.ThunderLightning = Asset("ThunderLightning", bolt => bolt.AddComponent<LightningBoltPrefabScript>());
+                    thunder.SkillEffectOnTarget = Effect("thunder");
                     break;
                 case TeleportSkillInTarget teleport:
                     teleport.TeleportRateActive = 100f;

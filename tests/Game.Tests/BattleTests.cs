@@ -47,7 +47,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACardAtItsSkillLevelPoisonsItsTarget()
+        public void CardsAtTheirSkillLevelsUseTheirSkills()
         {
             using (var play = MenuTests.PastTutorial())
             {
@@ -56,8 +56,19 @@ namespace Game.Tests
                 Assert.Matches("enemy8\\(Clone\\)\n(  .*\n)*  Poison \\[image poison\\]", shown);
                 play.SetSaved("EnemyLevel7", 4);
                 var where = Regex.Matches(play.Run(Play.Enter + "down 660 120;up 660 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
-                Assert.True(float.Parse(where[1].Groups[1].Value, CultureInfo.InvariantCulture) > float.Parse(where[0].Groups[1].Value, CultureInfo.InvariantCulture) + 0.5f, where[0].Value + " -> " + where[1].Value);
+                Assert.True(X(where[1]) > X(where[0]) + 0.5f, where[0].Value + " -> " + where[1].Value);
+                // Slowed by card 2, enemy 8 is still short of where it stops fighting when it would have been there.
+                play.SetSaved("BattleDeck01", 2);
+                play.SetSaved("EnemyLevel2", 3);
+                where = Regex.Matches(play.Run(Play.Enter + "down 460 120;up 460 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
+                Assert.True(X(where[0]) > X(where[1]) + 0.2f, where[0].Value + " -> " + where[1].Value);
+                // Card 5's lightning hits its nearest target for 105 and the second for half of that.
+                play.SetSaved("BattleDeck01", 5);
+                play.SetSaved("EnemyLevel5", 6);
+                Assert.Contains("Damage(Clone) \"-52\"", play.Run(Play.Enter + "down 460 120;up 460 120;wait 29.5;show"));
             }
         }
+
+        static float X(Match where) => float.Parse(where.Groups[1].Value, CultureInfo.InvariantCulture);
     }
 }
