@@ -1,5 +1,6 @@
 // The battle, through the Gameplay scene as the host builds it, for a player past the tutorial.
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -55,13 +56,13 @@ namespace Game.Tests
                 string shown = play.Run(Play.Enter + "down 1460 120;up 1460 120;wait 16;show").Replace("\r", "");
                 Assert.Matches("enemy8\\(Clone\\)\n(  .*\n)*  Poison \\[image poison\\]", shown);
                 play.SetSaved("EnemyLevel7", 4);
-                var where = Regex.Matches(play.Run(Play.Enter + "down 660 120;up 660 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
-                Assert.True(X(where[1]) > X(where[0]) + 0.5f, where[0].Value + " -> " + where[1].Value);
+                var where = Enemy8After(play, 660);
+                Assert.True(where[1] > where[0] + 0.5f, where[0] + " -> " + where[1]);
                 // Slowed by card 2, enemy 8 is still short of where it stops fighting when it would have been there.
                 play.SetSaved("BattleDeck01", 2);
                 play.SetSaved("EnemyLevel2", 3);
-                where = Regex.Matches(play.Run(Play.Enter + "down 460 120;up 460 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
-                Assert.True(X(where[0]) > X(where[1]) + 0.2f, where[0].Value + " -> " + where[1].Value);
+                where = Enemy8After(play, 460);
+                Assert.True(where[0] > where[1] + 0.2f, where[0] + " -> " + where[1]);
                 // Card 5's lightning hits its nearest target for 105 and the second for half of that.
                 play.SetSaved("BattleDeck01", 5);
                 play.SetSaved("EnemyLevel5", 6);
@@ -69,6 +70,9 @@ namespace Game.Tests
             }
         }
 
-        static float X(Match where) => float.Parse(where.Groups[1].Value, CultureInfo.InvariantCulture);
+        /// <summary>Enemy 8's x 14.5 s and 16 s after the card at screen x cardX is played on level 1.</summary>
+        static float[] Enemy8After(Play play, int cardX) =>
+            Regex.Matches(play.Run(Play.Enter + "down " + cardX + " 120;up " + cardX + " 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)")
+                .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
     }
 }
