@@ -263,7 +263,7 @@ namespace Example
             view.Gems = Build.Label("UserGems", view.gameObject);
             view.CardObtaineds = Build.Label("CardsFound", view.gameObject);
             view.Login = Build.Button("ProfileLogin", view.gameObject);
-            view.Logout = Build.Button("ProfileLogout", view.gameObject, view.SetupLogin);
+            view.Logout = Build.Button("ProfileLogout", view.gameObject, canvas.GetComponentInChildren<FacebookController>(true).Logout);
             view.Invite = Build.Button("ProfileInvite", view.gameObject);
             view.GiftCode = Build.Button("ProfileGiftCode", view.gameObject);
             Build.Button("ProfileClose", view.gameObject).onClick.AddListener(() => view.CloseView(false));

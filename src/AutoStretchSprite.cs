@@ -33,16 +33,15 @@ public class AutoStretchSprite : MonoBehaviour {
 		Vector3 scale = new Vector3(1,1,1);
 
 		if(keepAspect){
-			Vector2 aspect = new Vector2(width/height, height/width);
 			// Taking the larger of the two ratios makes the sprite cover the whole view: a 10×10
 			// sprite gets a scale of 1.778 on both axes, so its top and bottom are cropped.
 			if(worldScreenWidth / width > worldScreenHeight / height){
 				scale.x = worldScreenWidth / width;
-				scale.y = scale.x * aspect.y;
+				scale.y = scale.x;
 			}
 			else{
 				scale.y = worldScreenHeight / height;
-				scale.x = scale.y * aspect.x;
+				scale.x = scale.y;
 			}
 		}
 		else{

@@ -650,7 +650,7 @@ public class BattleTutorialController : MonoBehaviour
 				if(GuiLevelController.Instance.EnergyBarController.EnergyValue >= ListCardBattle[index].EnergytoSpawn &&
 					    ListCardBattle[index].GetCountdownTime().IsRunning)
 				{
-					if(IsCallActiveGuide)
+					if(!IsCallActiveGuide)
 					{
 						ActiveGuide(true);
 					}

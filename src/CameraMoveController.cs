@@ -56,13 +56,9 @@ public class CameraMoveController : MonoBehaviour
         if (_transform.position.x + _distance.x < 0f)
         {
             _distance.x = -_transform.position.x;
-
-            _transform.Translate(_distance);
         }else if(_transform.position.x + _distance.x > StaticDatagame.MaxMapIndex*40f)
         {
             _distance.x = StaticDatagame.MaxMapIndex * 40f - _transform.position.x;
-
-            _transform.Translate(_distance);
         }
 
         _transform.Translate(_distance);

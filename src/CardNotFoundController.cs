@@ -31,9 +31,9 @@ public class CardNotFoundController : MonoBehaviour
 
     public void RemoveCard(int enemyId)
     {
-        for (int i = 0; i < t; i++)
+        for (int i = 0; i < _enemyNotFoundViewControllerArray.Length; i++)
         {
-            if (_enemyNotFoundViewControllerArray[i].EnemyId == enemyId)
+            if (_enemyNotFoundViewControllerArray[i].EnemyId == enemyId && _enemyNotFoundViewControllerArray[i].gameObject.activeSelf)
             {
                 _enemyNotFoundViewControllerArray[i].gameObject.SetActive(false);
                 t--;

@@ -30,13 +30,15 @@ public class FacebookController : MonoBehaviour
     public void Logout()
     {
         FBManager.Instance.LogOut();
+        FB_On.SetActive(false);
+        FB_Off.SetActive(true);
     }
 
     void SetInfoUser()
     {
         if (FB.IsLoggedIn)
         {
-            if (FBManager.Instance.profiles != null)
+            if (FBManager.Instance.profiles != null && FBManager.Instance.profiles != FBManager.Instance.defaultProfiles)
             {
                 avatarUser.sprite = FBManager.Instance.profiles;
             }
@@ -58,7 +60,7 @@ public class FacebookController : MonoBehaviour
     IEnumerator<float> DowloadProfiles()
     {
 		FB.API(FBManager.Instance.listQuery[1], HttpMethod.GET, FBManager.Instance.GetImage);
-		while (FBManager.Instance.profiles == null)
+		while (FBManager.Instance.profiles == null || FBManager.Instance.profiles == FBManager.Instance.defaultProfiles)
         {
             yield return 0;
         }

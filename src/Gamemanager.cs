@@ -1707,7 +1707,7 @@ public class Gamemanager : Singleton<Gamemanager>
     }
 
     /// <summary>
-    /// Save New Card Infomation To PlayerPref
+    /// Apply New Card Infomation From PlayerPref To UserData
     /// </summary>
     public void UpdateCardInfo()
     {
@@ -1728,6 +1728,8 @@ public class Gamemanager : Singleton<Gamemanager>
                 cardNotbeFoundData.Add(i);
             }
         }
+        UserData.EnemyUserData = tempEnemyUserData;
+        UserData.CardNotBeFound = cardNotbeFoundData;
     }
 
     #endregion

@@ -462,6 +462,7 @@ public class RewardChest : MonoBehaviour
             BtnX2Coins.gameObject.SetActive(false);
         }
         AdmobController.instance.rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded2;
+        AdmobController.instance.rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed2;
     }
     public void HandleRewardBasedVideoClosed2(object sender,EventArgs args)
     {
@@ -470,7 +471,7 @@ public class RewardChest : MonoBehaviour
             BtnX2Coins.gameObject.SetActive(true);
         }
         AdmobController.instance.rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed2;
-       
+        AdmobController.instance.rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded2;
     }
 
 
@@ -480,11 +481,13 @@ public class RewardChest : MonoBehaviour
         if (AdmobController.instance.IsAdAvailable())
         {
             AdmobController.instance.rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded2;
+            AdmobController.instance.rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed2;
             AdmobController.instance.ShowRewardBasedVideo();
         }
         else
         {
             AdmobController.instance.RequestRewardBasedVideo();
+            BtnX2Coins.gameObject.SetActive(true);
             ShowMessage("Video ad is not available now!");
         }
     }

@@ -173,7 +173,7 @@ public class ViewCardController : MonoBehaviour
     }
     public void UpdateViewCard(int level)
     {
-        LevelText.text += string.Empty + level;
+        LevelText.text = string.Empty + level;
         Level = level;
     }
     //Level up skill

@@ -19,8 +19,8 @@ public class ViewUserInfoController : MonoBehaviour
     {
         if (FB.IsLoggedIn)
         {
-            Logout.gameObject.SetActive(false);
-            Login.gameObject.SetActive(true);
+            Logout.gameObject.SetActive(true);
+            Login.gameObject.SetActive(false);
             Invite.gameObject.SetActive(true);
 
             FB.API(FBManager.Instance.listQuery[1], HttpMethod.GET, FBManager.Instance.GetImage, null);
@@ -39,8 +39,8 @@ public class ViewUserInfoController : MonoBehaviour
         {
             ImageProfileUser.sprite = profile;
             NameUser.text = name;
-            Logout.gameObject.SetActive(true);
-            Login.gameObject.SetActive(false);
+            Logout.gameObject.SetActive(false);
+            Login.gameObject.SetActive(true);
             Invite.gameObject.SetActive(false);
         }
         LevelUser.text = level + string.Empty;
@@ -50,6 +50,9 @@ public class ViewUserInfoController : MonoBehaviour
         Gems.text = gem + string.Empty;
         CardObtaineds.text = countCardObtianed + string.Empty;
 
+        Login.onClick.RemoveAllListeners();
+        Invite.onClick.RemoveAllListeners();
+        GiftCode.onClick.RemoveAllListeners();
         Login.onClick.AddListener(() =>
         {
             SetupLogin();

@@ -1,5 +1,6 @@
 // The Menu scene as the host builds it, for a player past the tutorial: the tabs and the top bar,
 // the world map and the level select into a battle, the settings and the profile.
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -73,13 +74,17 @@ namespace Game.Tests
         {
             using (var play = PastTutorial())
             {
-                var shows = play.Run("wait 2;click ViewUserButton;show;click ProfileClose;show").Split("[Menu]");
+                string shown = play.Run("wait 2;click ViewUserButton;show;click ProfileClose;show;click ViewUserButton;click ProfileLogin");
+                var shows = shown.Split("[Menu]");
                 Assert.Contains("Name \"Hero\"", shows[1]);
                 Assert.Contains("UserLevel \"1\"", shows[1]);
                 Assert.Contains("UserCoins \"500\"", shows[1]);
                 Assert.Contains("UserGems \"50\"", shows[1]);
                 Assert.Contains("CardsFound \"6\"", shows[1]);
                 Assert.DoesNotContain("Level1 [button]", shows[1]);
+                Assert.Contains("ProfileLogin [button]", shows[1]);
+                Assert.DoesNotContain("ProfileLogout", shows[1]);
+                Assert.Single(shown.Split("login fails").Skip(1));
                 Assert.DoesNotContain("Profile", shows[2]);
                 Assert.Contains("Level1 [button]", shows[2]);
             }
