@@ -53,6 +53,7 @@ public class AntiDamageSkillController : MonoBehaviour
     {
 
         _isRunning = true;
+        t = 0;
         IsStillAnti = true;
         _activeTime = activeTime;
         AntiRateActive = antiRateActive;

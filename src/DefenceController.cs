@@ -33,6 +33,7 @@ public class DefenceController : MonoBehaviour
     public void Active(float defenceTime)
     {
         _isRunning = true;
+        t = 0;
         _defenceTime=defenceTime;
         GetComponent<Health>().IsDefenceSkillActive = true;
         Gamemanager.Instance.AddStatus(EnemyStates.CharacterStatus.DEFENCE, GetComponent<Character>());

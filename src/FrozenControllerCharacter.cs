@@ -72,6 +72,7 @@ public class FrozenControllerCharacter : MonoBehaviour
     public void Active(float frozenTime)
     {
         IsRunning = true;
+        T = 0;
         _frozenTime = frozenTime;
         Gamemanager.Instance.AddStatus(EnemyStates.CharacterStatus.FROZEN, GetComponent<Character>());
         if (GetComponent<Character>().Data.State.CurrentState != EnemyStates.CharacterConditions.Frozen)

@@ -76,6 +76,7 @@ public class MagnetSkillController : MonoBehaviour {
         
 
         _isRunning = true;
+        t = 0;
         _direction = speed * direction;
         _activeTime = activeTime;
         _distance = distance;

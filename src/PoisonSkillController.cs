@@ -49,6 +49,7 @@ public class PoisonSkillController : MonoBehaviour
             StopInvokeRepeating();
         }
         _isRunning = true;
+        t = 0;
         _activeTime = activeTime;
         DamagePoison = damage;
         _kindOfEnemy = kindOfEnemy;

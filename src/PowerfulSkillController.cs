@@ -86,6 +86,7 @@ public class PowerfulSkillController : MonoBehaviour
             }
         }
         _isRunning = true;
+        t = 0;
         _activeTime = activeTime;
         IncreaseRate = increaseRate;
         _kindOfEnemy = kind;

@@ -50,6 +50,7 @@ public class RevivalSkillController : MonoBehaviour
     public void Active( float activeTime,float healthReduction,CharacterData.KindOfEnemy kindEnemy)
     {
         _isRunning = true;
+        t = 0;
         IsStillProtect = true;
         _activeTime = activeTime;
         ReductionHealth = healthReduction;

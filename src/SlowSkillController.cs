@@ -54,6 +54,7 @@ public class SlowSkillController : MonoBehaviour
     public void Active(float slowSpeed,float timeSlow)
     {
         _isRunning = true;
+        t = 0;
         SpeedReductionRate = slowSpeed ;
         _activeTime = timeSlow;
         GetComponent<Character>().Data.Speed = DefaultSpeed * (1-SpeedReductionRate/100);

@@ -52,6 +52,7 @@ public class SuctionSkillController : MonoBehaviour
     {
         _transform = _target;
         _isRunning = true;
+        t = 0;
         _direction = speed * direction;
         _activeTime = activeTime;
         Root = _root;

@@ -45,6 +45,7 @@ public class SuicideBombingSkillController : MonoBehaviour
     public void Active(float activeTime, int _damageCaused, float _baseDame, int _timeBetween2Cause, CharacterData.KindOfEnemy kindOfEnemy, Transform target, bool _isCausedDamage = true)
     {
         _isRunning = true;
+        t = 0;
         _activeTime = activeTime;
         DamageCaused = _damageCaused;
         KinOfEnemy = kindOfEnemy;

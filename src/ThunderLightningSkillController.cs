@@ -45,6 +45,7 @@ public class ThunderLightningSkillController : MonoBehaviour
     public void Active(float ActiveTime, CharacterData.KindOfEnemy kindEnemy, float rateCastingAttack, float distanceAffect, float countAffect, float dameReductionAffect, GameObject thunderLightning,GameObject Lightning, Transform target, float DelayTimeActive,float TimeFrozen, Transform target2)
     {
         _isRunning = true;
+        t = 0;
         _activeTime = ActiveTime;
         _kindOfEnemy = kindEnemy;
         RateCastingAttack = rateCastingAttack;

@@ -70,6 +70,21 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AFreezeRenewedWhileItRunsLastsItsWholeTime()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // Card 5 freezes enemy 8 mid-walk some 15.4 s after it is played, and again 0.4 s later with the
+                // effect: 1.5 s from the second freeze, enemy 8 still stands where it was frozen.
+                play.SetSaved("BattleDeck01", 5);
+                play.SetSaved("EnemyLevel5", 2);
+                var where = Regex.Matches(play.Run(Play.Enter + "down 460 120;up 460 120;wait 15.7;where enemy8(Clone);wait 1.4;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
+                Assert.Equal(2, where.Count);
+                Assert.Equal(where[0].Groups[1].Value, where[1].Groups[1].Value);
+            }
+        }
+
         /// <summary>Enemy 8's x 14.5 s and 16 s after the card at screen x cardX is played on level 1.</summary>
         static float[] Enemy8After(Play play, int cardX) =>
             Regex.Matches(play.Run(Play.Enter + "down " + cardX + " 120;up " + cardX + " 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)")
