@@ -39,6 +39,10 @@ public class CriticalSkillController : MonoBehaviour
         }
         if (UltiGenerics.RandomMinTwice(RateActive))
         {
+            if (!IsCritical)
+            {
+                _temp = GetComponent<Character>().Data.AttackDamge;
+            }
             IsCritical = true;
             if (audioClip != null)
             {
@@ -88,7 +92,6 @@ public class CriticalSkillController : MonoBehaviour
                 }
             }
 
-            _temp = GetComponent<Character>().Data.AttackDamge;
             GetComponent<Character>().Data.AttackDamge = (int)(_temp * (DamageIncrease / 100));
 
            

@@ -2272,6 +2272,10 @@ public class Gamemanager : Singleton<Gamemanager>
             {
                 gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
             }
+            if (_character.Data.CharacterLand.Trim() != "Spell")
+            {
+                EnemyDataPosition[_character.Data.CharacterLand].Add(gameObject.transform);
+            }
         }
         else
         {

@@ -34,7 +34,7 @@ public class MagnetSkillController : MonoBehaviour {
                     _isRunning = false;
                     t = 0;
                     if(_transform != null)
-                        MEC.Timing.CallDelayed(delayTimePush, () => { isBack = true; Run.EachFrame(()=>
+                        MEC.Timing.CallDelayed(delayTimePush, () => { isBack = true; Run back = null; back = Run.EachFrame(()=>
                         {
                             try
                             {
@@ -55,11 +55,15 @@ public class MagnetSkillController : MonoBehaviour {
                                         isBack = false;
                                     }    
                                 }
+                                else
+                                {
+                                    back.Abort();
+                                }
                                    
                             }
                             catch(MissingReferenceException)
                             {
-
+                                back.Abort();
                             }
                         }); });
                 }

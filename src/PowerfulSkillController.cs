@@ -70,6 +70,7 @@ public class PowerfulSkillController : MonoBehaviour
                 if (isIncreaseAttackSpeed)
                 {
                     GetComponent<Spine.Unity.SkeletonAnimation>().timeScale = defaultAttackAnimationSpeed;
+                    GetComponent<AnimationController>().UpdateAnimationDuration();
                 }
 
             }

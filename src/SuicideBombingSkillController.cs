@@ -28,7 +28,7 @@ public class SuicideBombingSkillController : MonoBehaviour
             if (t < _activeTime)
             {
                 t += Time.deltaTime;
-                if (IsCaused && t % TimeBetween2Cause == 0)
+                if (IsCaused && (int)(t / TimeBetween2Cause) > (int)((t - Time.deltaTime) / TimeBetween2Cause))
                 {
                     _target.GetComponent<Health>().Damage(DamageCaused, KinOfEnemy);
                 }
@@ -51,6 +51,7 @@ public class SuicideBombingSkillController : MonoBehaviour
         KinOfEnemy = kindOfEnemy;
         TimeBetween2Cause = _timeBetween2Cause;
         _target = target;
+        IsCaused = _isCausedDamage;
         target.GetComponent<Health>().Damage((int)_baseDame, kindOfEnemy);
     }
 }
