@@ -70,6 +70,7 @@ public class PowerfulSkillController : MonoBehaviour
                 if (isIncreaseAttackSpeed)
                 {
                     GetComponent<Spine.Unity.SkeletonAnimation>().timeScale = defaultAttackAnimationSpeed;
+                    GetComponent<AnimationController>().UpdateAnimationDuration();
                 }
 
             }
@@ -86,6 +87,7 @@ public class PowerfulSkillController : MonoBehaviour
             }
         }
         _isRunning = true;
+        t = 0;
         _activeTime = activeTime;
         IncreaseRate = increaseRate;
         _kindOfEnemy = kind;

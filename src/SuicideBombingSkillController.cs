@@ -28,7 +28,7 @@ public class SuicideBombingSkillController : MonoBehaviour
             if (t < _activeTime)
             {
                 t += Time.deltaTime;
-                if (IsCaused && t % TimeBetween2Cause == 0)
+                if (IsCaused && (int)(t / TimeBetween2Cause) > (int)((t - Time.deltaTime) / TimeBetween2Cause))
                 {
                     _target.GetComponent<Health>().Damage(DamageCaused, KinOfEnemy);
                 }
@@ -45,11 +45,13 @@ public class SuicideBombingSkillController : MonoBehaviour
     public void Active(float activeTime, int _damageCaused, float _baseDame, int _timeBetween2Cause, CharacterData.KindOfEnemy kindOfEnemy, Transform target, bool _isCausedDamage = true)
     {
         _isRunning = true;
+        t = 0;
         _activeTime = activeTime;
         DamageCaused = _damageCaused;
         KinOfEnemy = kindOfEnemy;
         TimeBetween2Cause = _timeBetween2Cause;
         _target = target;
+        IsCaused = _isCausedDamage;
         target.GetComponent<Health>().Damage((int)_baseDame, kindOfEnemy);
     }
 }
