@@ -21,7 +21,7 @@ public class DamageSkillInTarget : SkillBaseController
             t = 0;
             Transform target = GetTarget(Target, kindOfEnemy);
 
-            if (Value(transform.position, target.position) > MinLengthtoActive)
+            if (target == null || Value(transform.position, target.position) > MinLengthtoActive)
             {
                 return;
 
@@ -96,7 +96,7 @@ public class DamageSkillInTarget : SkillBaseController
 
         TargetList = TargetList.OrderByDescending(foo => (Value(foo.localPosition, _tranform.localPosition))).ToList();
 
-        return TargetList.Last();
+        return TargetList.LastOrDefault();
     }
 
 

@@ -21,9 +21,10 @@ public class DefenceInRange : SkillBaseController
         }
         TimetoActiveSkill = (int)(100/ActiveSkillPercent);
         t++;
-        if (t == TimetoActiveSkill&& UltiGenerics.RandomMinTwice(RateActive))
+        if (t == TimetoActiveSkill)
         {
             t = 0;
+            if (!UltiGenerics.RandomMinTwice(RateActive)) return;
             List<Transform> listTarget = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
 
             if (listTarget.Count>0)
@@ -58,7 +59,7 @@ public class DefenceInRange : SkillBaseController
 
                     if (target.gameObject.tag == "Tower")
                     {
-                        break;
+                        continue;
                     }
                     target.gameObject.GetComponent<DefenceController>().Active(DefenceTime);
 

@@ -21,11 +21,12 @@ public class DefenceInTarget : SkillBaseController
         }
         TimetoActiveSkill = (int)(100/ActiveSkillPercent);
         t++;
-        if (t == TimetoActiveSkill&& UltiGenerics.RandomMinTwice(RateActive))
+        if (t == TimetoActiveSkill)
         {
             t = 0;
+            if (!UltiGenerics.RandomMinTwice(RateActive)) return;
             var target = GetTarget(Target, kindOfEnemy);
-            if (Value(transform.position,target.position)>MinLengthtoActive)
+            if (target == null || Value(transform.position,target.position)>MinLengthtoActive)
             {
                 return;
             }
@@ -107,7 +108,7 @@ public class DefenceInTarget : SkillBaseController
             }
         }
         list = list.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
-        return list.Last();
+        return list.LastOrDefault();
     }
     void Update()
     {

@@ -51,7 +51,7 @@ public class FrozenSkillInRange : SkillBaseController
                 {
                     if (target.gameObject.tag == "Tower")
                     {
-                        break;
+                        continue;
                     }
                     if (SkillEffectOnTarget!=null)
                     {

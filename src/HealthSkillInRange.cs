@@ -40,7 +40,7 @@ public class HealthSkillInRange : SkillBaseController
                     {
                         if (target.gameObject.tag == StaticDatagame.TowerTag)
                         {
-                            return;
+                            continue;
                         }
                         target.gameObject.GetComponent<Health>().Revive(PercentHealthRevive, kindOfEnemy);
                         if (SkillEffectOnTarget != null)

@@ -52,9 +52,9 @@ public class KageBushinNoJutsuSkillInTarget : SkillBaseController
 
             if (t == TimetoActiveSkill)
             {
+                t = 0;
                 if (UltiGenerics.RandomMinTwice(RateActiveKageBushin))
                 {
-                    t = 0;
 
 
                     if (audioClip != null) SoundManager.Instance.PlaySound(audioClip, transform.position);

@@ -25,9 +25,9 @@ public class KnockbackSkillInRange : SkillBaseController
 
            if(t == TimetoActiveSkill )
            {
+               t = 0;
                if(UltiGenerics.RandomMinTwice(RateActiveSkill))
                {
-                   t = 0;
                    List<Transform> listTarget = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
 
 
@@ -71,7 +71,7 @@ public class KnockbackSkillInRange : SkillBaseController
                     {
                          if (transform.gameObject.tag == "Tower")
                         {
-                            return;
+                            continue;
                         }
                         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                         {

@@ -30,9 +30,10 @@ public class KnockbackSkillInTarget : SkillBaseController
         this.TimetoActiveSkill = (int)(100 / this.ActiveSkillPercent);
         this.t++;
 
-        if (t == TimetoActiveSkill && UltiGenerics.RandomMinTwice(RateActiveSkill))
+        if (t == TimetoActiveSkill)
         {
             this.t = 0;
+            if (!UltiGenerics.RandomMinTwice(RateActiveSkill)) return;
 
             Transform target = this.GetTarget(this.Target, kindOfEnemy);
             if (target == null)
@@ -139,7 +140,7 @@ public class KnockbackSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

@@ -114,7 +114,7 @@ public class MagnetSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

@@ -50,7 +50,7 @@ public class MagnetskillInRange : SkillBaseController
 
                     if (item.gameObject.tag == "Tower")
                     {
-                        return;
+                        continue;
                     }
 
                     if (kindOfEnemy == CharacterData.KindOfEnemy.Player)

@@ -168,7 +168,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
             var localList = new List<Transform>();
             foreach (var item in localEnemyTransList)
             {

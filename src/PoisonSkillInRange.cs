@@ -28,9 +28,9 @@ public class PoisonSkillInRange : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
+            t = 0;
             if (UltiGenerics.RandomMinTwice(PoisonRateActive))
             {
-                t = 0;
                 damage = CaculateDamagePoison();
                 List<Transform> closetransforms = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
                 if (closetransforms.Count > 0)
@@ -100,7 +100,7 @@ public class PoisonSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
                     if (Value(foo.position,_tranform.position) <= GetTargetListRange)
                     {
@@ -113,7 +113,7 @@ public class PoisonSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
                     if (Value(foo.position, _tranform.position) <= GetTargetListRange)
                     {

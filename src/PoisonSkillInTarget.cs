@@ -29,9 +29,9 @@ public class PoisonSkillInTarget : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
+            t = 0;
             if (UltiGenerics.RandomMinTwice(PoisonRateActive))
             {
-                t = 0;
                 damage = CaculateDamagePoison();
                 Transform target = GetTarget(Target, kindOfEnemy);
                 if (target != null)
@@ -137,7 +137,7 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             return null;
         }
-        lstTransform = lstTransform.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        lstTransform = lstTransform.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
         return lstTransform.Last();
     }
 }

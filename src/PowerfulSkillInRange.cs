@@ -32,9 +32,9 @@ public class PowerfulSkillInRange : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
+            t = 0;
             if (UltiGenerics.RandomMinTwice(RateActiveSkill))
             {
-                t = 0;
                 List<Transform> closetransforms = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
                 if (closetransforms.Count > 0)
                 {

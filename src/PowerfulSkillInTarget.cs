@@ -33,9 +33,9 @@ public class PowerfulSkillInTarget : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
+            t = 0;
             if (UltiGenerics.RandomMinTwice(RateActiveSkill))
             {
-                t = 0;
                 Transform target = GetTarget(Target, kindOfEnemy);
                 if (target != null)
                 {

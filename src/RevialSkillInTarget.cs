@@ -21,8 +21,8 @@ public class RevialSkillInTarget : SkillBaseController
         t++;
         if (t == TimetoActiveSkill )
         {
-            if (!UltiGenerics.RandomMinTwice(RevivalRateActive)) return;
             t = 0;
+            if (!UltiGenerics.RandomMinTwice(RevivalRateActive)) return;
             IsActive = true;
             Transform target = GetTarget(Target, kindOfEnemy);
             if (target != null)

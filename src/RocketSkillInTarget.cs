@@ -19,6 +19,7 @@ public class RocketSkillInTarget : SkillBaseController
         {
             t = 0;
             Transform target = GetTarget(Target, kindOfEnemy);
+            if (target == null) return;
             if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
                 
@@ -99,7 +100,7 @@ public class RocketSkillInTarget : SkillBaseController
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
+            foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition["Ground"])
             {
                 listTarget.Add(transform);
             }
@@ -109,6 +110,6 @@ public class RocketSkillInTarget : SkillBaseController
             OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition))
             .ToList();
         
-        return listTarget.Last();
+        return listTarget.LastOrDefault();
     }
 }

@@ -35,10 +35,10 @@ public class SkillBaseController : MonoBehaviour
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition))
+            OrderByDescending(foo => Value(foo.position, _tranform.position))
             .ToList();
         
-        return listTarget.Last();
+        return listTarget.LastOrDefault();
     }
     
     

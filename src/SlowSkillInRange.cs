@@ -18,8 +18,8 @@ public class SlowSkillInRange : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
-            if (!UltiGenerics.RandomMinTwice(RateActiveSkillSlow)) return;
             t = 0;
+            if (!UltiGenerics.RandomMinTwice(RateActiveSkillSlow)) return;
             List<Transform> listTarget = new List<Transform>(GetListTarGet(Target, kindOfEnemy));
             if (listTarget.Count > 0)
             {
@@ -44,7 +44,7 @@ public class SlowSkillInRange : SkillBaseController
                 {
                     if (target.gameObject.tag == "Tower")
                     {
-                        return;
+                        continue;
                     }
 
                     if (kindOfEnemy == CharacterData.KindOfEnemy.Player)

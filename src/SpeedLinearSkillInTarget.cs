@@ -24,9 +24,9 @@ public class SpeedLinearSkillInTarget : SkillBaseController
         t++;
         if (t == TimetoActiveSkill)
         {
+            t = 0;
             if(UltiGenerics.RandomMinTwice(RateActiveSkill))
             {
-                t = 0;
                 ///Active skill
                 root.GetComponent<SpeedLinearSkillController>().Active(ActiveTime, SpeedupIncrease, TimescaleAniamtionIncrease, DistanceTimeBettwenAttackBuff);
 

@@ -80,7 +80,6 @@ public class SuicideBombingSkillInRange : SkillBaseController
                         });
 
                     }
-                }
 
                 try
                 {
@@ -101,6 +100,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
                 catch (System.Exception)
                 {
 
+                }
                 }
 
 

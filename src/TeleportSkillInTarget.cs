@@ -23,9 +23,10 @@ public class TeleportSkillInTarget : SkillBaseController
 		}
 		TimetoActiveSkill = (int)(100 / ActiveSkillPercent);
 		t++;
-		if (t == TimetoActiveSkill && UltiGenerics.RandomMinTwice(TeleportRateActive))
+		if (t == TimetoActiveSkill)
 		{
 				t = 0;
+				if (!UltiGenerics.RandomMinTwice(TeleportRateActive)) return;
 				Transform target = GetTarget(Target, kindOfEnemy);
 				if (target != null)
 				{
@@ -93,9 +94,8 @@ public class TeleportSkillInTarget : SkillBaseController
 						});
 					}
 						}
-					
+					ActiveSkillPercent = 0;
 				}
-			ActiveSkillPercent = 0;
 		}
 	}
 	protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
@@ -134,7 +134,7 @@ public class TeleportSkillInTarget : SkillBaseController
             return null;
         }
 
-        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
         return _listcollider.Last();
     }
 }

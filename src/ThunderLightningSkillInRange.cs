@@ -154,7 +154,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
             return null;
         }
 
-        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
         target2 = UltiGenerics.GetTransformDiffirent(_listcollider.Last(), _listcollider);
         return _listcollider.Last();
     }

@@ -70,6 +70,25 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void SkillsAimAtTheOpponentsNearTheirUnit()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // Card 5 played late meets enemy 8 on its own half while enemy 13 walks near the middle, out of its reach: it freezes enemy 8.
+                play.SetSaved("BattleDeck01", 5);
+                play.SetSaved("EnemyLevel5", 2);
+                Assert.Matches("enemy8\\(Clone\\)\n(  .*\n)*  Frozen \\[image frozen\\]", play.Run(Play.Enter + "wait 15.5;down 460 120;up 460 120;wait 7;show").Replace("\r", ""));
+                // On level 26 the enemy's unit 18 fires itself as a rocket at the player's side, not past the player's tower off the field.
+                play.SetSaved(StaticDatagame.MaxLevelMap, 26);
+                play.SetSaved(StaticDatagame.CurrentRegion, 2);
+                var x = Regex.Matches(play.Run("wait 2;click Level26;click FightButton;wait 45;down 460 120;up 460 120;down 1260 120;up 1260 120;wait 8"
+                    + string.Concat(Enumerable.Repeat(";wait 0.5;where enemy18(Clone)", 16))), "enemy18\\(Clone\\) at x (\\S+)")
+                    .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+                Assert.True(x.Min() < -27f && x.Min() > -32f, string.Join(" ", x));
+            }
+        }
+
         /// <summary>Enemy 8's x 14.5 s and 16 s after the card at screen x cardX is played on level 1.</summary>
         static float[] Enemy8After(Play play, int cardX) =>
             Regex.Matches(play.Run(Play.Enter + "down " + cardX + " 120;up " + cardX + " 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)")
