@@ -23,10 +23,10 @@ public class RevialSkillInTarget : SkillBaseController
         {
             t = 0;
             if (!UltiGenerics.RandomMinTwice(RevivalRateActive)) return;
-            IsActive = true;
             Transform target = GetTarget(Target, kindOfEnemy);
             if (target != null)
             {
+                IsActive = true;
                 if (audioClip != null)
                 {
                     Singleton<SoundManager>.Instance.PlaySound(audioClip, transform.position, false);
