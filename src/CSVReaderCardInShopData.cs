@@ -13,7 +13,7 @@ public class CSVReaderCardInShopData  {
 static public Dictionary<int, CardInShopData> Read(TextAsset data)
     {
         var list = new Dictionary<int, CardInShopData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

@@ -12,7 +12,7 @@ public class CSVReaderChestInShopData  {
 static public Dictionary<int, ChestInShopData> Read(TextAsset data)
     {
         var list = new Dictionary<int, ChestInShopData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

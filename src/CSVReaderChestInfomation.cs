@@ -15,7 +15,7 @@ public class CSVReaderChestInfomation  {
 static public Dictionary<int, ChestData> Read(TextAsset data)
     {
         var list = new Dictionary<int, ChestData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

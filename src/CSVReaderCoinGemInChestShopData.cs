@@ -12,7 +12,7 @@ public class CSVReaderCoinGemInChestShopData  {
 static public Dictionary<int, CoinGemInChestShopData> Read(TextAsset data)
     {
         var list = new Dictionary<int, CoinGemInChestShopData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

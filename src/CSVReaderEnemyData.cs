@@ -15,7 +15,7 @@ public class CSVReaderEnemyData  {
 static public Dictionary<int, Enemydata> Read(TextAsset data)
     {
         var list = new Dictionary<int, Enemydata>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

@@ -12,7 +12,7 @@ public class CSVReaderEnemyInChestShopData  {
 static public Dictionary<int, EnemyInChestShopData> Read(TextAsset data)
     {
         var list = new Dictionary<int, EnemyInChestShopData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

@@ -13,7 +13,7 @@ public class CSVReaderNameEnemy  {
 static public Dictionary<int, NameEnemyData> Read(TextAsset data)
     {
         var list = new Dictionary<int, NameEnemyData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

@@ -29,7 +29,7 @@ public class CSVReaderSkillInfoData : MonoBehaviour {
     public static Dictionary<int, SkillDataCsv> Read(TextAsset data)
     {
         var list = new Dictionary<int, SkillDataCsv>();
-        var lines = Regex.Split(data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split(data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if (lines.Length <= 1)
         {

@@ -14,7 +14,7 @@ public class CSVReaderTowerData  {
 static public Dictionary<int, TowerData> Read(TextAsset data)
     {
         var list = new Dictionary<int, TowerData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

@@ -25,7 +25,7 @@ public class CSVReaderTowerEnemyData  {
 static public Dictionary<int, LevelTowerEnemy> Read(TextAsset data)
     {
         var list = new Dictionary<int, LevelTowerEnemy>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

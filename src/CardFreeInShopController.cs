@@ -1,6 +1,6 @@
 /*
  * Picks a free shop card of one rarity for the player's region and shows it on a card button. On
- * the first enable, guarded by a PlayerPrefs flag, InitGenericCardFreeInShop draws a random id
+ * its first enable, while no card of its own is saved, InitGenericCardFreeInShop draws a random id
  * from the region's pool for typeCard. It then fills the button through initDataForCardButton and
  * passes the id to the DailyDealController on the same object; a later enable shows the kept id.
  */
@@ -17,14 +17,13 @@ public class CardFreeInShopController : MonoBehaviour
 
     private void OnEnable()
     {
-        // The flag is written before the draw, so the draw runs once until PlayerPrefs are
-        // cleared; later draws come only from explicit calls.
-        if (!PlayerPrefs.HasKey("InitFreeCardInShop"))
+        // Each deal draws once, on its first enable, until PlayerPrefs are cleared; later draws
+        // come only from explicit calls.
+        if (!PlayerPrefs.HasKey(KeyCardFree))
         {
-            PlayerPrefs.SetInt("InitFreeCardInShop", 1);
             InitGenericCardFreeInShop();
         }
-        else if (PlayerPrefs.HasKey(KeyCardFree))
+        else
         {
             idCardFree = PlayerPrefs.GetInt(KeyCardFree);
             initDataForCardButton();
@@ -32,8 +31,8 @@ public class CardFreeInShopController : MonoBehaviour
         }
     }
 
-    // The drawn card is kept from one launch to the next, one for each kind of deal.
-    string KeyCardFree => "InitFreeCardInShop" + GetComponent<DailyDealController>().typeCard;
+    // The drawn card is kept from one launch to the next, one for each kind of deal and rarity.
+    string KeyCardFree => "InitFreeCardInShop" + GetComponent<DailyDealController>().typeCard + typeCard;
 
     public void InitGenericCardFreeInShop()
     {

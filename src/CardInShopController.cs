@@ -69,7 +69,7 @@ public class CardInShopController : MonoBehaviour
 
     public int CardNormalize(bool isExcept = false, int _id = -1)
     {
-        var rangeLevel = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
+        var rangeLevel = (Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1;
 
         var commonRange = CardData[rangeLevel].CommonRate;
         var rareRange = commonRange + CardData[rangeLevel].RareRate;
@@ -198,7 +198,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnCommonEnemyId()
     {
-        var cards = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].CommonCards;
+        var cards = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].CommonCards);
 
         foreach (var _id in cards)
         {
@@ -240,7 +240,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnRareEnemyId()
     {
-        var cards = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].RareCards;
+        var cards = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].RareCards);
 
         foreach(var _id in cards)
         {
@@ -281,7 +281,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnEpicEnemyId()
     {
-        var cards = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].EpicCards;
+        var cards = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].EpicCards);
 
         foreach (var _id in cards)
         {
@@ -323,7 +323,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnLegendaryEnemyId()
     {
-        var cards = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].LegendCards;
+        var cards = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].LegendCards);
 
         foreach (var _id in cards)
         {
@@ -365,7 +365,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnCommonEnemyId(int _id)
     {
-        var enemyConfigs = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].CommonCards;
+        var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].CommonCards);
 
         foreach (var __id in enemyConfigs)
         {
@@ -381,7 +381,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnRareEnemyId(int _id)
     {
-        var enemyConfigs = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].RareCards;
+        var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].RareCards);
 
         foreach (var __id in enemyConfigs)
         {
@@ -397,7 +397,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnEpicEnemyId(int _id)
     {
-        var enemyConfigs = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].EpicCards;
+        var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].EpicCards);
 
         foreach (var __id in enemyConfigs)
         {
@@ -413,7 +413,7 @@ public class CardInShopController : MonoBehaviour
 
     int ReturnLegendaryEnemyId(int _id)
     {
-        var enemyConfigs = CardData[(Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1].LegendCards;
+        var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].LegendCards);
 
         foreach (var __id in enemyConfigs)
         {
@@ -558,8 +558,9 @@ public class CardInShopController : MonoBehaviour
                     }
 
                     int soLdId = IdSoldout--;
-                    PlayerPrefs.SetInt(StaticDatagame.IdCardAvaiableInShop + _index, soLdId);
                     CurrentIdCardAvaiable[_index] = soLdId;
+                    // Saved whole: a launch sorts the saved offers by their prices again.
+                    SaveData();
 
                     root.HideDetail();
                     root.GetComponent<Button>().interactable = false;

@@ -250,6 +250,7 @@ public class EnemyInChestShopController : MonoBehaviour
                             if (item == listSortedCommon[i]&& randomValue <= CurrentRateEnemyCommon[item])
                             {
                                 List<int> listItemsHaveSamePercent = CheckIsExistInDictionary(CurrentRateEnemyCommon[item],CurrentRateEnemyCommon);
+                                listItemsHaveSamePercent.Remove(_idExcept);
                                 if (listItemsHaveSamePercent.Count>1)
                                 {
                                     int id = UltiGenerics.GetRandomItemInList(listItemsHaveSamePercent);
@@ -280,6 +281,7 @@ public class EnemyInChestShopController : MonoBehaviour
                             if (item == listSortedRate[i]&& randomValue <= CurrentRateEnemyRare[item])
                             {
                                 List<int> listItemsHaveSamePercent = CheckIsExistInDictionary(CurrentRateEnemyRare[item],CurrentRateEnemyRare);
+                                listItemsHaveSamePercent.Remove(_idExcept);
                                 if (listItemsHaveSamePercent.Count>1)
                                 {
                                     int id = UltiGenerics.GetRandomItemInList(listItemsHaveSamePercent);
@@ -310,6 +312,7 @@ public class EnemyInChestShopController : MonoBehaviour
                             if (item == listSortedEpic[i]&& randomValue <= CurrentRateEnemyEpic[item])
                             {
                                 List<int> listItemsHaveSamePercent = CheckIsExistInDictionary(CurrentRateEnemyEpic[item],CurrentRateEnemyEpic);
+                                listItemsHaveSamePercent.Remove(_idExcept);
                                 if (listItemsHaveSamePercent.Count>1)
                                 {
                                     int id = UltiGenerics.GetRandomItemInList(listItemsHaveSamePercent);
@@ -340,6 +343,7 @@ public class EnemyInChestShopController : MonoBehaviour
                             if (item == listSortedLegendary[i]&& randomValue <= CurrentRateEnemyLegendary[item])
                             {
                                 List<int> listItemsHaveSamePercent = CheckIsExistInDictionary(CurrentRateEnemyLegendary[item],CurrentRateEnemyLegendary);
+                                listItemsHaveSamePercent.Remove(_idExcept);
                                 if (listItemsHaveSamePercent.Count>1)
                                 {
                                     int id = UltiGenerics.GetRandomItemInList(listItemsHaveSamePercent);
@@ -418,6 +422,8 @@ public class EnemyInChestShopController : MonoBehaviour
         }
         
         PlayerPrefs.SetInt(StaticDatagame.StateCardInChest+_itemId,currentState);
+        StateEnemyInChestForRate[_itemId] = currentState;
+        CaculateTotalRate();
     }
 
     private List<int> CheckIsExistInDictionary(double rate, Dictionary<int, double> dictionaryRate)

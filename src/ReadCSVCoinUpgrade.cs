@@ -13,7 +13,7 @@ public class ReadCSVCoinUpgrade  {
 static public List<CoinUpgradeData> Read(TextAsset data)
     {
         var list = new List<CoinUpgradeData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

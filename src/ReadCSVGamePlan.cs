@@ -14,7 +14,7 @@ public class ReadCSVGamePlan  {
 static public List<GamePlan> Read(TextAsset data)
     {
         var list = new List<GamePlan>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

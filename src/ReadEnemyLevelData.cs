@@ -14,7 +14,7 @@ public class ReadEnemyLevelData  {
 static public List<EnemyLevelData> Read(TextAsset data)
     {
         var list = new List<EnemyLevelData>();
-        var lines = Regex.Split (data.text, LINE_SPLIT_RE);
+        var lines = Regex.Split (data.text.TrimEnd('\r', '\n'), LINE_SPLIT_RE);
 
         if(lines.Length <= 1) {
 

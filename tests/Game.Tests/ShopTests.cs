@@ -1,7 +1,9 @@
 // The shop as the host builds it, for a player past the tutorial: chests and coin packs for gems,
-// gem packs that billing leaves unpaid, the card offers and the free card deal.
+// gem packs that billing leaves unpaid, the card offers and the free card deal; and its data tables.
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -26,6 +28,31 @@ namespace Game.Tests
                 Assert.True(play.Saved(StaticDatagame.Enemycard + "1") > 0 && play.Saved(StaticDatagame.EnemyLevel + "1") > 0);
                 Assert.True(File.Exists(Path.Combine(play.DataPath, "infdefBundle.lu")));
             }
+        }
+
+        [Fact]
+        public void ChestsDrawnInOneLaunchRaiseTheStateOfACardDrawnAgain()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // Every card found: each card a rare chest draws goes through the chest's rates. Six
+                // chests draw at least 18 cards of the 17 common, rare and epic ones.
+                for (int i = 1; i <= 19; i++) play.SetSaved(StaticDatagame.EnemyLevel + i, 1);
+                play.SetSaved(StaticDatagame.Gem, 1260);
+                play.Run(Open + string.Concat(Enumerable.Repeat("click RareChest;click OpenChest;wait 0.5;", 6)));
+                Assert.Equal(0, play.Saved(StaticDatagame.Gem));
+                Assert.Contains(Enumerable.Range(1, 19), i => play.Saved(StaticDatagame.StateCardInChest + i) >= 2);
+            }
+        }
+
+        [Fact]
+        public void ShopTablesReadWithAFinalNewline()
+        {
+            string Text(string file) => File.ReadAllText(Path.Combine(Resources.Root, file + ".csv")) + "\n";
+            Assert.Equal(6, CSVReaderChestInShopData.Read(new TextAsset(Text("ChestData/ChestShop/ChestShop"))).Count);
+            Assert.Equal(6, CSVReaderCoinGemInChestShopData.Read(new TextAsset(Text("ChestData/ChestShop/CoinAndGemChest/CoinAndGemShop"))).Count);
+            Assert.Equal(7, CSVReaderEnemyInChestShopData.Read(new TextAsset(Text("ChestData/ChestShop/RateCardInChestShop/1"))).Count);
+            Assert.Equal(10, CSVReaderSkillInfoData.Read(new TextAsset(Text("Language/Skill"))).Count);
         }
 
         [Fact]
@@ -72,6 +99,47 @@ namespace Game.Tests
                 Assert.Equal(500 - price, play.Saved(StaticDatagame.Coin));
                 Assert.Equal(1, play.Saved(StaticDatagame.StateCardInShop + id));
                 Assert.True(play.Saved(StaticDatagame.Enemycard + id) > 0);
+            }
+        }
+
+        [Fact]
+        public void OffersHoldAtMostOneCommonCard()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // The player's level range is 2 (MaxLevelMap 11) while CurrentLevel is 1; each launch
+                // on a lower saved range draws the offers again.
+                for (int launch = 0; launch < 3; launch++)
+                {
+                    play.SetSaved(StaticDatagame.CurrentRangeLevel, 1);
+                    play.Run("wait 1");
+                    Assert.True(Enumerable.Range(0, 3).Count(i => play.SavedText(StaticDatagame.TypeCardInShop + i) == "common") <= 1);
+                }
+            }
+        }
+
+        [Fact]
+        public void OfferSoldOutAfterARelaunchKeepsTheOtherOffers()
+        {
+            using (var play = MenuTests.PastTutorial())
+            {
+                // Saved in the order of their prices then; card 1's price has since risen to 160,
+                // above card 3's 100, so this launch shows card 1 second.
+                int[] ids = { 1, 3, 5 };
+                string[] types = { "common", "rare", "epic" };
+                for (int i = 0; i < 3; i++)
+                {
+                    play.SetSaved(StaticDatagame.IdCardAvaiableInShop + i, ids[i]);
+                    play.SetSaved(StaticDatagame.TypeCardInShop + i, types[i]);
+                }
+                play.SetSaved(StaticDatagame.StateCardInShop + 1, 3);
+                play.Run(Open + "click CardOffer2;click CardOffer2");
+                Assert.Equal(140, play.Saved(StaticDatagame.Coin));
+
+                string offers = play.Run(Open + "show").Split("CardOffers")[1].Split("FreeDeal")[0];
+                Assert.Contains("Icon [image enemy3]", offers);
+                Assert.Contains("Icon [image enemy5]", offers);
+                Assert.DoesNotContain("Icon [image enemy1]", offers);
             }
         }
 
