@@ -210,12 +210,12 @@ public class AiEnemyController : EnemyBaseController
         listTaget = listTaget.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
 
 
-        if (this.gameObject.tag == "Alien" && listTaget[0].gameObject.tag.Equals("Tower"))
+        if (this.gameObject.tag == "Alien" && listTaget.Count > 0 && listTaget[0].gameObject.tag.Equals("Tower"))
         {
             listTaget.RemoveAt(0);
         }
 
-        return listTaget.Last();
+        return listTaget.LastOrDefault();
     }
     #endregion
 

@@ -113,7 +113,7 @@ public class AnimationController : MonoBehaviour
 
     public void PlayNone()
     {
-        _animation.name = "None";
+        _animation.AnimationName = "None";
     }
 
     public void GetHurt()

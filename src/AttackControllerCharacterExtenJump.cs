@@ -150,7 +150,7 @@ public class AttackControllerCharacterExtenJump : AttackControllerCharacter
             PlayAbilityStartSfx(audioJumpAttack);
             for (int i = 0; i < _endurance; i++)
             {
-                if (_animation.AttackName.Equals(_animation.AnimationName[i]))
+                if ("Skill".Equals(_animation.AnimationName[i]))
                 {
                     _countdownTime = _animation.AnimationDuration[i];
                     break;

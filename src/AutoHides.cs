@@ -28,9 +28,6 @@ public class AutoHides : MonoBehaviour {
 			transform.parent.GetChild (1).localScale = new Vector3 (Mathf.Lerp (transform.parent.GetChild (1).localScale.x, 0, (speed) * Time.deltaTime), 1, 1);
 			if (transform.parent.GetChild (1).localScale.x <= 0.01f) {
 				Destroy (transform.parent.GetChild (1).gameObject);
-			} else {
-				transform.parent.GetChild (1).GetComponent<AutoHides> ().StartCoroutine (OneOfTime ());
-
 			}
 			yield return 0;
 			Timing.RunCoroutine (OneOfTime ().CancelWith (this.gameObject));

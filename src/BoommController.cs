@@ -118,6 +118,7 @@ public class BoommController : MonoBehaviour
 
             if (TargetAttach.Count == 0)
             {
+                _isRuning = false;
                 return;
             }
 

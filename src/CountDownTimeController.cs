@@ -82,7 +82,7 @@ public class CountDownTimeController : MonoBehaviour
         if(_count < CountDownTime)
         {
             _count += Time.deltaTime * StaticDatagame.ScaleTime;
-            _rect.localScale = new Vector3(1, 1, 1) - new Vector3(0, (2*_count/CountDownTime), 0);
+            _rect.localScale = new Vector3(1, 1, 1) - new Vector3(0, (_count/CountDownTime), 0);
             if (_rect.localScale.y <= 0)
             {
                 _rect.localScale = new Vector3(1, 0, 1);

@@ -17,7 +17,7 @@ public class DamageOnTouchFinalBullet : DamageOnTouch
 
     public override void OnTriggerEnter2D(Collider2D collider)
     {
-        if(collider.gameObject != GetComponent<FinalTargetBulletController>().targetAttack.gameObject)
+        if(GetComponent<FinalTargetBulletController>().targetAttack == null || collider.gameObject != GetComponent<FinalTargetBulletController>().targetAttack.gameObject)
         {
             return;
         }

@@ -103,10 +103,10 @@ public class EnemyBaseController : MonoBehaviour
 
         if (gameObject.tag == "Balloon")
         {
-            return listTaget[0];
+            return listTaget.FirstOrDefault();
         }
 
-        if (this.gameObject.tag == "Alien")
+        if (this.gameObject.tag == "Alien" && listTaget.Count > 0)
         {
 
             listTaget.RemoveAt(0);
@@ -116,7 +116,7 @@ public class EnemyBaseController : MonoBehaviour
             }
 
         }
-        return listTaget.Last();
+        return listTaget.LastOrDefault();
     }
     
 

@@ -91,10 +91,7 @@ public class EnemyButtonClickController : MonoBehaviour
                 break;
         }
         _kindOfEnemy = kindOfEnemy;
-        if (kindOfEnemy == "Spell")
-        {
-            IsSpell = true;
-        }
+        IsSpell = kindOfEnemy == "Spell";
     }
     public virtual void Intial(Sprite spriteIconBlackWhite, Sprite spriteIconColor, string type,string level_enemy)
     {

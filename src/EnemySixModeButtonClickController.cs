@@ -44,10 +44,7 @@ public class EnemySixModeButtonClickController : EnemyButtonClickController
                 Boder.sprite = Singleton<Gamemanager>.Instance.TypeCardBG[3];
                 break;
         }
-        if(kindOfEnemy=="Spell")
-        {
-            IsSpell = true;
-        }
+        IsSpell = kindOfEnemy == "Spell";
     }
     public override void TaskOnClick(bool isSellected = true)
     {

@@ -83,7 +83,7 @@ public class EnergybarController : MonoBehaviour
             else
             {
                 _count += StaticDatagame.ScaleTime * Time.deltaTime;
-                _rect.localPosition += _increase * StaticDatagame.ScaleTime * Time.deltaTime;
+                _rect.localPosition += _increase * StaticDatagame.ScaleTime * Time.deltaTime / TimeToHaveOneEnergy;
             }
         }
         else

@@ -28,7 +28,7 @@ public class FinalTargetBulletController : BulletController
         base.Fire(direction, kindofEnemy, root, target,isFlyFire);
 
         targetAttack = GetTarget(new List<string>() { "Ground" }, kindofEnemy);
-        if (root.GetComponent<CriticalSkillController>().IsCritical)
+        if (targetAttack != null && root.GetComponent<CriticalSkillController>().IsCritical)
         {
             targetAttack.GetComponent<DamageFloatingController>().State = DamageFloatingController.StateDamage.CRITICAL;
         }
@@ -76,7 +76,7 @@ public class FinalTargetBulletController : BulletController
         {
             return;
         }
-        if (collision.gameObject!=targetAttack.gameObject)
+        if (targetAttack == null || collision.gameObject!=targetAttack.gameObject)
         {
             return;
         }
@@ -132,7 +132,7 @@ public class FinalTargetBulletController : BulletController
         {
             return null;
         }
-        if (list.Count == 1 && list[0].gameObject.tag == StaticDatagame.TowerTag)
+        if (list.Count == 1)
         {
             return list[0];
         }

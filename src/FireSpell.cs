@@ -12,8 +12,10 @@ public class FireSpell : BaseSpell {
             if (_time > _character.Data.CountDowntime) {
                 SoundManager.Instance.PlaySound(sound, transform.position);
                 var arr = GetListTarGet(_character.Data.KindofEnemy, _box.size);
-                if (arr.Count == 0)
+                if (arr.Count == 0) {
+                    Destroy(gameObject);
                     return;
+                }
                 foreach (var VARIABLE in arr) {
                     VARIABLE.gameObject.GetComponent<Health>().Damage((int) _character.Data.AttackDamge, _character.Data.KindofEnemy);
                 }

@@ -2305,7 +2305,13 @@ public class Gamemanager : Singleton<Gamemanager>
 
         if (enemyId == 17)
         {
-            startPoint = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy).position;
+            Transform temp = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy);
+            if (temp == null)
+            {
+                return null;
+            }
+
+            x = temp.position;
         }
 
         GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], x + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);

@@ -110,7 +110,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
 
             if (temp.tag == "Arrow")
             {
-                temp.GetComponent<MutaneOnTouch>().Character = this.GetComponent<Character>();
+                temp.GetComponent<MutaneOnTouch>().Character = root;
                 temp.GetComponent<MutaneOnTouch>().DamageCaused = (int)(root.Data.AttackDamge * (1 + root.IncreaseAttackDamgePercent));
                 temp.GetComponent<BulletController>().Fire(root.Data.Direction, root.Data.KindofEnemy, root.transform, _vec, false);
             }

@@ -74,8 +74,8 @@ public class RocketBulletController : BulletController
                 return;
             }
             time += _timeToMove * Time.deltaTime;
-            _x = Speed * time * _offset;
-            _y = -0.5f * G * time * time;
+            _x = Speed * Mathf.Cos(_alpha) * time * _offset;
+            _y = Speed * Mathf.Sin(_alpha) * time - 0.5f * G * time * time;
             _transform.position = new Vector3(_x, _y, 0) + _temp;
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);

@@ -13,7 +13,7 @@ namespace Game.Tests
         {
             using (var play = MenuTests.PastTutorial())
             {
-                string shown = play.Run(Play.Enter + "show;down 460 120;up 460 120;show;wait 4;show");
+                string shown = play.Run(Play.Enter + "show;down 460 120;up 460 120;show;wait 2;show;wait 2;show").Replace("\r", "");
                 var shows = shown.Split("[Gameplay]");
                 Assert.DoesNotContain("Exception", shown);
                 Assert.Contains("Health \"1000\"", shows[1]);
@@ -21,7 +21,11 @@ namespace Game.Tests
                 Assert.Contains("Cost \"4\"", shows[1]);
                 Assert.Contains("NumberEnergy \"4\"", shows[2]);
                 Assert.Contains("enemy14(Clone)", shows[2]);
-                Assert.Contains("NumberEnergy \"8\"", shows[3]);
+                // Card 14 reloads for 3 s: still locked 2 s after it was played, with the energy for it.
+                Assert.Contains("NumberEnergy \"6\"", shows[3]);
+                Assert.Matches("Card0(\n.*){4}\n *BlackIcon", shows[3]);
+                Assert.Contains("NumberEnergy \"8\"", shows[4]);
+                Assert.DoesNotMatch("Card0(\n.*){4}\n *BlackIcon", shows[4]);
             }
         }
 
