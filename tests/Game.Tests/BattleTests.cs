@@ -83,9 +83,9 @@ namespace Game.Tests
                 // effect: 1.5 s from the second freeze, enemy 8 still stands where it was frozen.
                 play.SetSaved("BattleDeck01", 5);
                 play.SetSaved("EnemyLevel5", 2);
-                var where = Regex.Matches(play.Run(Play.Enter + "down 460 120;up 460 120;wait 15.7;where enemy8(Clone);wait 1.4;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)");
-                Assert.Equal(2, where.Count);
-                Assert.Equal(where[0].Groups[1].Value, where[1].Groups[1].Value);
+                var where = Xs(play.Run(Play.Enter + "down 460 120;up 460 120;wait 15.7;where enemy8(Clone);wait 1.4;where enemy8(Clone)"), "enemy8");
+                Assert.Equal(2, where.Length);
+                Assert.Equal(where[0], where[1]);
             }
         }
 
@@ -101,16 +101,19 @@ namespace Game.Tests
                 // On level 26 the enemy's unit 18 fires itself as a rocket at the player's side, not past the player's tower off the field.
                 play.SetSaved(StaticDatagame.MaxLevelMap, 26);
                 play.SetSaved(StaticDatagame.CurrentRegion, 2);
-                var x = Regex.Matches(play.Run("wait 2;click Level26;click FightButton;wait 45;down 460 120;up 460 120;down 1260 120;up 1260 120;wait 8"
-                    + string.Concat(Enumerable.Repeat(";wait 0.5;where enemy18(Clone)", 16))), "enemy18\\(Clone\\) at x (\\S+)")
-                    .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+                var x = Xs(play.Run("wait 2;click Level26;click FightButton;wait 45;down 460 120;up 460 120;down 1260 120;up 1260 120;wait 8"
+                    + string.Concat(Enumerable.Repeat(";wait 0.5;where enemy18(Clone)", 16))), "enemy18");
                 Assert.True(x.Min() < -27f && x.Min() > -32f, string.Join(" ", x));
             }
         }
 
         /// <summary>Enemy 8's x 14.5 s and 16 s after the card at screen x cardX is played on level 1.</summary>
         static float[] Enemy8After(Play play, int cardX) =>
-            Regex.Matches(play.Run(Play.Enter + "down " + cardX + " 120;up " + cardX + " 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8\\(Clone\\) at x (\\S+)")
+            Xs(play.Run(Play.Enter + "down " + cardX + " 120;up " + cardX + " 120;wait 14.5;where enemy8(Clone);wait 1.5;where enemy8(Clone)"), "enemy8");
+
+        /// <summary>The x of each `where` line for the unit's clone in a run's output.</summary>
+        static float[] Xs(string output, string unit) =>
+            Regex.Matches(output, unit + "\\(Clone\\) at x (\\S+)")
                 .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
     }
 }
