@@ -16,8 +16,8 @@ public class FireSpell : BaseSpell {
                     Destroy(gameObject);
                     return;
                 }
-                foreach (var VARIABLE in arr) {
-                    VARIABLE.gameObject.GetComponent<Health>().Damage((int) _character.Data.AttackDamge, _character.Data.KindofEnemy);
+                foreach (var target in arr) {
+                    target.gameObject.GetComponent<Health>().Damage((int) _character.Data.AttackDamge, _character.Data.KindofEnemy);
                 }
 
                 Destroy(gameObject);

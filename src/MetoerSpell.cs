@@ -100,11 +100,11 @@ public class MetoerSpell : BaseSpell {
                 var arr = this.GetListTarGet(_character.Data.KindofEnemy, Box.size);
                 if (arr.Count == 0)
                     return;
-                foreach (var VARIABLE in arr)
+                foreach (var target in arr)
                 {
-                    if (VARIABLE.gameObject.tag != StaticDatagame.TowerTag)
+                    if (target.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        VARIABLE.gameObject.GetComponent<Health>()
+                        target.gameObject.GetComponent<Health>()
                             .Damage((int) _character.Data.AttackDamge, _character.Data.KindofEnemy);    
                     }
                     

@@ -67,34 +67,34 @@ public class WindSpell : BaseSpell {
     private void EndlessWindSpell()
     {
        
-        foreach (var VARIABLE in attach.ToArray())
+        foreach (var target in attach.ToArray())
         {
             try
             {
                 transform.gameObject.GetComponent<Character>().Data.State.RestorePreviousState();
-                if (VARIABLE != null)
+                if (target != null)
                 {
-                    VARIABLE.GetComponent<Health>().Damage((int)GetComponent<Character>().Data.AttackDamge,GetComponent<Character>().Data.KindofEnemy);
-                    if (VARIABLE.GetComponent<Character>().Data.CurrentHealth>0)
+                    target.GetComponent<Health>().Damage((int)GetComponent<Character>().Data.AttackDamge,GetComponent<Character>().Data.KindofEnemy);
+                    if (target.GetComponent<Character>().Data.CurrentHealth>0)
                     {
-                        VARIABLE.gameObject.GetComponent<Character>().Data.State.ChangeState(EnemyStates.CharacterConditions.Moving);
-                        VARIABLE.gameObject.GetComponent<AnimationController>().PlayRun();
+                        target.gameObject.GetComponent<Character>().Data.State.ChangeState(EnemyStates.CharacterConditions.Moving);
+                        target.gameObject.GetComponent<AnimationController>().PlayRun();
                     }
                     else
                     {
-                        VARIABLE.gameObject.GetComponent<Character>().Data.State.ChangeState(EnemyStates.CharacterConditions.Dead);
-                        VARIABLE.gameObject.GetComponent<AnimationController>().PlayDeath(true);
+                        target.gameObject.GetComponent<Character>().Data.State.ChangeState(EnemyStates.CharacterConditions.Dead);
+                        target.gameObject.GetComponent<AnimationController>().PlayDeath(true);
 
                     }
                 }
                 else
                 {
-                    attach.Remove(VARIABLE);
+                    attach.Remove(target);
                 }
             }
             catch (System.Exception)
             {
-                attach.Remove(VARIABLE);
+                attach.Remove(target);
             }
         }
     }
@@ -155,13 +155,13 @@ public class WindSpell : BaseSpell {
 
     void RunEffect(Vector3 vec)
     {
-        foreach (var VARIABLE in attach)
+        foreach (var target in attach)
         {
             try
             {
-                if (VARIABLE != null)
+                if (target != null)
                 {
-                    VARIABLE.position += vec;
+                    target.position += vec;
                 }
             }
             catch (System.Exception)
