@@ -38,7 +38,7 @@ public class ArrowBulletController : BulletController
 
     private Vector3 _lastPosition;
 
-    private Vector3 _temp;
+    private Vector3 _startPosition;
 
     private Vector2 _vec;
 
@@ -77,13 +77,13 @@ public class ArrowBulletController : BulletController
         if (target.y < _transform.position.y)
         {
             //pow(v0)*sin(2x)/g<=pow(SpeedMove)/g ,  sin(2x) <= 1;
-            var sdcos = Mathf.Abs(_transform.position.x - target.x);
+            var distanceX = Mathf.Abs(_transform.position.x - target.x);
             // Speed²/G is the farthest level-ground reach at this speed: 17²/10 = 28.9 units.
-            var enemyspeed = Speed * Speed / G;
+            var maxRange = Speed * Speed / G;
 
-            if (sdcos < enemyspeed)
+            if (distanceX < maxRange)
             {
-                var sin2x = sdcos / enemyspeed;
+                var sin2x = distanceX / maxRange;
                 // Takes the steeper of the two angles that reach the distance: for 14.45 units,
                 // sin2x = 0.5, Asin gives 0.5236, so 2x = 2.6164 and _alpha ≈ 1.308 rad (about
                 // 75°); at 28.9 units or more the 45° angle is used instead.
@@ -103,7 +103,7 @@ public class ArrowBulletController : BulletController
             }
 
             _lastPosition = transform.position;
-            _temp = _lastPosition;
+            _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * _alpha);
             var v1v2 = 2 * Speed * Mathf.Sin(_alpha);
             // 2·Speed·sin(α)/G is the level-ground flight time; Update multiplies frame time by it
@@ -119,7 +119,7 @@ public class ArrowBulletController : BulletController
         }
 
         _lastPosition = transform.position;
-        _temp = _lastPosition;
+        _startPosition = _lastPosition;
         _vec = target - _transform.position;
         _isGoStraigth = true;
         _vec.y += 3f;
@@ -150,7 +150,7 @@ public class ArrowBulletController : BulletController
             _x = SpeedFly * Mathf.Cos(_alpha) * time * _offset;
             _y = (SpeedFly * Mathf.Sin(_alpha) * time) - 0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             // The heading comes from the displacement since last frame, keeping the sprite pointed
@@ -169,7 +169,7 @@ public class ArrowBulletController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
@@ -195,7 +195,7 @@ public class ArrowBulletController : BulletController
             _x = Speed * Mathf.Cos(_alpha) * time * _offset;
             _y = (Speed * Mathf.Sin(_alpha) * time) - 0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);

@@ -25,7 +25,7 @@ public class ProjectileMotionController : BulletController
 
     private Vector3 _lastPosition;
 
-    private Vector3 _temp;
+    private Vector3 _startPosition;
 
     private Vector2 _vec;
 
@@ -65,15 +65,15 @@ public class ProjectileMotionController : BulletController
         //不射直线
         if (target.y < _transform.position.y)
         {
-            var sinxv2g = Mathf.Abs(_transform.position.x - target.x);
+            var distanceX = Mathf.Abs(_transform.position.x - target.x);
             // Horizontal distance a level throw at Speed covers while dropping H: 17·sqrt(6/10) ≈
             // 13.17 units.
-            var v1v2 = Speed * Mathf.Sqrt((2 * H) / G);
+            var maxRange = Speed * Mathf.Sqrt((2 * H) / G);
 
             var result = 0f;
-            if (sinxv2g < v1v2)
+            if (distanceX < maxRange)
             {
-                var sin2x1 = sinxv2g / v1v2;
+                var sin2x1 = distanceX / maxRange;
                 // Tracing 6.585 units: ratio 0.5, Asin 0.5236, halved to 0.2618, result 2.878 and
                 // _alpha ≈ 1.439 rad; at 13.17 units or more _alpha is 45°.
                 result = Pi - Mathf.Asin(sin2x1) / 2;
@@ -91,7 +91,7 @@ public class ProjectileMotionController : BulletController
             }
 
             _lastPosition = transform.position;
-            _temp = _lastPosition;
+            _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * _alpha);
             var yV1V2 = 2 * Speed * Mathf.Sin(_alpha);
             // _alpha only feeds the start rotation and this multiplier, since Update's motion
@@ -107,7 +107,7 @@ public class ProjectileMotionController : BulletController
         }
 
         _lastPosition = transform.position;
-        _temp = _lastPosition;
+        _startPosition = _lastPosition;
         _vec = target - _transform.position;
         _isGoStraigth = true;
         _vec.y += 3f;
@@ -135,7 +135,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
@@ -160,7 +160,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
@@ -183,7 +183,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);

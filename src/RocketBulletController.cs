@@ -11,7 +11,7 @@ public class RocketBulletController : BulletController
     private float _y;
     private float time;
     private Vector3 _lastPosition;
-    private Vector3 _temp;
+    private Vector3 _startPosition;
     private Vector2 _vec;
     private Transform _transform;
     private bool _isGoStraigth;
@@ -30,12 +30,12 @@ public class RocketBulletController : BulletController
         {
             float xDelta = Mathf.Abs(_transform.position.x - target.x);
             float v02 = Speed * Speed;
-            float tmp = v02 / G;
-            float xx = 0;
-            if (xDelta < tmp)
+            float maxRange = v02 / G;
+            float angle = 0;
+            if (xDelta < maxRange)
             {
-                xx = Pi-Mathf.Asin(xDelta/tmp);
-                _alpha = xx / 2;
+                angle = Pi-Mathf.Asin(xDelta/maxRange);
+                _alpha = angle / 2;
             }
             else
             {
@@ -48,7 +48,7 @@ public class RocketBulletController : BulletController
             }
 
             _lastPosition = transform.position;
-            _temp = _lastPosition;
+            _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg*_alpha);
             _timeToMove = 2 * Speed * Mathf.Sin(_alpha) / G;
         }
@@ -76,7 +76,7 @@ public class RocketBulletController : BulletController
             time += _timeToMove * Time.deltaTime;
             _x = Speed * Mathf.Cos(_alpha) * time * _offset;
             _y = Speed * Mathf.Sin(_alpha) * time - 0.5f * G * time * time;
-            _transform.position = new Vector3(_x, _y, 0) + _temp;
+            _transform.position = new Vector3(_x, _y, 0) + _startPosition;
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
             _lastPosition = _transform.position;
