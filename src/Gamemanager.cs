@@ -2095,20 +2095,20 @@ public class Gamemanager : Singleton<Gamemanager>
     /// <returns></returns>
     public Transform CreatGameObject(Vector3 startPoint, int enemyId, CharacterData.MovingDirection direction = CharacterData.MovingDirection.Left, CharacterData.KindOfEnemy kinfofEnemy = CharacterData.KindOfEnemy.Player)
     {
-        Vector3 x = startPoint;
+        Vector3 spawnPoint = startPoint;
 
         if (enemyId == 17 && kinfofEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            Transform temp = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy);
-            if (temp == null)
+            Transform target = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy);
+            if (target == null)
             {
                 return null;
             }
 
-            startPoint = new Vector3(temp.position.x, -5f, 0);
+            startPoint = new Vector3(target.position.x, -5f, 0);
         }
 
-        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], x + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
+        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], spawnPoint + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
         gameObject.transform.localPosition = startPoint + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]);
         Character _character = gameObject.GetComponent<Character>();
 
@@ -2246,9 +2246,9 @@ public class Gamemanager : Singleton<Gamemanager>
     /// <param name="kinfofEnemy"></param>
     public Transform CreatGameObjectKageBushin(Vector3 startPoint, int enemyId, int _damage, int _health, CharacterData.MovingDirection direction = CharacterData.MovingDirection.Left, CharacterData.KindOfEnemy kinfofEnemy = CharacterData.KindOfEnemy.Player)
     {
-        Vector3 x = startPoint;
+        Vector3 spawnPoint = startPoint;
 
-        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], x + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
+        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], spawnPoint + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
         gameObject.transform.localPosition = startPoint + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]);
         Character _character = gameObject.GetComponent<Character>();
 
@@ -2307,20 +2307,20 @@ public class Gamemanager : Singleton<Gamemanager>
     /// <returns></returns>
     public Transform CreatGameObjectSpell(Vector3 startPoint, int enemyId, CharacterData.MovingDirection direction = CharacterData.MovingDirection.Left, CharacterData.KindOfEnemy kinfofEnemy = CharacterData.KindOfEnemy.Player)
     {
-        Vector3 x = startPoint;
+        Vector3 spawnPoint = startPoint;
 
         if (enemyId == 17)
         {
-            Transform temp = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy);
-            if (temp == null)
+            Transform target = GetTargetForSpell(StaticDatagame.Target, kinfofEnemy);
+            if (target == null)
             {
                 return null;
             }
 
-            x = temp.position;
+            spawnPoint = target.position;
         }
 
-        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], x + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
+        GameObject gameObject = Instantiate(CharacterPrefabs[enemyId - 1], spawnPoint + new Vector3(0f, Yoffset[enemyId - 1], Yoffset[enemyId - 1]), Quaternion.identity);
 
         Character _character = gameObject.GetComponent<Character>();
 
