@@ -124,11 +124,11 @@ public class AttackControllerCharacterExtenJump : AttackControllerCharacter
             _isCreatAttackEffect = true;
 
             _isRun = true;
-            int _endurance = _animation.AnimationName.Length;
+            int countAnimation = _animation.AnimationName.Length;
             Character.Data.State.ChangeState(EnemyStates.CharacterConditions.Attack);
             _animation.Attack();
             PlayAbilityStartSfx();
-            for (int i = 0; i < _endurance; i++)
+            for (int i = 0; i < countAnimation; i++)
             {
                 if (_animation.AttackName.Equals(_animation.AnimationName[i]))
                 {
@@ -144,11 +144,11 @@ public class AttackControllerCharacterExtenJump : AttackControllerCharacter
             _isCreatAttackEffect = true;
 
             _isRun = true;
-            int _endurance = _animation.AnimationName.Length;
+            int countAnimation = _animation.AnimationName.Length;
             Character.Data.State.ChangeState(EnemyStates.CharacterConditions.Attack);
             _animation.PlayAnimationWithName("Skill");
             PlayAbilityStartSfx(audioJumpAttack);
-            for (int i = 0; i < _endurance; i++)
+            for (int i = 0; i < countAnimation; i++)
             {
                 if ("Skill".Equals(_animation.AnimationName[i]))
                 {

@@ -31,11 +31,11 @@ public class EnemyButtonController : MonoBehaviour
         var lastIndex = _enemyButtonClickControllerArray.Length - 1;
         _enemyButtonClickControllerArray[i].SetUp( _enemyButtonClickControllerArray[lastIndex].EnergytoSpawn, _enemyButtonClickControllerArray[lastIndex].EnemyIcon.sprite,_enemyButtonClickControllerArray[lastIndex].EnemyIconColor.sprite, _enemyButtonClickControllerArray[lastIndex].IdEnemy,_enemyButtonClickControllerArray[lastIndex].Type, _enemyButtonClickControllerArray[lastIndex].KindOfEnemy, _enemyButtonClickControllerArray[lastIndex].Level.text, _enemyButtonClickControllerArray[lastIndex].EnemyIcon.gameObject.activeSelf, _enemyButtonClickControllerArray[lastIndex].GetCount(), _enemyButtonClickControllerArray[lastIndex].GetIsRunning());
     }
-    int t;
+    int _dealtCount;
     public void UpdateButton(int i, bool active = true)
     {
-        int id = Singleton<Gamemanager>.Instance.UserData.BattleDeck[Singleton<Gamemanager>.Instance.UserData.CurrentBattleDeck][t % StaticDatagame.CurrentSlotBattleDeck];
-        t++;
+        int id = Singleton<Gamemanager>.Instance.UserData.BattleDeck[Singleton<Gamemanager>.Instance.UserData.CurrentBattleDeck][_dealtCount % StaticDatagame.CurrentSlotBattleDeck];
+        _dealtCount++;
         _enemyButtonClickControllerArray[i].SetUp((int)Singleton<Gamemanager>.Instance.Enemydata[id].Mana, Singleton<Gamemanager>.Instance.IconEnemy[id-1],Singleton<Gamemanager>.Instance.IconEnemy[id-1], id, Singleton<Gamemanager>.Instance.Enemydata[id].Type, Singleton<Gamemanager>.Instance.Enemydata[id].KindOfEnemy, "LEVEL " + PlayerPrefs.GetInt(StaticDatagame.EnemyLevel + Singleton<Gamemanager>.Instance.Enemydata[id].Id), active);
     }
 
