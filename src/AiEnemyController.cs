@@ -153,9 +153,9 @@ public class AiEnemyController : EnemyBaseController
         {
             if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
-                foreach (var enemy in target)
+                foreach (var land in target)
                 {
-                    foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[enemy])
+                    foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[land])
                     {
                         if (_tranform.position.x < enemyTranform.position.x && enemyTranform.GetComponent<OverRangerSkillController>())
                         {
@@ -166,9 +166,9 @@ public class AiEnemyController : EnemyBaseController
             }
             else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
             {
-                foreach (var palyer in target)
+                foreach (var land in target)
                 {
-                    foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[palyer])
+                    foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[land])
                     {
                         if (_tranform.position.x > palyerTransfrom.position.x && palyerTransfrom.GetComponent<OverRangerSkillController>())
                         {
@@ -182,9 +182,9 @@ public class AiEnemyController : EnemyBaseController
         {
             if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
-                foreach (var enemy in target)
+                foreach (var land in target)
                 {
-                    foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[enemy])
+                    foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[land])
                     {
                         if (_tranform.position.x < enemyTranform.position.x)
                         {
@@ -195,9 +195,9 @@ public class AiEnemyController : EnemyBaseController
             }
             else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
             {
-                foreach (var palyer in target)
+                foreach (var land in target)
                 {
-                    foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[palyer])
+                    foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[land])
                     {
                         if (_tranform.position.x > palyerTransfrom.position.x)
                         {

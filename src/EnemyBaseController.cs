@@ -67,9 +67,9 @@ public class EnemyBaseController : MonoBehaviour
         List<Transform> listTaget = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
-            foreach (var enemy in target)
+            foreach (var land in target)
             {
-                foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[enemy])
+                foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[land])
                 {
                     if (enemyTranform != null)
                     {
@@ -84,9 +84,9 @@ public class EnemyBaseController : MonoBehaviour
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (var palyer in target)
+            foreach (var land in target)
             {
-                foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[palyer])
+                foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[land])
                 {
                     if (palyerTransfrom != null)
                     {
