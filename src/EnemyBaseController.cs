@@ -99,7 +99,7 @@ public class EnemyBaseController : MonoBehaviour
             }
         }
 
-        listTaget = listTaget.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        listTaget = listTaget.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
 
         if (gameObject.tag == "Balloon")
         {

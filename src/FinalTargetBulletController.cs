@@ -136,7 +136,7 @@ public class FinalTargetBulletController : BulletController
         {
             return list[0];
         }
-        list = list.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        list = list.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
         list.Remove(list.First());
         return list.First();
     }

@@ -2063,7 +2063,7 @@ public class Gamemanager : Singleton<Gamemanager>
             default: break;
         }
 
-        listFinalTranform = listMapsTranform.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        listFinalTranform = listMapsTranform.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
         return listFinalTranform.LastOrDefault();
     }
 
