@@ -21,7 +21,7 @@ public class BaseSpell : MonoBehaviour
 	protected virtual List<Transform> GetListTarGet(CharacterData.KindOfEnemy kindOfEnemy, Vector2 size)
 	{
 		List<Transform> targets = new List<Transform>();
-		Vector2 _pos = (Vector2)transform.position;
+		Vector2 _pos = transform.position;
 		if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 		{
 			foreach (string _target in _character.Data.TargetLand)

@@ -50,7 +50,7 @@ public class BoommController : MonoBehaviour
             {
                 if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
-                    GameObject go = Instantiate(EffectBom, target, Quaternion.identity) as GameObject;
+                    GameObject go = Instantiate(EffectBom, target, Quaternion.identity);
                     Timing.CallDelayed(ActiveTime - 0.1f, () =>
                     {
                         Destroy(go);
@@ -58,7 +58,7 @@ public class BoommController : MonoBehaviour
                 }
                 else
                 {
-                    GameObject go = Instantiate(EffectBom, target, Quaternion.Euler(0, 180, 0)) as GameObject;
+                    GameObject go = Instantiate(EffectBom, target, Quaternion.Euler(0, 180, 0));
                     Timing.CallDelayed(ActiveTime - 0.1f, () =>
                     {
                         Destroy(go);

@@ -17,7 +17,7 @@ public class MovingTest : MonoBehaviour {
 		_time += 3 * Time.deltaTime;
 		
                 _x = Speed * Mathf.Cos(_alpha) * _time;
-                _y = Speed * Mathf.Sin(_alpha) * _time - ((float)0.5 * G * _time * _time);
+                _y = Speed * Mathf.Sin(_alpha) * _time - (0.5f * G * _time * _time);
 
         transform.position = new Vector3(_x,_y, 0);
         _vec = transform.position - _lastPosition;
