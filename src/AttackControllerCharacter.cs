@@ -228,7 +228,6 @@ public class AttackControllerCharacter : CharaterAbility
         {
             return;
         }
-        var temp = GetComponent<AnimationController>();
         if (CheckExistAniamtion(enemyId, attackName))
         {
             Timing.CallDelayed(GetDurationAnimation(enemyId, attackName) / GetComponent<Spine.Unity.SkeletonAnimation>().timeScale, () =>

@@ -15,7 +15,7 @@ public class CreatGameOBject : MonoBehaviour
         if (!StaticDatagame.IsCreatGuiController)
         {
             Instantiate(Gamemanager);
-            GameObject g = Instantiate(GuiMenuController, new Vector3(0,40,-10), Quaternion.identity);
+            Instantiate(GuiMenuController, new Vector3(0,40,-10), Quaternion.identity);
         }
     }
 }

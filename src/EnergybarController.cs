@@ -149,8 +149,7 @@ public class EnergybarController : MonoBehaviour
 
     void Disable(int point)
     {
-        int num = _energyValue - point;
-        for (int i = num; i < _energyValue; i++)
+        for (int i = _energyValue - point; i < _energyValue; i++)
         {
             EnergyArray[i].SetActive(false);
         }
