@@ -85,7 +85,7 @@ public class BattleDeckController : MonoBehaviour
 
     public void SetUpEnemyFormGamePlan(List<GamePlan> gameplanData)
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < StaticDatagame.MaxSlotBattleDeck; i++)
         {
             if (i >= gameplanData.Count)
             {
@@ -105,7 +105,7 @@ public class BattleDeckController : MonoBehaviour
 
     public void UpdateCardEnemy(int index, int enemyId, int currentCard, int enemyLevel, int targetCard)
     {
-        for (int k = 0; k < 6; k++)
+        for (int k = 0; k < StaticDatagame.MaxSlotBattleDeck; k++)
         {
             if (Singleton<Gamemanager>.Instance.UserData.BattleDeck[index][k] == enemyId)
             {

@@ -68,7 +68,7 @@ public class EnemySixModeButtonController : EnemyButtonController
     {
         if (active)
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < StaticDatagame.MaxSlotBattleDeck; i++)
             {
                 if (index != i)
                 {
@@ -82,7 +82,7 @@ public class EnemySixModeButtonController : EnemyButtonController
         }
         else
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < StaticDatagame.MaxSlotBattleDeck; i++)
             {
                 if (index != i)
                 {

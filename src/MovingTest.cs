@@ -21,7 +21,7 @@ public class MovingTest : MonoBehaviour {
 
         transform.position = new Vector3(_x,_y, 0);
         _vec = transform.position - _lastPosition;
-        transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y,_vec.x) * 57.29578f);
+        transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y,_vec.x) * Mathf.Rad2Deg);
          _lastPosition = transform.position;
      
        
@@ -44,6 +44,6 @@ public class MovingTest : MonoBehaviour {
         }
         
         _lastPosition = transform.position;
-        transform.rotation = Quaternion.Euler(0,0,57.29578f * _alpha);
+        transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg * _alpha);
     }
 }
