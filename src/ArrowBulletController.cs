@@ -105,10 +105,10 @@ public class ArrowBulletController : BulletController
             _lastPosition = transform.position;
             _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * _alpha);
-            var v1v2 = 2 * Speed * Mathf.Sin(_alpha);
+            var twiceVerticalSpeed = 2 * Speed * Mathf.Sin(_alpha);
             // 2·Speed·sin(α)/G is the level-ground flight time; Update multiplies frame time by it
             // (about 2.40 at 45°), so the arc plays faster than real time.
-            _timeToMove = v1v2 / G;
+            _timeToMove = twiceVerticalSpeed / G;
             return;
         }
 
@@ -127,10 +127,10 @@ public class ArrowBulletController : BulletController
         // a gap of 2 gives 5, sqrt(100)/15 = 0.667, α ≈ 0.73 rad; the gap plus 3 must stay at or
         // below SpeedFly²/(2G) = 11.25 for Asin to have a value.
         _alpha = Mathf.Asin(Mathf.Sqrt(2 * G * _vec.y) / SpeedFly);
-        var y1 = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
+        var range = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
         // Range divided by horizontal speed reduces to 2·SpeedFly·sin(α)/G, the flight time, 2.0
         // in the example above.
-        _timeToMove = y1 / (SpeedFly * Mathf.Cos(_alpha));
+        _timeToMove = range / (SpeedFly * Mathf.Cos(_alpha));
     }
 
     #endregion

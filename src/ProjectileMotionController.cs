@@ -93,10 +93,10 @@ public class ProjectileMotionController : BulletController
             _lastPosition = transform.position;
             _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * _alpha);
-            var yV1V2 = 2 * Speed * Mathf.Sin(_alpha);
+            var twiceVerticalSpeed = 2 * Speed * Mathf.Sin(_alpha);
             // _alpha only feeds the start rotation and this multiplier, since Update's motion
             // ignores the angle; at 45° it is 2·17·0.707/10 ≈ 2.40.
-            _timeToMove = yV1V2 / G;
+            _timeToMove = twiceVerticalSpeed / G;
             return;
         }
 
@@ -114,9 +114,9 @@ public class ProjectileMotionController : BulletController
         // With SpeedFly 20, a gap of 2 plus 3 gives sqrt(100)/20 = 0.5 and α ≈ 0.524 rad; the gap
         // plus 3 must stay at or below 20 for Asin to have a value.
         _alpha = Mathf.Asin(Mathf.Sqrt(2 * G * _vec.y) / SpeedFly);
-        var y1 = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
+        var range = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
         // Reduces to 2·SpeedFly·sin(α)/G, here 2.0, the time multiplier Update uses.
-        _timeToMove = y1 / (SpeedFly * Mathf.Cos(_alpha));
+        _timeToMove = range / (SpeedFly * Mathf.Cos(_alpha));
     }
 
     #endregion
