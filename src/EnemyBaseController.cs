@@ -67,9 +67,9 @@ public class EnemyBaseController : MonoBehaviour
         List<Transform> listTaget = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
-            foreach (var enemy in target)
+            foreach (var land in target)
             {
-                foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[enemy])
+                foreach (var enemyTranform in Gamemanager.Instance.EnemyDataPosition[land])
                 {
                     if (enemyTranform != null)
                     {
@@ -84,9 +84,9 @@ public class EnemyBaseController : MonoBehaviour
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (var palyer in target)
+            foreach (var land in target)
             {
-                foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[palyer])
+                foreach (var palyerTransfrom in Gamemanager.Instance.PlayerDataPosition[land])
                 {
                     if (palyerTransfrom != null)
                     {
@@ -99,7 +99,7 @@ public class EnemyBaseController : MonoBehaviour
             }
         }
 
-        listTaget = listTaget.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        listTaget = listTaget.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
 
         if (gameObject.tag == "Balloon")
         {

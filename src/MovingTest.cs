@@ -17,11 +17,11 @@ public class MovingTest : MonoBehaviour {
 		_time += 3 * Time.deltaTime;
 		
                 _x = Speed * Mathf.Cos(_alpha) * _time;
-                _y = Speed * Mathf.Sin(_alpha) * _time - ((float)0.5 * G * _time * _time);
+                _y = Speed * Mathf.Sin(_alpha) * _time - (0.5f * G * _time * _time);
 
         transform.position = new Vector3(_x,_y, 0);
         _vec = transform.position - _lastPosition;
-        transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y,_vec.x) * 57.29578f);
+        transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y,_vec.x) * Mathf.Rad2Deg);
          _lastPosition = transform.position;
      
        
@@ -44,6 +44,6 @@ public class MovingTest : MonoBehaviour {
         }
         
         _lastPosition = transform.position;
-        transform.rotation = Quaternion.Euler(0,0,57.29578f * _alpha);
+        transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg * _alpha);
     }
 }

@@ -25,7 +25,7 @@ public class ProjectileMotionController : BulletController
 
     private Vector3 _lastPosition;
 
-    private Vector3 _temp;
+    private Vector3 _startPosition;
 
     private Vector2 _vec;
 
@@ -65,15 +65,15 @@ public class ProjectileMotionController : BulletController
         //不射直线
         if (target.y < _transform.position.y)
         {
-            var sinxv2g = Mathf.Abs(_transform.position.x - target.x);
+            var distanceX = Mathf.Abs(_transform.position.x - target.x);
             // Horizontal distance a level throw at Speed covers while dropping H: 17·sqrt(6/10) ≈
             // 13.17 units.
-            var v1v2 = Speed * Mathf.Sqrt((2 * H) / G);
+            var maxRange = Speed * Mathf.Sqrt((2 * H) / G);
 
             var result = 0f;
-            if (sinxv2g < v1v2)
+            if (distanceX < maxRange)
             {
-                var sin2x1 = sinxv2g / v1v2;
+                var sin2x1 = distanceX / maxRange;
                 // Tracing 6.585 units: ratio 0.5, Asin 0.5236, halved to 0.2618, result 2.878 and
                 // _alpha ≈ 1.439 rad; at 13.17 units or more _alpha is 45°.
                 result = Pi - Mathf.Asin(sin2x1) / 2;
@@ -91,12 +91,12 @@ public class ProjectileMotionController : BulletController
             }
 
             _lastPosition = transform.position;
-            _temp = _lastPosition;
+            _startPosition = _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * _alpha);
-            var yV1V2 = 2 * Speed * Mathf.Sin(_alpha);
+            var twiceVerticalSpeed = 2 * Speed * Mathf.Sin(_alpha);
             // _alpha only feeds the start rotation and this multiplier, since Update's motion
             // ignores the angle; at 45° it is 2·17·0.707/10 ≈ 2.40.
-            _timeToMove = yV1V2 / G;
+            _timeToMove = twiceVerticalSpeed / G;
             return;
         }
 
@@ -107,16 +107,16 @@ public class ProjectileMotionController : BulletController
         }
 
         _lastPosition = transform.position;
-        _temp = _lastPosition;
+        _startPosition = _lastPosition;
         _vec = target - _transform.position;
         _isGoStraigth = true;
         _vec.y += 3f;
         // With SpeedFly 20, a gap of 2 plus 3 gives sqrt(100)/20 = 0.5 and α ≈ 0.524 rad; the gap
         // plus 3 must stay at or below 20 for Asin to have a value.
         _alpha = Mathf.Asin(Mathf.Sqrt(2 * G * _vec.y) / SpeedFly);
-        var y1 = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
+        var range = (2 * SpeedFly * SpeedFly * Mathf.Sin(_alpha) * Mathf.Cos(_alpha)) / G;
         // Reduces to 2·SpeedFly·sin(α)/G, here 2.0, the time multiplier Update uses.
-        _timeToMove = y1 / (SpeedFly * Mathf.Cos(_alpha));
+        _timeToMove = range / (SpeedFly * Mathf.Cos(_alpha));
     }
 
     #endregion
@@ -135,7 +135,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
@@ -160,7 +160,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
@@ -183,7 +183,7 @@ public class ProjectileMotionController : BulletController
             _x = Speed * time * _offset;
             _y = -0.5f * (G * time * time);
 
-            _transform.position = new Vector3(_x, _y, 0f) + _temp;
+            _transform.position = new Vector3(_x, _y, 0f) + _startPosition;
 
             _vec = transform.position - _lastPosition;
             _transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_vec.y, _vec.x) * Mathf.Rad2Deg);
