@@ -60,8 +60,8 @@ namespace Example
             var hand = Build.UI("Hand", main);
             hand.AddComponent<DotweenController>();
             var six = hand.AddComponent<EnemySixModeButtonController>();
-            six._enemySixModeButtonClickControllerArray = new EnemySixModeButtonClickController[6];
-            for (int i = 0; i < 6; i++) six._enemySixModeButtonClickControllerArray[i] = Card("Card" + i, hand, i, 460f + i * 200f);
+            six._enemySixModeButtonClickControllerArray = new EnemySixModeButtonClickController[StaticDatagame.MaxSlotBattleDeck];
+            for (int i = 0; i < StaticDatagame.MaxSlotBattleDeck; i++) six._enemySixModeButtonClickControllerArray[i] = Card("Card" + i, hand, i, 460f + i * 200f);
             Card("CardToMove", canvas, 0, -1000f, false);
             hub.CardToMove = canvas.transform.Find("CardToMove");
 
