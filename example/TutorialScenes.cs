@@ -51,10 +51,10 @@ namespace Example
             t.TimeFrozenForSelectCard = 3f;
             t.TimeDelayObligatorySelect1 = t.TimeDelayObligatorySelect2 = t.TimeDelayObligatorySelect4 = 1f;
             t.TimeReloadForSpell = 1f;
-            var S = BattleTutorialController.StateSlotCard.Normal;
-            var L = BattleTutorialController.StateSlotCard.Lock;
-            t.StateListCardBattle = new List<BattleTutorialController.StateSlotCard> { BattleTutorialController.StateSlotCard.ObligatorySelect, L, L };
-            t.StateListCardBattle2 = new List<BattleTutorialController.StateSlotCard> { S, S, S, BattleTutorialController.StateSlotCard.Avaiable };
+            var normal = BattleTutorialController.StateSlotCard.Normal;
+            var locked = BattleTutorialController.StateSlotCard.Lock;
+            t.StateListCardBattle = new List<BattleTutorialController.StateSlotCard> { BattleTutorialController.StateSlotCard.ObligatorySelect, locked, locked };
+            t.StateListCardBattle2 = new List<BattleTutorialController.StateSlotCard> { normal, normal, normal, BattleTutorialController.StateSlotCard.Avaiable };
             t.BackScene = Hidden(Build.Picture("BackScene", canvas, "backscene").gameObject);
             t.ArrowGuideThunder = Hidden(Build.Picture("ArrowGuideThunder", canvas, "arrow").gameObject);
 
@@ -87,10 +87,10 @@ namespace Example
             collider.isTrigger = true;
             collider.size = new Vector2(1f, 20f);
             collider.enabled = false;
-            var spell = t.BoxTutorial = box.AddComponent<BoxTutorialController>();
-            spell.SpellArea = hub.ChooseArea;
-            spell.LockChooseSpellArea = (RectTransform)At(Hidden(Build.UI("LockChooseSpellArea", canvas)), 1260f, 650f, 400f, 600f).transform;
-            spell.defautChooseArea = (RectTransform)At(Hidden(Build.UI("DefaultChooseArea", canvas)), 960f, 650f, 1920f, 600f).transform;
+            var boxTutorial = t.BoxTutorial = box.AddComponent<BoxTutorialController>();
+            boxTutorial.SpellArea = hub.ChooseArea;
+            boxTutorial.LockChooseSpellArea = (RectTransform)At(Hidden(Build.UI("LockChooseSpellArea", canvas)), 1260f, 650f, 400f, 600f).transform;
+            boxTutorial.defautChooseArea = (RectTransform)At(Hidden(Build.UI("DefaultChooseArea", canvas)), 960f, 650f, 1920f, 600f).transform;
         }
 
         /// <summary>A short tween, played from code by its id (or, without one, by the object it sits on).</summary>
