@@ -336,7 +336,7 @@ namespace UnityEngine
                     {
                         if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
                         c.destroyed = true;
-                        if (c is MonoBehaviour m2) { m2.invokes.Clear(); foreach (var co in m2.coroutines.ToArray()) co.Stop(); }
+                        if (c is MonoBehaviour behaviour) { behaviour.invokes.Clear(); foreach (var co in behaviour.coroutines.ToArray()) co.Stop(); }
                     }
                 });
                 go.transform.parentTransform?.children.Remove(go.transform);
