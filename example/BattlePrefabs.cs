@@ -291,7 +291,7 @@ namespace Example
         {
             go.AddComponent<RectTransform>();
             build(go);
-            Pop(go, 0.3f).onComplete.AddPersistentListener(new Action(go.AddComponent<DotweenController>().Next));
+            Pop(go, 0.3f).onComplete.AddPersistentListener(go.AddComponent<DotweenController>().Next);
         });
 
         /// <summary>A tween that scales its object up from half size, as the panels' DOTweenAnimation does.</summary>

@@ -116,7 +116,7 @@ namespace Example
             var drop = Prefabs.Pop(chest.chest, 0.5f);
             drop.id = "ChestDrop";
             drop.autoPlay = false;
-            drop.onComplete.AddPersistentListener(new Action(chest.LoadDataRewards));
+            drop.onComplete.AddPersistentListener(chest.LoadDataRewards);
 
             chest.CardNumber1 = Reveal("CardNumber1", win, RevealCard);
             chest.CardNumber2 = Reveal("CardNumber2", win, RevealCard);
@@ -143,7 +143,7 @@ namespace Example
         {
             var go = Build.UI(name, win);
             build(go);
-            Prefabs.Pop(go, 0.3f).onComplete.AddPersistentListener(new Action(go.AddComponent<DotweenController>().SetInteracable));
+            Prefabs.Pop(go, 0.3f).onComplete.AddPersistentListener(go.AddComponent<DotweenController>().SetInteracable);
             go.SetActive(false);
             return go;
         }
@@ -179,7 +179,7 @@ namespace Example
             view.CharacterImg = Build.Picture("CharacterImg", view.gameObject, "hero");
             view.HP = Build.Label("HP", view.gameObject);
             view.GEM = Build.Label("GEM", view.gameObject);
-            Prefabs.Pop(view.gameObject, 0.5f).onComplete.AddPersistentListener(new Action(view.SetClose));
+            Prefabs.Pop(view.gameObject, 0.5f).onComplete.AddPersistentListener(view.SetClose);
             view.gameObject.SetActive(false);
             return view;
         }

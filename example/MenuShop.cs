@@ -55,7 +55,7 @@ namespace Example
         {
             var button = Build.Button(name, section);
             var item = button.gameObject.AddComponent<IAPItem>();
-            button.onClick.AddPersistentListener(new System.Action(item.Purchase));
+            button.onClick.AddPersistentListener(item.Purchase);
             item.productId = productId;
             item.price = new[] { Build.Label("Price", button.gameObject, price) };
             item.detail = Build.UI("Detail", button.gameObject);
@@ -103,7 +103,7 @@ namespace Example
             tween.animationType = DOTweenAnimation.AnimationType.Scale;
             tween.endValueV3 = Vector3.one;
             tween.duration = 0.3f;
-            tween.onComplete.AddPersistentListener(new System.Action(reward.LoadDataRewards));
+            tween.onComplete.AddPersistentListener(reward.LoadDataRewards);
             reward.chest = Build.UI("Chest", go);
             reward.ChestAnimation = Build.Button("ChestAnimation", go);
             reward.ChestAnimation.gameObject.AddComponent<SfxButtonController>();
