@@ -50,7 +50,7 @@ public class AntiDamageSkillInTarget : SkillBaseController
                     {
                         Timing.CallDelayed(DelayTimeActiveEffect, () =>
                         {
-                            GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+                            GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
                             go.name = "Anti";
                             go.transform.SetParent(root.transform);
                             Timing.CallDelayed(ActiveTime - 0.1f, () =>
@@ -71,7 +71,7 @@ public class AntiDamageSkillInTarget : SkillBaseController
                     {
                         Timing.CallDelayed(DelayTimeActiveEffect, () =>
                         {
-                            GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+                            GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0));
                             go.name = "Anti";
                             go.transform.SetParent(root.transform);
                             Timing.CallDelayed(ActiveTime - 0.1f, () =>

@@ -56,7 +56,7 @@ public class CriticalSkillController : MonoBehaviour
                     {
                         Timing.CallDelayed(DelayTimeActiveEffect, () =>
                         {
-                            GameObject go = Instantiate(Effect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+                            GameObject go = Instantiate(Effect, transform.position + OffSetVector, Quaternion.identity);
                             go.transform.SetParent(transform, true);
                             Timing.CallDelayed(ActiveTime - 0.1f, () =>
                             {
@@ -76,7 +76,7 @@ public class CriticalSkillController : MonoBehaviour
                     {
                         Timing.CallDelayed(DelayTimeActiveEffect, () =>
                         {
-                            GameObject go = Instantiate(Effect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+                            GameObject go = Instantiate(Effect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0));
                             go.transform.SetParent(transform, true);
                             Timing.CallDelayed(ActiveTime - 0.1f, () =>
                             {

@@ -62,7 +62,7 @@ public class KnockbackSkillInTarget : SkillBaseController
                 if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                        GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity) as GameObject;
+                        GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity);
                         go.transform.SetParent(this.root.transform, true);
                         MEC.Timing.CallDelayed(this.ActiveTime -0.1f, () => { Destroy(go);});
 
@@ -71,7 +71,7 @@ public class KnockbackSkillInTarget : SkillBaseController
                 else
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                        GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.Euler(0,180,0)) as GameObject;
+                        GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.Euler(0,180,0));
                         go.transform.SetParent(this.root.transform, true);
                         MEC.Timing.CallDelayed(this.ActiveTime -0.1f, () => { Destroy(go);});
                     });
@@ -82,7 +82,7 @@ public class KnockbackSkillInTarget : SkillBaseController
                 if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                        GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity) as GameObject;
+                        GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity);
                         go.transform.SetParent(target, true);
                         MEC.Timing.CallDelayed(this.ActiveTime - 0.1f, () => { Destroy(go);});
                     });
@@ -90,7 +90,7 @@ public class KnockbackSkillInTarget : SkillBaseController
                 else
                 {
                     MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                        GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0,180,0)) as GameObject;
+                        GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0,180,0));
                         go.transform.SetParent(target, true);
                         MEC.Timing.CallDelayed(this.ActiveTime - 0.1f, () => { Destroy(go);});
                     });

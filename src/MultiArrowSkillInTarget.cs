@@ -55,7 +55,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
                             try
                             {
                                 MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                                    GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity) as GameObject;
+                                    GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.identity);
                                     go.transform.SetParent(this.root.transform, true);
                                     MEC.Timing.CallDelayed(this.ActiveTime - 0.1f, () => {
                                         IsRealyHasEffect = false;
@@ -74,7 +74,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
                             try
                             {
                                 MEC.Timing.CallDelayed(this.DelayTimeActiveEffect, () => {
-                                    GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+                                    GameObject go = Instantiate(SkillEffect, transform.position + this.OffSetVector, Quaternion.Euler(0, 0, 0));
                                     go.transform.SetParent(this.root.transform, true);
                                     MEC.Timing.CallDelayed(this.ActiveTime - 0.1f, () => {
                                         IsRealyHasEffect = false;

@@ -99,13 +99,13 @@ public class MutaneController : MonoBehaviour {
         {
             if (_kindOfEnemy == CharacterData.KindOfEnemy.Player)
             {
-                GameObject effect = Instantiate(Effect, this.transform.position + this.GetComponent<HealthBar>().HealthBarOffset, Quaternion.identity) as GameObject;
+                GameObject effect = Instantiate(Effect, this.transform.position + this.GetComponent<HealthBar>().HealthBarOffset, Quaternion.identity);
                 effect.transform.SetParent(this.transform);
                MEC.Timing.CallDelayed(activeTime - 0.2f, () => { Destroy(effect); });
             }
             else
             {
-                GameObject effect = Instantiate(Effect, this.transform.position + this.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0,180,0)) as GameObject;
+                GameObject effect = Instantiate(Effect, this.transform.position + this.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0,180,0));
                 effect.transform.SetParent(this.transform);
                 MEC.Timing.CallDelayed(activeTime - 0.2f, () => { Destroy(effect); });
             }

@@ -48,7 +48,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
                         {
                             Timing.CallDelayed(0.5f, () =>
                             {
-                                GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+                                GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
                                 Timing.CallDelayed(1f, () =>
                                 {
                                     Destroy(go);
@@ -59,7 +59,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
                         {
                             Timing.CallDelayed(0.5f, () =>
                             {
-                                GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0)) as GameObject;
+                                GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0));
                                 Timing.CallDelayed(1f, () =>
                                 {
                                     Destroy(go);
@@ -75,7 +75,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
 
                         Timing.CallDelayed(TimeDelayCreateBom, () =>
                         {
-                            GameObject go = Instantiate(Boom, OffsetBom.position, Quaternion.identity) as GameObject;
+                            GameObject go = Instantiate(Boom, OffsetBom.position, Quaternion.identity);
                             go.GetComponent<BoommController>().setup(_character.Data.TargetLand, _character.Data.KindofEnemy, _character.Data.AttackDamge, targetList[0].position, RangeAttack, ActiveTime);
                         });
 

@@ -33,7 +33,7 @@ public class TeleportSkillController : MonoBehaviour
                 {
                     if (_kindOfEnemy == CharacterData.KindOfEnemy.Player)
                     {
-                        GameObject go = Instantiate(EffectVisible, transform.position + PositionShowEffect, Quaternion.identity) as GameObject;
+                        GameObject go = Instantiate(EffectVisible, transform.position + PositionShowEffect, Quaternion.identity);
                         go.transform.SetParent(transform, true);
                         Timing.CallDelayed((_activeTime - 0.1f), () =>
                         {
@@ -42,7 +42,7 @@ public class TeleportSkillController : MonoBehaviour
                     }
                     else
                     {
-                        GameObject go = Instantiate(EffectVisible, transform.position + PositionShowEffect, Quaternion.Euler(0, 180, 0)) as GameObject;
+                        GameObject go = Instantiate(EffectVisible, transform.position + PositionShowEffect, Quaternion.Euler(0, 180, 0));
                         go.transform.SetParent(transform, true);
                         Timing.CallDelayed((_activeTime - 0.1f), () =>
                         {

@@ -39,7 +39,7 @@ public class TeleportSkillInTarget : SkillBaseController
 						if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 						{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
 							go.transform.SetParent(root.transform, true);
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
 							{
@@ -50,7 +50,7 @@ public class TeleportSkillInTarget : SkillBaseController
 						else
 						{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0)) as GameObject;
+							GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 180, 0));
 							go.transform.SetParent(root.transform, true);
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
 							{
@@ -74,7 +74,7 @@ public class TeleportSkillInTarget : SkillBaseController
 							if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 							{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity);
 							go.transform.SetParent(target, true);
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
 							{
@@ -85,7 +85,7 @@ public class TeleportSkillInTarget : SkillBaseController
 							else
 							{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0)) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0));
 							go.transform.SetParent(target, true);
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
 							{

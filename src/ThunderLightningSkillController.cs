@@ -76,7 +76,7 @@ public class ThunderLightningSkillController : MonoBehaviour
                                     if (target.GetComponent<Character>().Data.CurrentHealth > 0)
                                     {
                                         target.GetComponent<FrozenControllerCharacter>().Active(TimeFrozen);
-                                        GameObject _go = Instantiate(ThunderLightning, Vector3.zero, Quaternion.identity) as GameObject;
+                                        GameObject _go = Instantiate(ThunderLightning, Vector3.zero, Quaternion.identity);
                                         _go.transform.SetParent(target, false);
                                         _go.GetComponent<LightningBoltPrefabScript>().Source = target.GetComponent<ThunderLightningSkillController>().EndLightning;
                                         _go.GetComponent<LightningBoltPrefabScript>().Destination = target2.GetComponent<ThunderLightningSkillController>().EndLightning;

@@ -47,7 +47,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 
 							Timing.CallDelayed(DelayTimeActiveEffect, () =>
 							{
-								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
 								go.name = "StartThunder";
 								go.transform.SetParent(root.transform, true);
 								Timing.CallDelayed(ActiveTime - 0.15f, () =>
@@ -68,7 +68,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 
 							Timing.CallDelayed(DelayTimeActiveEffect, () =>
 							{
-								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0));
 								go.name = "StartThunder";
 								go.transform.SetParent(root.transform, true);
 								Timing.CallDelayed(ActiveTime - 0.15f, () =>
@@ -94,7 +94,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 					if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 					{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity);
 							go.transform.SetParent(target, true);
 							go.name = "Thunder";
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
@@ -106,7 +106,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 					else
 					{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset + OffSetVectorOnTarget, Quaternion.Euler(0, 180, 0)) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset + OffSetVectorOnTarget, Quaternion.Euler(0, 180, 0));
 							go.transform.SetParent(target, true);
 							go.name = "Thunder";
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
