@@ -67,19 +67,19 @@ public class KnockbackSkillInRange : SkillBaseController
                         }
                     }
 
-                    foreach (Transform transform in listTarget)
+                    foreach (Transform target in listTarget)
                     {
-                         if (transform.gameObject.tag == "Tower")
+                         if (target.gameObject.tag == "Tower")
                         {
                             continue;
                         }
                         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
                         {
-                            transform.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.right, DistanceKnockback, root, DelayTimeActiveSkill);
+                            target.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.right, DistanceKnockback, root, DelayTimeActiveSkill);
                         }
                         else
                         {
-                            transform.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback, root,DelayTimeActiveSkill);
+                            target.gameObject.GetComponent<KnockbackSkillController>().Active( ActiveTime, SpeedKnockback, Vector2.left, DistanceKnockback, root,DelayTimeActiveSkill);
                         }
 
                         if (SkillEffectOnTarget != null)
@@ -88,8 +88,8 @@ public class KnockbackSkillInRange : SkillBaseController
                             {
                                 MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
                                 {   
-                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, transform.GetComponent<HealthBar>().HealthBarOffset + transform.position, Quaternion.identity);
-                                    go.transform.SetParent(transform, true);
+                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position, Quaternion.identity);
+                                    go.transform.SetParent(target, true);
                                     MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
                                     {   
                                         Destroy(go);
@@ -100,8 +100,8 @@ public class KnockbackSkillInRange : SkillBaseController
                             {
                                 MEC.Timing.CallDelayed(DelayTimeActiveEffect, () =>
                                 {   
-                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, transform.position + transform.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0));
-                                    go.transform.SetParent(transform, true);
+                                    GameObject go = GameObject.Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset, Quaternion.Euler(0, 180, 0));
+                                    go.transform.SetParent(target, true);
                                     MEC.Timing.CallDelayed(ActiveTime - 0.1f, () =>
                                     {   
                                         Destroy(go);

@@ -89,12 +89,12 @@ public class RevialSkillInTarget : SkillBaseController
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(_tranform.position, transform.position) < MinLengthtoActive&&
-                        transform != root.transform && transform.gameObject.tag != StaticDatagame.TowerTag)
+                    if (Value(_tranform.position, item.position) < MinLengthtoActive&&
+                        item != root.transform && item.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        listTarget.Add(transform);
+                        listTarget.Add(item);
                     }
                 }
             }
@@ -103,12 +103,12 @@ public class RevialSkillInTarget : SkillBaseController
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(_tranform.position, transform.position) < MinLengthtoActive &&
-                        transform != root.transform && transform.gameObject.tag != StaticDatagame.TowerTag)
+                    if (Value(_tranform.position, item.position) < MinLengthtoActive &&
+                        item != root.transform && item.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        listTarget.Add(transform);
+                        listTarget.Add(item);
                     }
                 }
             }

@@ -93,16 +93,16 @@ public class RocketSkillInTarget : SkillBaseController
         {
             
             
-            foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
+            foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
             {
-                listTarget.Add(transform);
+                listTarget.Add(item);
             }
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition["Ground"])
+            foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition["Ground"])
             {
-                listTarget.Add(transform);
+                listTarget.Add(item);
             }
         }
         

@@ -44,20 +44,20 @@ public class SkillBaseController : MonoBehaviour
     
     protected virtual List<Transform> GetListTarGet(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
     {
-        Transform transform1 = transform;
+        Transform self = transform;
         List<Transform> listTarget = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(transform.position, transform1.position)<GetTargetListRange )
+                    if (Value(item.position, self.position)<GetTargetListRange )
                     {
-                        if (transform.position.x >
-                            transform1.position.x + OffSetVectorOnTarget.x)
+                        if (item.position.x >
+                            self.position.x + OffSetVectorOnTarget.x)
                         {
-                            listTarget.Add(transform);
+                            listTarget.Add(item);
                         }
                     }
                 }
@@ -67,14 +67,14 @@ public class SkillBaseController : MonoBehaviour
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(transform.position, transform1.position)<GetTargetListRange )
+                    if (Value(item.position, self.position)<GetTargetListRange )
                     {
-                        if (transform.position.x <
-                            transform1.position.x + OffSetVectorOnTarget.x)
+                        if (item.position.x <
+                            self.position.x + OffSetVectorOnTarget.x)
                         {
-                            listTarget.Add(transform);
+                            listTarget.Add(item);
                         }
                     }
                 }

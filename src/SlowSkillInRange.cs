@@ -98,17 +98,17 @@ public class SlowSkillInRange : SkillBaseController
 
     protected override  List<Transform> GetListTarGet(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
     {
-        Transform transform1 = transform;
+        Transform self = transform;
         List<Transform> listTarget = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(transform.position, transform1.position)<=GetTargetListRange )
+                    if (Value(item.position, self.position)<=GetTargetListRange )
                     {
-                        listTarget.Add(transform);
+                        listTarget.Add(item);
                     }
                 }
             }
@@ -117,11 +117,11 @@ public class SlowSkillInRange : SkillBaseController
         {
             foreach (string s in target)
             {
-                foreach (Transform transform in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
+                foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(transform.position,transform1.position)<=GetTargetListRange )
+                    if (Value(item.position,self.position)<=GetTargetListRange )
                     {
-                        listTarget.Add(transform);
+                        listTarget.Add(item);
                     }
                 }
             }
