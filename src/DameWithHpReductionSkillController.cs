@@ -51,7 +51,7 @@ public class DameWithHpReductionSkillController : MonoBehaviour
         }
     }
 
-    public void Active(float activeTime,float damageIncrease,bool isReductionDamage,float speedIncrease,bool isReductionSpeed,float percentAttackSpeedIncrease)
+    public void Active(float activeTime,float damageIncrease,bool isIncreaseDamage,float speedIncrease,bool isIncreaseSpeed,float percentCooldownAttack)
     {
         if (_isRunning)
         {
@@ -63,11 +63,11 @@ public class DameWithHpReductionSkillController : MonoBehaviour
         _activeTime = activeTime;
         DamageIncrease = damageIncrease;
 
-        IsIncreaseAtackSpeed = isReductionSpeed;
-        IsIncreaseDamage = isReductionDamage;
+        IsIncreaseAtackSpeed = isIncreaseSpeed;
+        IsIncreaseDamage = isIncreaseDamage;
 
         AttackSpeedAnimationIncrease = speedIncrease;
-        cooldownAttack = percentAttackSpeedIncrease;
+        cooldownAttack = percentCooldownAttack;
         //handle increase damage
         if (IsIncreaseDamage)
         {
