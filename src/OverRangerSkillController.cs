@@ -56,8 +56,8 @@ public class OverRangerSkillController : MonoBehaviour
                 if (item)
                 {
                     Singleton<Gamemanager>.Instance.AddStatus(EnemyStates.CharacterStatus.OVERRANGE, item.GetComponent<Character>());
-                    var checkSlow = item.Find("OverRanger");
-                    if (!checkSlow)
+                    var effect = item.Find("OverRanger");
+                    if (!effect)
                     {
                         Timing.CallDelayed(TimeDelayShowEffectSkill, () =>
                         {

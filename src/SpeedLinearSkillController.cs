@@ -41,10 +41,10 @@ public class SpeedLinearSkillController : MonoBehaviour
                     character.Data.State.ChangeState(EnemyStates.CharacterConditions.Idle);
                     _isRunning = false;
                     t = 0;
-                    var go = transform.Find("speed");
-                    if(go != null)
+                    var effect = transform.Find("speed");
+                    if(effect != null)
                     {
-                        Destroy(go.gameObject);
+                        Destroy(effect.gameObject);
                     }
                 }
             }
