@@ -22,12 +22,12 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
             foreach (var item in target)
             {
                 var targetsByPosition = Singleton<Gamemanager>.Instance.EnemyDataPosition[item];
-                foreach (var item2 in targetsByPosition)
+                foreach (var unit in targetsByPosition)
                 {
-                    if (item2.gameObject.tag != "BuffSupporter" && item2.gameObject.tag != StaticDatagame.TowerTag
-                        && Value(transform.position, item2.position) < MinLengthtoActive)
+                    if (unit.gameObject.tag != "BuffSupporter" && unit.gameObject.tag != StaticDatagame.TowerTag
+                        && Value(transform.position, unit.position) < MinLengthtoActive)
                     {
-                        targets.Add(item2);
+                        targets.Add(unit);
                     }
                 }
             }
@@ -37,12 +37,12 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
             foreach (var item in target)
             {
                 var targetsByPosition = Singleton<Gamemanager>.Instance.PlayerDataPosition[item];
-                foreach (var item2 in targetsByPosition)
+                foreach (var unit in targetsByPosition)
                 {
-                    if (item2.gameObject.tag != "BuffSupporter" && item2.gameObject.tag != StaticDatagame.TowerTag
-                        && Value(transform.position, item2.position) < MinLengthtoActive)
+                    if (unit.gameObject.tag != "BuffSupporter" && unit.gameObject.tag != StaticDatagame.TowerTag
+                        && Value(transform.position, unit.position) < MinLengthtoActive)
                     {
-                        targets.Add(item2);
+                        targets.Add(unit);
                     }
                 }
             }

@@ -77,14 +77,14 @@ public class KageBushinNoJutsuSKillController : MonoBehaviour
                _gameObjectkagebushin.GetComponent<SkeletonAnimation>().skeleton.SetColor(colorKagebushin);
                if (_gameObjectkagebushin.GetComponent<DamageFloatingController>())
                {
-                   Transform _bathow = _gameObjectkagebushin.GetComponent<DamageFloatingController>().Root.transform;
+                   Transform damageTextRoot = _gameObjectkagebushin.GetComponent<DamageFloatingController>().Root.transform;
                    if (_gameObjectkagebushin.transform.localScale.x == 1f)
                    {
-                       _bathow.localScale = new Vector3(Mathf.Abs(_bathow.localScale.x), _bathow.localScale.y, _bathow.localScale.z);
+                       damageTextRoot.localScale = new Vector3(Mathf.Abs(damageTextRoot.localScale.x), damageTextRoot.localScale.y, damageTextRoot.localScale.z);
                    }
                    else
                    {
-                       _bathow.localScale = new Vector3(-Mathf.Abs(_bathow.localScale.x), _bathow.localScale.y, _bathow.localScale.z);
+                       damageTextRoot.localScale = new Vector3(-Mathf.Abs(damageTextRoot.localScale.x), damageTextRoot.localScale.y, damageTextRoot.localScale.z);
                    }
                }
             }
@@ -98,14 +98,14 @@ public class KageBushinNoJutsuSKillController : MonoBehaviour
                 _gameObjectkagebushin.GetComponent<SkeletonAnimation>().skeleton.SetColor(colorKagebushin);
                 if (_gameObjectkagebushin.GetComponent<DamageFloatingController>())
                 {
-                    Transform _bathow = _gameObjectkagebushin.GetComponent<DamageFloatingController>().Root.transform;
+                    Transform damageTextRoot = _gameObjectkagebushin.GetComponent<DamageFloatingController>().Root.transform;
                     if (_gameObjectkagebushin.transform.localScale.x == 1f)
                     {
-                        _bathow.localScale = new Vector3(Mathf.Abs(_bathow.localScale.x), _bathow.localScale.y, _bathow.localScale.z);
+                        damageTextRoot.localScale = new Vector3(Mathf.Abs(damageTextRoot.localScale.x), damageTextRoot.localScale.y, damageTextRoot.localScale.z);
                     }
                     else
                     {
-                        _bathow.localScale = new Vector3(-Mathf.Abs(_bathow.localScale.x), _bathow.localScale.y, _bathow.localScale.z);
+                        damageTextRoot.localScale = new Vector3(-Mathf.Abs(damageTextRoot.localScale.x), damageTextRoot.localScale.y, damageTextRoot.localScale.z);
                     }
                 }
             }

@@ -98,27 +98,27 @@ public class MultiArrowSkillInTarget : SkillBaseController
     {
         try
         {
-            GameObject temp;
+            GameObject bullet;
             if (root.Data.Direction == CharacterData.MovingDirection.Right)
             {
-                temp = Instantiate(Arrow, this.BulletPosition.position, Quaternion.identity);
+                bullet = Instantiate(Arrow, this.BulletPosition.position, Quaternion.identity);
             }
             else
             {
-                temp = Instantiate(Arrow, this.BulletPosition.position, Quaternion.Euler(0, 180, 0));
+                bullet = Instantiate(Arrow, this.BulletPosition.position, Quaternion.Euler(0, 180, 0));
             }
 
-            if (temp.tag == "Arrow")
+            if (bullet.tag == "Arrow")
             {
-                temp.GetComponent<MutaneOnTouch>().Character = root;
-                temp.GetComponent<MutaneOnTouch>().DamageCaused = (int)(root.Data.AttackDamge * (1 + root.IncreaseAttackDamgePercent));
-                temp.GetComponent<BulletController>().Fire(root.Data.Direction, root.Data.KindofEnemy, root.transform, _vec, false);
+                bullet.GetComponent<MutaneOnTouch>().Character = root;
+                bullet.GetComponent<MutaneOnTouch>().DamageCaused = (int)(root.Data.AttackDamge * (1 + root.IncreaseAttackDamgePercent));
+                bullet.GetComponent<BulletController>().Fire(root.Data.Direction, root.Data.KindofEnemy, root.transform, _vec, false);
             }
             else
             {
 
-                temp.GetComponent<DamageOnTouch>().DamageCaused = (int)(root.Data.AttackDamge * (1 + root.IncreaseAttackDamgePercent));
-                temp.GetComponent<BulletController>().Fire(root.Data.Direction, root.Data.KindofEnemy, root.transform, _vec, false);
+                bullet.GetComponent<DamageOnTouch>().DamageCaused = (int)(root.Data.AttackDamge * (1 + root.IncreaseAttackDamgePercent));
+                bullet.GetComponent<BulletController>().Fire(root.Data.Direction, root.Data.KindofEnemy, root.transform, _vec, false);
             }
 
             root.IncreaseAttackDamgePercent = 0;

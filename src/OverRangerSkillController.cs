@@ -83,12 +83,12 @@ public class OverRangerSkillController : MonoBehaviour
             foreach (var item in target)
             {
                 var targetsByPosition = Singleton<Gamemanager>.Instance.EnemyDataPosition[item];
-                foreach (var item2 in targetsByPosition)
+                foreach (var unit in targetsByPosition)
                 {
-                    if (Value(item2.position, _tranform.position) <= RangeActiveSkill && item2.gameObject.tag != StaticDatagame.TowerTag
-                        && item2.GetComponent<AttackControllerCharacter>().Bullet != null)
+                    if (Value(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
+                        && unit.GetComponent<AttackControllerCharacter>().Bullet != null)
                     {
-                        targets.Add(item2);
+                        targets.Add(unit);
                     }
                 }
             }
@@ -98,12 +98,12 @@ public class OverRangerSkillController : MonoBehaviour
             foreach (var item in target)
             {
                 var targetsByPosition = Singleton<Gamemanager>.Instance.PlayerDataPosition[item];
-                foreach (var item2 in targetsByPosition)
+                foreach (var unit in targetsByPosition)
                 {
-                    if (Value(item2.position, _tranform.position) <= RangeActiveSkill && item2.gameObject.tag != StaticDatagame.TowerTag
-                        && item2.GetComponent<AttackControllerCharacter>().Bullet != null)
+                    if (Value(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
+                        && unit.GetComponent<AttackControllerCharacter>().Bullet != null)
                     {
-                        targets.Add(item2);
+                        targets.Add(unit);
                     }
                 }
             }
