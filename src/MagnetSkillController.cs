@@ -10,7 +10,7 @@ public class MagnetSkillController : MonoBehaviour {
 
     private Transform _transform;
    
-    private Vector3 TempPosition;
+    private Vector3 _startPosition;
     public float _distance;
     public float _desirePosX;
     public float delayTimePush;
@@ -43,15 +43,15 @@ public class MagnetSkillController : MonoBehaviour {
                                     _transform.position -= (Vector3)_direction * Time.deltaTime;
                                     if(gameObject.GetComponent<Character>().Data.KindofEnemy == CharacterData.KindOfEnemy.Enemy)
                                     {
-                                        if (_transform.position.x >= TempPosition.x)
+                                        if (_transform.position.x >= _startPosition.x)
                                         {
-                                            _transform.position = TempPosition;
+                                            _transform.position = _startPosition;
                                             isBack = false;
                                         }
                                     }    
-                                    else if (_transform.position.x <= TempPosition.x)
+                                    else if (_transform.position.x <= _startPosition.x)
                                     {
-                                        _transform.position = TempPosition;
+                                        _transform.position = _startPosition;
                                         isBack = false;
                                     }    
                                 }
@@ -86,7 +86,7 @@ public class MagnetSkillController : MonoBehaviour {
         _distance = distance;
         _desirePosX = desirePosX;
         delayTimePush = delayTime;
-        TempPosition = pos;
+        _startPosition = pos;
         this.GetComponent<FrozenControllerCharacter>().Active(activeTime);
     }
 }

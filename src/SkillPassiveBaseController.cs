@@ -22,11 +22,11 @@ public class SkillPassiveBaseController : MonoBehaviour
 
     public virtual bool ActivePassive()
     {
-        float _ra1 = Random.Range(0f,100f);
-        float _ra2 = Random.Range(0f,100f);
+        float roll1 = Random.Range(0f,100f);
+        float roll2 = Random.Range(0f,100f);
         
-        float rad = Mathf.Max(_ra1, _ra2);
-        if (rad <= RateSkillPassive)
+        float higherRoll = Mathf.Max(roll1, roll2);
+        if (higherRoll <= RateSkillPassive)
         {
             return true;
         }

@@ -46,10 +46,10 @@ public class ViewInformationSkill : MonoBehaviour
         }
     }
 
-    public void SetUp(Sprite icon, string nameSkill, List<string> infoSkills, Sprite panelSkill, Color colorName, Color colorInfo, Sprite HB)
+    public void SetUp(Sprite icon, string nameSkill, List<string> infoSkills, Sprite panelSkill, Color colorName, Color colorInfo, Sprite lineBreakSprite)
     {
         PanelSkill.sprite = panelSkill;
-        LineBreak.sprite = HB;
+        LineBreak.sprite = lineBreakSprite;
         Icon.sprite = icon;
         Name.color = colorName;
         Name.text = nameSkill;
