@@ -45,8 +45,7 @@ public class CSVReaderSkillInfoData : MonoBehaviour {
     static public Dictionary<int, SkillDataCsv> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary<int, SkillDataCsv> list = Read(data);
-        return list;
+        return Read(data);
     }
     static SkillDataCsv GetData(string input)
     {

@@ -86,9 +86,6 @@ public class SkillBaseController : MonoBehaviour
 
     public float Value(Vector2 target, Vector2 position)
     {
-        Vector2 _vec =
-            target -
-            position;
-        return _vec.magnitude;
+        return (target - position).magnitude;
     }
 }

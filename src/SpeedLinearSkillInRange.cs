@@ -145,8 +145,7 @@ public class SpeedLinearSkillInRange : SkillBaseController
     }
     void CaculateDistanceIncrease()
     {
-        float _temp = MaxTimescaleAnimation / DistanceTimeBettwenAttackBuff;
-        var _number = Mathf.Max(1, (int)_temp);
+        var _number = Mathf.Max(1, (int)(MaxTimescaleAnimation / DistanceTimeBettwenAttackBuff));
         DistanceSpeedupIncrease = (int)(MaxSpeedUpInscrease / _number);
         DistanceTimescaleAniamtionIncrease = MaxTimescaleAnimation / _number;
     }
