@@ -101,40 +101,40 @@ public class TeleportSkillInTarget : SkillBaseController
 	protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
     {
         Transform _tranform = transform;
-        List<Transform> _listcollider = new List<Transform>();
+        List<Transform> units = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
-            foreach (string _target in target)
+            foreach (string land in target)
             {
-                foreach (Transform _collider in Singleton<Gamemanager>.Instance.EnemyDataPosition[_target])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[land])
                 {
-                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        _listcollider.Add(_collider);
+                        units.Add(unit);
                     }
                 }
             }
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (string _target in target)
+            foreach (string land in target)
             {
-                foreach (Transform _collider in Singleton<Gamemanager>.Instance.PlayerDataPosition[_target])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[land])
                 {
-                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        _listcollider.Add(_collider);
+                        units.Add(unit);
                     }
                 }
             }
         }
 
-        if(_listcollider.Count == 0)
+        if(units.Count == 0)
         {
             return null;
         }
 
-        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
-        return _listcollider.Last();
+        units = units.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+        return units.Last();
     }
 }
