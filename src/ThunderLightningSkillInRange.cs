@@ -47,7 +47,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 
 							Timing.CallDelayed(DelayTimeActiveEffect, () =>
 							{
-								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity) as GameObject;
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.identity);
 								go.name = "StartThunder";
 								go.transform.SetParent(root.transform, true);
 								Timing.CallDelayed(ActiveTime - 0.15f, () =>
@@ -68,7 +68,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 
 							Timing.CallDelayed(DelayTimeActiveEffect, () =>
 							{
-								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0)) as GameObject;
+								GameObject go = Instantiate(SkillEffect, transform.position + OffSetVector, Quaternion.Euler(0, 0, 0));
 								go.name = "StartThunder";
 								go.transform.SetParent(root.transform, true);
 								Timing.CallDelayed(ActiveTime - 0.15f, () =>
@@ -94,7 +94,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 					if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
 					{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.GetComponent<HealthBar>().HealthBarOffset + target.position + OffSetVectorOnTarget, Quaternion.identity);
 							go.transform.SetParent(target, true);
 							go.name = "Thunder";
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
@@ -106,7 +106,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
 					else
 					{
 						Timing.CallDelayed(DelayTimeActiveEffect, () => {
-							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset + OffSetVectorOnTarget, Quaternion.Euler(0, 180, 0)) as GameObject;
+							GameObject go = Instantiate(SkillEffectOnTarget, target.position + target.GetComponent<HealthBar>().HealthBarOffset + OffSetVectorOnTarget, Quaternion.Euler(0, 180, 0));
 							go.transform.SetParent(target, true);
 							go.name = "Thunder";
 							Timing.CallDelayed(ActiveTime - 0.1f, () =>
@@ -122,40 +122,40 @@ public class ThunderLightningSkillInRange : SkillBaseController
     protected override Transform GetTarget(List<string> target, CharacterData.KindOfEnemy kindOfEnemy)
     {
         Transform _tranform = transform;
-        List<Transform> _listcollider = new List<Transform>();
+        List<Transform> units = new List<Transform>();
         if (kindOfEnemy == CharacterData.KindOfEnemy.Player)
         {
-            foreach (string _target in target)
+            foreach (string land in target)
             {
-                foreach (Transform _collider in Singleton<Gamemanager>.Instance.EnemyDataPosition[_target])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[land])
                 {
-                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        _listcollider.Add(_collider);
+                        units.Add(unit);
                     }
                 }
             }
         }
         else if (kindOfEnemy == CharacterData.KindOfEnemy.Enemy)
         {
-            foreach (string _target in target)
+            foreach (string land in target)
             {
-                foreach (Transform _collider in Singleton<Gamemanager>.Instance.PlayerDataPosition[_target])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[land])
                 {
-                    if (Value(_collider.position, _tranform.position) <= GetTargetListRange)
+                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        _listcollider.Add(_collider);
+                        units.Add(unit);
                     }
                 }
             }
         }
-        if (_listcollider.Count == 0)
+        if (units.Count == 0)
         {
             return null;
         }
 
-        _listcollider = _listcollider.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
-        target2 = UltiGenerics.GetTransformDiffirent(_listcollider.Last(), _listcollider);
-        return _listcollider.Last();
+        units = units.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+        target2 = UltiGenerics.GetTransformDiffirent(units.Last(), units);
+        return units.Last();
     }
 }
