@@ -125,7 +125,6 @@ public class BattleTutorialController : MonoBehaviour
 
 	private void Start()
 	{
-		#region Onboarding_consolidatedb
 		for(int i = 0; i < 6; i++)
 		{
 			DefaultReloadTimes.Add(0f);
@@ -182,7 +181,6 @@ public class BattleTutorialController : MonoBehaviour
 			for(int j = 5; j < ListCardBattle.Count; j++)
 				ListCardBattle[j].gameObject.SetActive(false);
 		}
-		#endregion
 	}
 		
 	public void StartTutorial2(int index)
@@ -195,7 +193,6 @@ public class BattleTutorialController : MonoBehaviour
 
 	public void ActiveGuide(bool IsCheck = true)
 	{
-		#region Onboarding_consolidatedb
 
 		if(IsCheck)
 		{
@@ -206,11 +203,9 @@ public class BattleTutorialController : MonoBehaviour
 		{
 			StaticDatagame.ScaleTime = PreviousScaleTime;
 		}
-		#endregion
 	}
 
 	
-	#region Onboarding_consolidatedb
 	[ContextMenu("Pause")]
 	public void PauseCoroutineGp()
 	{
@@ -265,7 +260,6 @@ public class BattleTutorialController : MonoBehaviour
 		}
 	}
 	
-	#endregion
 
 	#region BattleTest
 	
@@ -278,7 +272,6 @@ public class BattleTutorialController : MonoBehaviour
 		}
 	}
 
-	#region Onboarding_consolidatedb
 	public void CheckStepChange()
 	{
 		if(TutorialController.Instance.Step == TutorialController.StepProgress.Battle1)
@@ -322,7 +315,6 @@ public class BattleTutorialController : MonoBehaviour
 		}
 	}
 	
-	#endregion
 	
 	
 	void InitBattle1()
