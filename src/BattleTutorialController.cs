@@ -125,7 +125,7 @@ public class BattleTutorialController : MonoBehaviour
 
 	private void Start()
 	{
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < StaticDatagame.MaxSlotBattleDeck; i++)
 		{
 			DefaultReloadTimes.Add(0f);
 			IsObligatory.Add(false);
