@@ -265,8 +265,7 @@ public class BattleTutorialController : MonoBehaviour
 	
 	public void FixChestReward(int _dataIndex,int _id,int indexCardReward)
 	{
-		var temp = Gamemanager.Instance.InitialData.ListDataChestReward[_dataIndex].EnemyIds;
-		if(temp.Count != 0)
+		if(Gamemanager.Instance.InitialData.ListDataChestReward[_dataIndex].EnemyIds.Count != 0)
 		{
 			Gamemanager.Instance.InitialData.ListDataChestReward[_dataIndex].EnemyIds[indexCardReward] = _id;
 		}

@@ -96,8 +96,7 @@ public class CameraControl : MonoBehaviour
     /// </summary>
     public void SetPosition(Vector2 position)
     {
-        var newPosition = new Vector3(position.x, position.y, MainAxis.position.z);
-        MainAxis.position = newPosition;
+        MainAxis.position = new Vector3(position.x, position.y, MainAxis.position.z);
     }
 
     public void Shake(float intensity, int shakes, float speed)

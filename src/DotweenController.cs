@@ -101,8 +101,7 @@ public class DotweenController : MonoBehaviour
         // Until the chest reports it is fully opened, the next reveal is played. After that, the
         // last shown card is destroyed and its reference cleared. This object is destroyed either
         // way.
-        bool check = _object.transform.parent.GetComponent<RewardChest>().CheckDoneOpenChest();   
-        if (!check)
+        if (!_object.transform.parent.GetComponent<RewardChest>().CheckDoneOpenChest())
         {
             _object.transform.parent.GetComponent<RewardChest>().NextPlay();
         }

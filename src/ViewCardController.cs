@@ -187,15 +187,15 @@ public class ViewCardController : MonoBehaviour
     //Card
     private void SetUpCardBar(int currentCard, int targetCard)
     {
-        var ratioB = MoreMountains.Tools.MMMaths.Remap(currentCard, 0, targetCard, 0, 1);
+        var ratio = MoreMountains.Tools.MMMaths.Remap(currentCard, 0, targetCard, 0, 1);
         ClearBonus(EnemyId, Level);
-        if (ratioB >= 1)
+        if (ratio >= 1)
         {
             CardBar.gameObject.SetActive(false);
             Floating.SetActive(true);
             NormalArrow.SetActive(false);
             FullArrow.SetActive(true);
-            ratioB = 1;
+            ratio = 1;
             SetupBonusPreUpgrade();
         }
         else
@@ -205,7 +205,6 @@ public class ViewCardController : MonoBehaviour
             NormalArrow.SetActive(true);
             FullArrow.SetActive(false);
         }
-        var ratio = ratioB;
         CardBar.localScale = new Vector3(ratio, 1, 1);
         CardInfomationText.text = currentCard + "/" + targetCard;
 

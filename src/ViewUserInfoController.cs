@@ -84,9 +84,8 @@ public class ViewUserInfoController : MonoBehaviour
     }
     private void SetUpExpBar(int _currentExp, int _expNeedUpgrade)
     {
-        var ratioB = MoreMountains.Tools.MMMaths.Remap(_currentExp, 0, _expNeedUpgrade, 0, 1);
+        var ratio = MoreMountains.Tools.MMMaths.Remap(_currentExp, 0, _expNeedUpgrade, 0, 1);
 
-        var ratio = ratioB;
         ExpBar.localScale = new Vector3(ratio, 1, 1);
         CurrentExp.text = _currentExp + "/" + _expNeedUpgrade;
 

@@ -265,10 +265,9 @@ namespace FeatureFB
 
         public void FacebookGameRequest()
         {
-            string message = messageRequest;
             // Limits the recipient picker to friends who already use the app.
             List<object> filters = new List<object>() { "app_users" };
-            FB.AppRequest(message, null,
+            FB.AppRequest(messageRequest, null,
                           filters,
                           null, null, dataGameRequest, titleGameRequest, RequestCallBack);
         }
@@ -306,8 +305,7 @@ namespace FeatureFB
 
         public void Share()
         {
-            string title = titleShare;
-            FB.ShareLink(new Uri("https://" + appLinkShare), title,
+            FB.ShareLink(new Uri("https://" + appLinkShare), titleShare,
                   descriptionShare, null,
                   OnShare);
         }
