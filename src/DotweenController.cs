@@ -127,11 +127,11 @@ public class DotweenController : MonoBehaviour
     }
     public void SetInteracable()
     {
-        var a = this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable;
+        var interactable = this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable;
         // Both the chest animation and the chest's Button are set to the inverse of the
         // animation's current state, which keeps them in step.
-        this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable = !a;
-        this.transform.parent.GetComponent<RewardChest>().gameObject.GetComponent<Button>().interactable = !a;
+        this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable = !interactable;
+        this.transform.parent.GetComponent<RewardChest>().gameObject.GetComponent<Button>().interactable = !interactable;
     }
     public void _Reset(GameObject g)
     {

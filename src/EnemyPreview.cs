@@ -60,9 +60,9 @@ public class EnemyPreview : MonoBehaviour
     {
         AnimationController animT = EnemyArray[enemyId - 1].GetComponent<AnimationController>();
 
-        foreach (var VARIABLE in animT.AnimationName)
+        foreach (var animationName in animT.AnimationName)
         {
-            if (VARIABLE == nameAnimation)
+            if (animationName == nameAnimation)
             {
                 return true;
             }

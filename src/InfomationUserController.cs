@@ -20,10 +20,10 @@ public class InfomationUserController : MonoBehaviour
     {
         SetData();
         LevelInfomationText.text = "" + Singleton<Gamemanager>.Instance.UserData.LevelUserInfomation;
-        int des = Singleton<Gamemanager>.Instance.UserData.CurrentExp;
-        int init = Singleton<Gamemanager>.Instance.UserData.ExpNeedUpgrade;
-        LevelExpInfo.text = des + " / " + init;
-        DataExpLevelUser.transform.localScale = new Vector3(MMMaths.Remap(des, 0, init, 0, 1), 1, 1);
+        int currentExp = Singleton<Gamemanager>.Instance.UserData.CurrentExp;
+        int expNeedUpgrade = Singleton<Gamemanager>.Instance.UserData.ExpNeedUpgrade;
+        LevelExpInfo.text = currentExp + " / " + expNeedUpgrade;
+        DataExpLevelUser.transform.localScale = new Vector3(MMMaths.Remap(currentExp, 0, expNeedUpgrade, 0, 1), 1, 1);
     }
 
     public void SetData()
@@ -31,10 +31,10 @@ public class InfomationUserController : MonoBehaviour
         LevelInfomationText.text = "LEVEL " + Singleton<Gamemanager>.Instance.UserData.LevelUserInfomation;
         StaminaText.text =  Singleton<Gamemanager>.Instance.UserData.Stamina +"/ 30";
      
-        int temp  = 0;
-        int.TryParse(CoinText.text, out temp);
-        int temp2 = 0;
-        int.TryParse(GemText.text, out temp2);
+        int shownCoin  = 0;
+        int.TryParse(CoinText.text, out shownCoin);
+        int shownGem = 0;
+        int.TryParse(GemText.text, out shownGem);
 
 
 
@@ -42,8 +42,8 @@ public class InfomationUserController : MonoBehaviour
         Singleton<Gamemanager>.Instance.UserData.Coin = PlayerPrefs.GetInt(StaticDatagame.Coin);
         Singleton<Gamemanager>.Instance.UserData.Gem = PlayerPrefs.GetInt(StaticDatagame.Gem);
 
-        CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin,temp);
-        GemText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Gem, temp2);
+        CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin,shownCoin);
+        GemText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Gem, shownGem);
         
 
       
@@ -57,14 +57,14 @@ public class InfomationUserController : MonoBehaviour
             case 1:
                 break;
             case 2:
-                int temp = 0;
-                int.TryParse(CoinText.text, out temp);
-                CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin, temp);
+                int shownCoin = 0;
+                int.TryParse(CoinText.text, out shownCoin);
+                CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin, shownCoin);
                 break;
             case 3:
-                int temp2 = 0;
-                int.TryParse(GemText.text, out temp2);
-                GemText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Gem, temp2);
+                int shownGem = 0;
+                int.TryParse(GemText.text, out shownGem);
+                GemText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Gem, shownGem);
                 break;
             default:
                 break;
@@ -82,11 +82,11 @@ public class InfomationUserController : MonoBehaviour
     {
         this.CoinText.transform.parent.GetChild(2).GetComponent<Button>().onClick.AddListener(() =>
         {
-            int temp = 0;
-            int.TryParse(CoinText.text, out temp);
+            int shownCoin = 0;
+            int.TryParse(CoinText.text, out shownCoin);
             Singleton<Gamemanager>.Instance.UserData.Coin += 2000;
 
-            CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin, temp);
+            CoinText.GetComponent<SlidingNumber>().SetNum(Singleton<Gamemanager>.Instance.UserData.Coin, shownCoin);
         });
     }
 

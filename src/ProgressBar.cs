@@ -41,33 +41,33 @@ public class ProgressBar : MonoBehaviour {
 		_newLocalScale.x = _newPercent;
 		
 		// With check, the marker is sized before the bar is scaled: a width of 200 going from 0.8
-		// to 0.5 gives old 160 and dem 100, so a left-pivoted marker sits at x 100 and spans 60.
+		// to 0.5 gives old 160 and newWidth 100, so a left-pivoted marker sits at x 100 and spans 60.
 		if(check) {
 			var old = ForegroundBar.rect.width * ForegroundBar.transform.localScale.x;
-			var dem = ForegroundBar.rect.width * _newLocalScale.x;
-			_go = Instantiate(bonus, new Vector3(dem, ForegroundBar.anchoredPosition.y, ForegroundBar.transform.position.z), Quaternion.identity);
+			var newWidth = ForegroundBar.rect.width * _newLocalScale.x;
+			_go = Instantiate(bonus, new Vector3(newWidth, ForegroundBar.anchoredPosition.y, ForegroundBar.transform.position.z), Quaternion.identity);
 			_go.GetComponent<Image>().color = colorDelay;
 			// Parenting with worldPositionStays false keeps the spawn vector as the marker's local
 			// position beside the bar.
 			_go.transform.SetParent(ForegroundBar.transform.parent,false);
 			_go.GetComponent<RectTransform>().pivot = new Vector2(0, 0.5f);
-			_go.GetComponent<RectTransform>().sizeDelta = new Vector2(old - dem, ForegroundBar.rect.height);
+			_go.GetComponent<RectTransform>().sizeDelta = new Vector2(old - newWidth, ForegroundBar.rect.height);
 
 			ForegroundBar.transform.localScale = _newLocalScale;
 		}
 		else
 		{
 			// Otherwise the bar is scaled first, and a right-pivoted marker ends at the new fill
-			// edge, covering the gained width dem minus old.
+			// edge, covering the gained width newWidth minus old.
 			var old = ForegroundBar.rect.width * ForegroundBar.transform.localScale.x;
 			ForegroundBar.transform.localScale = _newLocalScale;
-			var dem = ForegroundBar.rect.width * _newLocalScale.x;
+			var newWidth = ForegroundBar.rect.width * _newLocalScale.x;
 			_go = Instantiate(bonus,new Vector3(ForegroundBar.rect.width * ForegroundBar.transform.localScale.x,ForegroundBar.anchoredPosition.y,ForegroundBar.transform.position.z),Quaternion.identity);
 			_go.GetComponent<Image>().color = colorDelay;
 			_go.transform.SetParent(ForegroundBar.transform.parent,false);
 			_go.GetComponent<RectTransform>().pivot = new Vector2(1f, 0.5f);
 
-			_go.GetComponent<RectTransform>().sizeDelta = new Vector2( dem - old, ForegroundBar.rect.height);
+			_go.GetComponent<RectTransform>().sizeDelta = new Vector2( newWidth - old, ForegroundBar.rect.height);
 
 		}
 

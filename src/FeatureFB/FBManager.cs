@@ -392,15 +392,15 @@ namespace FeatureFB
         /// </summary>
         void ScoreCallBack(IGraphResult result)
         {
-            var deserializationSucceeded = Ulti.DeserializeScores(result.RawResult);
+            var scores = Ulti.DeserializeScores(result.RawResult);
             int count = 0;
-            foreach (var item in deserializationSucceeded)
+            foreach (var item in scores)
             {
                 var itemDict = (Dictionary<string, object>)item;
                 var userDict = (Dictionary<string, object>)itemDict["user"];
 
-                string str = Ulti.GetPictureURL(userDict["id"].ToString(), 128, 128);
-                FB.API(str, HttpMethod.GET, delegate (IGraphResult pictureResult) {
+                string pictureUrl = Ulti.GetPictureURL(userDict["id"].ToString(), 128, 128);
+                FB.API(pictureUrl, HttpMethod.GET, delegate (IGraphResult pictureResult) {
                 });
                 count++;
             }
