@@ -26,7 +26,7 @@ public class CameraController : MonoBehaviour
         var pos = _transform.position;
         // Velocity restarts at zero every call, so each call covers only part of the distance, set
         // by frame time and CameraSpeed.
-        var yVelocity = 0f;
+        var xVelocity = 0f;
 
         // When the shift would cross a limit, the camera eases toward that limit instead: at x =
         // 17 a shift of 2 targets 18, not 19.
@@ -34,7 +34,7 @@ public class CameraController : MonoBehaviour
         {
             if ((pos.x + x) < MinX)
             {
-                pos.x = Mathf.SmoothDamp(pos.x, MinX, ref yVelocity, CameraSpeed);
+                pos.x = Mathf.SmoothDamp(pos.x, MinX, ref xVelocity, CameraSpeed);
                 _transform.position = pos;
                 return;
             }
@@ -43,13 +43,13 @@ public class CameraController : MonoBehaviour
         {
             if ((pos.x + x) > MaxX)
             {
-                pos.x = Mathf.SmoothDamp(pos.x, MaxX, ref yVelocity, CameraSpeed);
+                pos.x = Mathf.SmoothDamp(pos.x, MaxX, ref xVelocity, CameraSpeed);
                 _transform.position = pos;
                 return;
             }
         }
 
-        pos.x = Mathf.SmoothDamp(pos.x, pos.x + x, ref yVelocity, CameraSpeed);
+        pos.x = Mathf.SmoothDamp(pos.x, pos.x + x, ref xVelocity, CameraSpeed);
         _transform.position = pos;
     }
 

@@ -51,7 +51,7 @@ public class CameraIntroCotroller : MonoBehaviour
         Timing.PauseCoroutines("GP");
         // The zoom target is offset from the first fighter only, and z stays at -10 so the camera
         // remains in front of the scene.
-        Vector3 _temp = new Vector3(_char1.position.x + _offsetX,_char1.position.y+_offsetY,-10);
+        Vector3 _target = new Vector3(_char1.position.x + _offsetX,_char1.position.y+_offsetY,-10);
         
         
         Runable = Run.EachFrame(() =>
@@ -62,8 +62,8 @@ public class CameraIntroCotroller : MonoBehaviour
                 // speed across the zoom.
                 MyCamera.orthographicSize -= Time.deltaTime * SpeedChangeCamSizeCurve.Evaluate(_timer / _timeZoom) * SpeedChangeOrthographicSize;
                 // The lerp factor scales with (_offsetX - 1). With the default _offsetX of 1 the
-                // factor is 0, so the camera only zooms and never moves toward _temp.
-                MyCamera.transform.position = Vector3.Lerp(MyCamera.transform.position,_temp,_timeZoom*Time.deltaTime*(_offsetX-1)*0.5f);
+                // factor is 0, so the camera only zooms and never moves toward _target.
+                MyCamera.transform.position = Vector3.Lerp(MyCamera.transform.position,_target,_timeZoom*Time.deltaTime*(_offsetX-1)*0.5f);
             }
             else
             {
@@ -79,12 +79,12 @@ public class CameraIntroCotroller : MonoBehaviour
             {
                 MyCamera.orthographicSize = LimitOrthographicSize;
                 Runable.Abort();
-                List<Transform> _tt =new List<Transform>();
-                _tt.Add(_char1);
-                _tt.Add(_char2);
+                List<Transform> _fighters =new List<Transform>();
+                _fighters.Add(_char1);
+                _fighters.Add(_char2);
                 Timing.CallDelayed(0.8f, () =>
                 {
-                    Singleton<Gamemanager>.Instance.ReleaseCharacter(_tt);
+                    Singleton<Gamemanager>.Instance.ReleaseCharacter(_fighters);
                     Timing.ResumeCoroutines("GP");
                     Timing.CallDelayed(1.5f, () =>
                     {

@@ -8,8 +8,8 @@ namespace CnControls
     {
         public RectTransform TouchZone;
         public Camera camerass;
-        private float _startYPosition;
-        private float _nextYPosition;
+        private float _startXPosition;
+        private float _nextXPosition;
         private CameraController _cameraController;
 
         protected override void Awake()
@@ -29,8 +29,8 @@ namespace CnControls
                     && touch.phase == TouchPhase.Began
                     && LastFingerId == -1)
                 {
-                    _startYPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
-                    print(_startYPosition);
+                    _startXPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
+                    print(_startXPosition);
                     LastFingerId = touch.fingerId;
                     return;
                 }
@@ -41,9 +41,9 @@ namespace CnControls
                 }
                 else if (touch.phase == TouchPhase.Moved && touch.fingerId == LastFingerId)
                 {
-                    _nextYPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
-                    _cameraController.Move(_startYPosition-_nextYPosition);
-                    _startYPosition = _nextYPosition;
+                    _nextXPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
+                    _cameraController.Move(_startXPosition-_nextXPosition);
+                    _startXPosition = _nextXPosition;
                     return;
                 }
             }
@@ -52,7 +52,7 @@ namespace CnControls
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    _startYPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
+                    _startXPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
                     LastFingerId = 0xff;
                 }
                 else if (Input.GetMouseButtonUp(0) && LastFingerId == 0xff)
@@ -60,9 +60,9 @@ namespace CnControls
                 }
                 else if (Input.GetMouseButton(0) && LastFingerId == 0xff)
                 {
-                    _nextYPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
-                    _cameraController.Move(_startYPosition - _nextYPosition);
-                    _startYPosition = _nextYPosition;
+                    _nextXPosition = Camera.main.ScreenToWorldPoint(PointerEventDataCache.position).x;
+                    _cameraController.Move(_startXPosition - _nextXPosition);
+                    _startXPosition = _nextXPosition;
                 }
             }
         }
