@@ -9,7 +9,7 @@ public class CardController : MonoBehaviour
     readonly string EnemyLevel = "EnemyLevel";
     readonly string Enemycard = "EnemyCard";
     readonly string EnemyMaxCount = "EnemyMaxCount";
-    int t = 0;
+    int _shownCount = 0;
 
     void Awake()
     {
@@ -18,18 +18,18 @@ public class CardController : MonoBehaviour
 
     public void Initialization()
     {
-        t = 0;
+        _shownCount = 0;
             foreach (var enemy in Singleton<Gamemanager>.Instance.UserData.EnemyUserData)
             {
-                _cardButtonControllerArray[t].SetUpDataCardInfomation(enemy.Value.EnemyLevel, enemy.Value.EnemyId,
+                _cardButtonControllerArray[_shownCount].SetUpDataCardInfomation(enemy.Value.EnemyLevel, enemy.Value.EnemyId,
                 enemy.Value.EnemyCard, (int)Singleton<Gamemanager>.Instance.DatalevelEnemy[enemy.Value.EnemyId][enemy.Value.EnemyLevel].cardUpgrade,
                 (int)Singleton<Gamemanager>.Instance.Enemydata[enemy.Value.EnemyId].Mana, enemy.Value.Type);
-                _cardButtonControllerArray[t].ActiveBlackBG();
-                _cardButtonControllerArray[t].gameObject.SetActive(true);
-                t++;
+                _cardButtonControllerArray[_shownCount].ActiveBlackBG();
+                _cardButtonControllerArray[_shownCount].gameObject.SetActive(true);
+                _shownCount++;
             }
 
-            for (int i = t; i < _cardButtonControllerArray.Length; i++)
+            for (int i = _shownCount; i < _cardButtonControllerArray.Length; i++)
             {
                 _cardButtonControllerArray[i].gameObject.SetActive(false);
             }
@@ -64,7 +64,7 @@ public class CardController : MonoBehaviour
 
     public void UpdateBlackBg(int enemyId, bool active)
     {
-        for (int i = 0; i < t; i++)
+        for (int i = 0; i < _shownCount; i++)
         {
             if (_cardButtonControllerArray[i].Infomation.EnemyId == enemyId)
             {

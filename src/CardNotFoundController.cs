@@ -6,7 +6,7 @@ public class CardNotFoundController : MonoBehaviour
     readonly string EnemyLevel = "EnemyLevel";
     readonly string Enemycard = "EnemyCard";
     readonly string EnemyMaxCount = "EnemyMaxCount";
-    int t = 0;
+    int _shownCount = 0;
 
     void Awake()
     {
@@ -15,15 +15,15 @@ public class CardNotFoundController : MonoBehaviour
 
     public void Initialization()
     {
-        t = 0;
+        _shownCount = 0;
         foreach (var enemy in Singleton<Gamemanager>.Instance.UserData.CardNotBeFound)
         {
-            _enemyNotFoundViewControllerArray[t].SetUp(
+            _enemyNotFoundViewControllerArray[_shownCount].SetUp(
                 Singleton<Gamemanager>.Instance.Enemydata[enemy].Type, enemy);
-            t++;
+            _shownCount++;
         }
 
-        for (int i = t; i < _enemyNotFoundViewControllerArray.Length; i++)
+        for (int i = _shownCount; i < _enemyNotFoundViewControllerArray.Length; i++)
         {
             _enemyNotFoundViewControllerArray[i].gameObject.SetActive(false);
         }
@@ -36,7 +36,7 @@ public class CardNotFoundController : MonoBehaviour
             if (_enemyNotFoundViewControllerArray[i].EnemyId == enemyId && _enemyNotFoundViewControllerArray[i].gameObject.activeSelf)
             {
                 _enemyNotFoundViewControllerArray[i].gameObject.SetActive(false);
-                t--;
+                _shownCount--;
             }
         }
     }
