@@ -5,10 +5,10 @@ public class XButton : MonoBehaviour
 {
     Button btn;
     public RectTransform _transform;
-    private Vector3 DefaultTransform;
+    private Vector3 DefaultPosition;
     private void Start()
     {
-        DefaultTransform = _transform.localPosition;
+        DefaultPosition = _transform.localPosition;
     }
     public void TaskOnClick()
     {
@@ -49,7 +49,7 @@ public class XButton : MonoBehaviour
     }
     public void ResetPosition()
     {
-        _transform.localPosition = DefaultTransform;
+        _transform.localPosition = DefaultPosition;
     }
     public void turnOnInteracable()
     {

@@ -15,7 +15,7 @@ namespace Minevik.social
 
         public static List<LEADERBOARDIDS.MyClass> LEADERBOARDIDS { get => _LEADERBOARDIDS; set => _LEADERBOARDIDS = value; }
 
-        private static float timeProcessAchievement = 100f;
+        private static float achievementProgress = 100f;
         #region APIs
         public static void Init()
         {
@@ -135,7 +135,7 @@ namespace Minevik.social
         {
             if (IsInitialized())
             {
-                Social.Active.ReportProgress(achievementId, timeProcessAchievement, succes =>
+                Social.Active.ReportProgress(achievementId, achievementProgress, succes =>
                 {
                     if (succes)
                         Debug.Log("Unlock Achievement succes!");
