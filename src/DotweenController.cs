@@ -101,8 +101,7 @@ public class DotweenController : MonoBehaviour
         // Until the chest reports it is fully opened, the next reveal is played. After that, the
         // last shown card is destroyed and its reference cleared. This object is destroyed either
         // way.
-        bool check = _object.transform.parent.GetComponent<RewardChest>().CheckDoneOpenChest();   
-        if (!check)
+        if (!_object.transform.parent.GetComponent<RewardChest>().CheckDoneOpenChest())
         {
             _object.transform.parent.GetComponent<RewardChest>().NextPlay();
         }
@@ -128,11 +127,11 @@ public class DotweenController : MonoBehaviour
     }
     public void SetInteracable()
     {
-        var a = this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable;
+        var interactable = this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable;
         // Both the chest animation and the chest's Button are set to the inverse of the
         // animation's current state, which keeps them in step.
-        this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable = !a;
-        this.transform.parent.GetComponent<RewardChest>().gameObject.GetComponent<Button>().interactable = !a;
+        this.transform.parent.GetComponent<RewardChest>().ChestAnimation.interactable = !interactable;
+        this.transform.parent.GetComponent<RewardChest>().gameObject.GetComponent<Button>().interactable = !interactable;
     }
     public void _Reset(GameObject g)
     {

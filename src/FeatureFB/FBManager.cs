@@ -265,10 +265,9 @@ namespace FeatureFB
 
         public void FacebookGameRequest()
         {
-            string message = messageRequest;
             // Limits the recipient picker to friends who already use the app.
             List<object> filters = new List<object>() { "app_users" };
-            FB.AppRequest(message, null,
+            FB.AppRequest(messageRequest, null,
                           filters,
                           null, null, dataGameRequest, titleGameRequest, RequestCallBack);
         }
@@ -306,8 +305,7 @@ namespace FeatureFB
 
         public void Share()
         {
-            string title = titleShare;
-            FB.ShareLink(new Uri("https://" + appLinkShare), title,
+            FB.ShareLink(new Uri("https://" + appLinkShare), titleShare,
                   descriptionShare, null,
                   OnShare);
         }
@@ -394,15 +392,15 @@ namespace FeatureFB
         /// </summary>
         void ScoreCallBack(IGraphResult result)
         {
-            var deserializationSucceeded = Ulti.DeserializeScores(result.RawResult);
+            var scores = Ulti.DeserializeScores(result.RawResult);
             int count = 0;
-            foreach (var item in deserializationSucceeded)
+            foreach (var item in scores)
             {
                 var itemDict = (Dictionary<string, object>)item;
                 var userDict = (Dictionary<string, object>)itemDict["user"];
 
-                string str = Ulti.GetPictureURL(userDict["id"].ToString(), 128, 128);
-                FB.API(str, HttpMethod.GET, delegate (IGraphResult pictureResult) {
+                string pictureUrl = Ulti.GetPictureURL(userDict["id"].ToString(), 128, 128);
+                FB.API(pictureUrl, HttpMethod.GET, delegate (IGraphResult pictureResult) {
                 });
                 count++;
             }
