@@ -27,8 +27,7 @@ static public Dictionary<int, CardInShopData> Read(TextAsset data)
     static public Dictionary<int, CardInShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,CardInShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static CardInShopData GetData(string input)
     {

@@ -26,8 +26,7 @@ static public Dictionary<int, ChestInShopData> Read(TextAsset data)
     static public Dictionary<int, ChestInShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,ChestInShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static ChestInShopData GetChestData(string input)
     {

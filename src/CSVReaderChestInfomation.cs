@@ -29,8 +29,7 @@ static public Dictionary<int, ChestData> Read(TextAsset data)
     static public Dictionary<int, ChestData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,ChestData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static ChestData GetData(string input)
     {

@@ -26,8 +26,7 @@ static public Dictionary<int, CoinGemInChestShopData> Read(TextAsset data)
     static public Dictionary<int, CoinGemInChestShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,CoinGemInChestShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static CoinGemInChestShopData GetData(string input)
     {

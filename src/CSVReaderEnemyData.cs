@@ -29,8 +29,7 @@ static public Dictionary<int, Enemydata> Read(TextAsset data)
     static public Dictionary<int, Enemydata> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,Enemydata> list=Read (data);
-        return list;
+        return Read (data);
     }
     static Enemydata GetData(string input)
     {

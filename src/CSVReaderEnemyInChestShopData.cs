@@ -26,8 +26,7 @@ static public Dictionary<int, EnemyInChestShopData> Read(TextAsset data)
     static public Dictionary<int, EnemyInChestShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,EnemyInChestShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static EnemyInChestShopData GetData(string input)
     {

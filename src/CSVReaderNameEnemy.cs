@@ -27,8 +27,7 @@ static public Dictionary<int, NameEnemyData> Read(TextAsset data)
     static public Dictionary<int, NameEnemyData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,NameEnemyData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static NameEnemyData GetData(string input)
     {

@@ -28,8 +28,7 @@ static public Dictionary<int, TowerData> Read(TextAsset data)
     static public Dictionary<int, TowerData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,TowerData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static TowerData GetData(string input)
     {

@@ -39,8 +39,7 @@ static public Dictionary<int, LevelTowerEnemy> Read(TextAsset data)
     static public Dictionary<int, LevelTowerEnemy> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,LevelTowerEnemy> list=Read (data);
-        return list;
+        return Read (data);
     }
     static LevelTowerEnemy GetData(string input)
     {

@@ -27,8 +27,7 @@ static public Dictionary<int, RewardChestData> Read(TextAsset data)
     static public Dictionary<int, RewardChestData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,RewardChestData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static RewardChestData GetData(string input)
     {

@@ -27,8 +27,7 @@ static public List<CoinUpgradeData> Read(TextAsset data)
     static public List<CoinUpgradeData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        List<CoinUpgradeData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static CoinUpgradeData GetData(string input)
     {

@@ -28,8 +28,7 @@ static public List<GamePlan> Read(TextAsset data)
     static public List<GamePlan> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        List<GamePlan> list=Read (data);
-        return list;
+        return Read (data);
     }
     static GamePlan GetData(string input)
     {

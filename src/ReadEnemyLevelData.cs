@@ -28,8 +28,7 @@ static public List<EnemyLevelData> Read(TextAsset data)
     static public List<EnemyLevelData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        List<EnemyLevelData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static EnemyLevelData GetData(string input)
     {
