@@ -32,16 +32,16 @@ static public Dictionary<int, CoinGemInChestShopData> Read(TextAsset data)
     {
         var values = Regex.Split (input, SPLIT_RE);
 
-        List<int> listId = new List<int> (Getdata (values[0]));
-        int valueMin;int.TryParse (values [1], out valueMin);
-        int valueMax;int.TryParse (values [2], out valueMax);
-        int rateGemTypeOne;int.TryParse (values [3], out rateGemTypeOne);
-        int typeOne;int.TryParse (values [4], out typeOne);
-        int rateGemTypeTwo;int.TryParse (values [5], out rateGemTypeTwo);
-        int rateGreenDiamon;int.TryParse (values [6], out rateGreenDiamon);
-        int valueGemMin;int.TryParse (values [7], out valueGemMin);
-        int valueGemMax;int.TryParse (values [8], out valueGemMax);
-        return new CoinGemInChestShopData(listId,valueMin,valueMax,rateGemTypeOne,typeOne,rateGemTypeTwo,rateGreenDiamon,valueGemMin,valueGemMax);
+        List<int> ids = new List<int> (Getdata (values[0]));
+        int freeChestCoin;int.TryParse (values [1], out freeChestCoin);
+        int rareChestCoin;int.TryParse (values [2], out rareChestCoin);
+        int epicChestCoin;int.TryParse (values [3], out epicChestCoin);
+        int legendaryChestCoin;int.TryParse (values [4], out legendaryChestCoin);
+        int freeChestGem;int.TryParse (values [5], out freeChestGem);
+        int rareChestGem;int.TryParse (values [6], out rareChestGem);
+        int epicChestGem;int.TryParse (values [7], out epicChestGem);
+        int legendaryChestGem;int.TryParse (values [8], out legendaryChestGem);
+        return new CoinGemInChestShopData(ids,freeChestCoin,rareChestCoin,epicChestCoin,legendaryChestCoin,freeChestGem,rareChestGem,epicChestGem,legendaryChestGem);
     }
     
     static  List<int> Getdata(string input)
