@@ -67,7 +67,7 @@ public class ChestController : MonoBehaviour
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            a = gotCardCount / (TurnCountToOpenCard - i);
             gotCardCount = gotCardCount - a;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
@@ -117,7 +117,7 @@ public class ChestController : MonoBehaviour
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            a = gotCardCount / (TurnCountToOpenCard - i);
             gotCardCount = gotCardCount - a;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
@@ -142,7 +142,7 @@ public class ChestController : MonoBehaviour
         int a;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            a = gotCardCount / (TurnCountToOpenCard - i);
             gotCardCount = gotCardCount - a;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
@@ -167,7 +167,7 @@ public class ChestController : MonoBehaviour
         int a;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            a = gotCardCount / (TurnCountToOpenCard - i);
             gotCardCount = gotCardCount - a;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
@@ -193,7 +193,7 @@ public class ChestController : MonoBehaviour
 
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
+            a = gotCardCount / (TurnCountToOpenCard - i);
             gotCardCount = gotCardCount - a;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);

@@ -204,7 +204,7 @@ public class RewardChest : MonoBehaviour
             {
                 
                 int id = ReturnEnemyId(index);
-                int count = (int)(CountCardInChest / (MaxTurnGetcard-index));
+                int count = CountCardInChest / (MaxTurnGetcard-index);
                 CountCardInChest = CountCardInChest - count;
                 
                
@@ -239,7 +239,7 @@ public class RewardChest : MonoBehaviour
             if (index < MaxTurnGetcard)
             {
                 int id = ReturnEnemyId(index);
-                int count = (int)(CountCardInChest / (MaxTurnGetcard-index));
+                int count = CountCardInChest / (MaxTurnGetcard-index);
                 CountCardInChest = CountCardInChest - count;
                 if (Gamemanager.Instance.UserData.IsNewcard(id))
                 {

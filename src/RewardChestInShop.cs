@@ -33,7 +33,7 @@ public class RewardChestInShop : RewardChest
             if (index < MaxTurnGetcard)
             {
                 int id = ReturnEnemyId(index);
-                int count = (int)Gamemanager.Instance.CountEnemyForChestInShop[id];
+                int count = Gamemanager.Instance.CountEnemyForChestInShop[id];
                 if (Gamemanager.Instance.UserData.IsNewcard(id))
                 {
                     Gamemanager.Instance.UserData.AddNewCard(id, count);
@@ -59,7 +59,7 @@ public class RewardChestInShop : RewardChest
             if (index < MaxTurnGetcard)
             {
                 int id = ReturnEnemyId(index);
-                int count = (int)Gamemanager.Instance.CountEnemyForChestInShop[id];
+                int count = Gamemanager.Instance.CountEnemyForChestInShop[id];
                 if (Gamemanager.Instance.UserData.IsNewcard(id))
                 {
                     Gamemanager.Instance.UserData.AddNewCard(id, count);
