@@ -54,8 +54,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonWoodChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonWoodChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareWoodChestRatio;
         //EpicSection
@@ -104,8 +103,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonSilverChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonSilverChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareSilverChestRatio;
         //EpicSection
@@ -130,8 +128,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonGoldChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonGoldChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareGoldChestRatio;
         //EpicSection
@@ -155,8 +152,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareMagicChestRatio;
         //EpicSection
@@ -180,8 +176,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonSuperMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonSuperMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareSuperMagicChestRatio;
         //EpicSection

@@ -56,8 +56,7 @@ public class ChestRewardController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = (int)ChestData[level].CommonWoodChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[level].CommonWoodChestRatio;
         int rareRangeI = commonRangeI + (int)ChestData[level].RareWoodChestRatio;
         int epicRangeI = rareRangeI + (int)ChestData[level].EpicWoodChestRatio;
         int legendaryRangeI = epicRangeI + (int)ChestData[level].LegendaryWoodChestRatio;
@@ -77,8 +76,7 @@ public class ChestRewardController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = (int)ChestData[level].CommonSilverChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[level].CommonSilverChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[level].RareSilverChestRatio;
         //EpicSection
@@ -101,8 +99,7 @@ public class ChestRewardController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = (int)ChestData[level].CommonGoldChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[level].CommonGoldChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[level].RareGoldChestRatio;
         //EpicSection
@@ -118,8 +115,7 @@ public class ChestRewardController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = (int)ChestData[level].CommonMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[level].CommonMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[level].RareMagicChestRatio;
         //EpicSection
@@ -134,8 +130,7 @@ public class ChestRewardController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = (int)ChestData[level].CommonSuperMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[level].CommonSuperMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[level].RareSuperMagicChestRatio;
         //EpicSection

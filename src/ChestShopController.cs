@@ -38,8 +38,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].FreeCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].FreeCommonRate;
         int rareRangeI = commonRangeI + ChestData[level].FreeRareRate;
         int epicRangeI = rareRangeI + ChestData[level].FreeEpicRate;
         int legendaryRangeI = epicRangeI + ChestData[level].FreeLegendRate;
@@ -58,8 +57,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].BlueCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].BlueCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].BlueRareRate;
         //EpicSection
@@ -82,8 +80,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].VioletCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].VioletCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].VioletRareRate;
         //EpicSection
@@ -106,8 +103,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].RedCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].RedCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].RedRareRate;
         //EpicSection
@@ -130,8 +126,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].RedCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].RedCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].RedRareRate;
         //EpicSection
