@@ -62,32 +62,32 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryWoodChestRatio;
 
-        int a;
+        int count;
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = gotCardCount / (TurnCountToOpenCard - i);
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
 
     int GetResult(int commonRange, int rareRange, int epicRange, int legendaryRange)
     {
-        int a = UnityEngine.Random.Range(0, legendaryRange);
-        if (commonRange > a)
+        int roll = UnityEngine.Random.Range(0, legendaryRange);
+        if (commonRange > roll)
         {
             return 1;
         }
 
-        else if (rareRange > a)
+        else if (rareRange > roll)
         {
             return 2;
         }
 
-        else if (epicRange > a)
+        else if (epicRange > roll)
         {
             return 3;
         }
@@ -111,15 +111,15 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySilverChestRatio;
 
-        int a;
+        int count;
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = gotCardCount / (TurnCountToOpenCard - i);
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void GoldChest()
@@ -136,14 +136,14 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryGoldChestRatio;
 
-        int a;
+        int count;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = gotCardCount / (TurnCountToOpenCard - i);
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void MagicChest()
@@ -160,14 +160,14 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryMagicChestRatio;
 
-        int a;
+        int count;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = gotCardCount / (TurnCountToOpenCard - i);
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void SuperMagicChest()
@@ -184,15 +184,15 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySuperMagicChestRatio;
 
-        int a;
+        int count;
 
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = gotCardCount / (TurnCountToOpenCard - i);
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
 
     }

@@ -11,20 +11,20 @@ public class ChestShopController : MonoBehaviour
     }
     public int GetResult(int commonRange, int rareRange, int epicRange, int legendaryRange)
     {
-        int b = Random.Range(0, legendaryRange);
-        int c = Random.Range(0, legendaryRange);
-        int a = Mathf.Min(b, c);
-        if (commonRange > a)
+        int roll1 = Random.Range(0, legendaryRange);
+        int roll2 = Random.Range(0, legendaryRange);
+        int roll = Mathf.Min(roll1, roll2);
+        if (commonRange > roll)
         {
             return 1;
         }
 
-        else if (rareRange > a)
+        else if (rareRange > roll)
         {
             return 2;
         }
 
-        else if (epicRange > a)
+        else if (epicRange > roll)
         {
             return 3;
         }
