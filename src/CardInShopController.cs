@@ -445,7 +445,7 @@ public class CardInShopController : MonoBehaviour
 
             for (int i = 0; i < 3; i++)
             {
-                var typeCardInShop = CardNormalize();
+                CardNormalize();
 
             }
 
@@ -471,7 +471,7 @@ public class CardInShopController : MonoBehaviour
 
                     for (int i = 0; i < 3; i++)
                     {
-                        var typeCardInShop = CardNormalize();
+                        CardNormalize();
 
                     }
 
@@ -517,8 +517,7 @@ public class CardInShopController : MonoBehaviour
 
     public void ChangeStateForCardId(int _cardId, string type, SIS.IAPItem root)
     {
-        var temKeys = StateCardForRangeLevel.Keys.ToArray();
-        foreach (int key in temKeys)
+        foreach (int key in StateCardForRangeLevel.Keys.ToArray())
         {
             if(_cardId == key)
             {
@@ -557,8 +556,7 @@ public class CardInShopController : MonoBehaviour
                         
                     }
 
-                    int soLdId = IdSoldout--;
-                    CurrentIdCardAvaiable[_index] = soLdId;
+                    CurrentIdCardAvaiable[_index] = IdSoldout--;
                     // Saved whole: a launch sorts the saved offers by their prices again.
                     SaveData();
 
