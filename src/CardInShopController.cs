@@ -367,11 +367,11 @@ public class CardInShopController : MonoBehaviour
     {
         var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].CommonCards);
 
-        foreach (var __id in enemyConfigs)
+        foreach (var card in enemyConfigs)
         {
-            if (__id == _id)
+            if (card == _id)
             {
-                enemyConfigs.Remove(__id);
+                enemyConfigs.Remove(card);
                 break;
             }
         }
@@ -383,11 +383,11 @@ public class CardInShopController : MonoBehaviour
     {
         var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].RareCards);
 
-        foreach (var __id in enemyConfigs)
+        foreach (var card in enemyConfigs)
         {
-            if (__id == _id)
+            if (card == _id)
             {
-                enemyConfigs.Remove(__id);
+                enemyConfigs.Remove(card);
                 break;
             }
         }
@@ -399,11 +399,11 @@ public class CardInShopController : MonoBehaviour
     {
         var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].EpicCards);
 
-        foreach (var __id in enemyConfigs)
+        foreach (var card in enemyConfigs)
         {
-            if (__id == _id)
+            if (card == _id)
             {
-                enemyConfigs.Remove(__id);
+                enemyConfigs.Remove(card);
                 break;
             }
         }
@@ -415,11 +415,11 @@ public class CardInShopController : MonoBehaviour
     {
         var enemyConfigs = new List<int>(CardData[(Singleton<Gamemanager>.Instance.UserData.MaxLevelMap - 1) / 10 + 1].LegendCards);
 
-        foreach (var __id in enemyConfigs)
+        foreach (var card in enemyConfigs)
         {
-            if (__id == _id)
+            if (card == _id)
             {
-                enemyConfigs.Remove(__id);
+                enemyConfigs.Remove(card);
                 break;
             }
         }
