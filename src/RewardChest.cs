@@ -361,26 +361,26 @@ public class RewardChest : MonoBehaviour
 
     protected virtual void CreateCard2()
     {
-        GameObject CardPrefabs = Instantiate(CardPrefabShow, chest.transform.position, Quaternion.identity);
-        CardPrefabs.GetComponent<LastCardata>().SetUp(_cardCollectionData[index].EnemyId, _cardCollectionData[index].Type, _cardCollectionData[index].Count,_cardCollectionData[index].isNewCard);
-        CardPrefabs.transform.SetParent(contentTransform, false);
+        GameObject card = Instantiate(CardPrefabShow, chest.transform.position, Quaternion.identity);
+        card.GetComponent<LastCardata>().SetUp(_cardCollectionData[index].EnemyId, _cardCollectionData[index].Type, _cardCollectionData[index].Count,_cardCollectionData[index].isNewCard);
+        card.transform.SetParent(contentTransform, false);
         index++;
     }
 
     protected virtual void CreateCoinCard2()
     {
-        GameObject CardPrefabs = Instantiate(CoinCardPrefabShow, chest.transform.position, Quaternion.identity);
-        CardPrefabs.GetComponent<CoinCardData>().SetData(_coinCardCollectionData[index - MaxTurnGetcard]);
-        CardPrefabs.transform.SetParent(contentTransform, false);
+        GameObject card = Instantiate(CoinCardPrefabShow, chest.transform.position, Quaternion.identity);
+        card.GetComponent<CoinCardData>().SetData(_coinCardCollectionData[index - MaxTurnGetcard]);
+        card.transform.SetParent(contentTransform, false);
         index++;
     }
 
     protected virtual void CreateExpCard2()
     {
-        GameObject CardPrefabs = Instantiate(ExPCardPrefabShow, chest.transform.position, Quaternion.identity);
+        GameObject card = Instantiate(ExPCardPrefabShow, chest.transform.position, Quaternion.identity);
 
-        CardPrefabs.GetComponent<ExpCardData>().SetData(_expCardCollectionData[index - MaxTurnGetcard - MaxTurnGetCoin]);
-        CardPrefabs.transform.SetParent(contentTransform, false);
+        card.GetComponent<ExpCardData>().SetData(_expCardCollectionData[index - MaxTurnGetcard - MaxTurnGetCoin]);
+        card.transform.SetParent(contentTransform, false);
 
         int levelBefore = Gamemanager.Instance.UserData.LevelUserInfomation;
         Gamemanager.Instance.UserData.UpdateExp(_expCardCollectionData[index - MaxTurnGetcard - MaxTurnGetCoin]);

@@ -85,11 +85,11 @@ public class RewardChestInShop : RewardChest
 
     protected override void CreateCard(int enemyId, int countCard = 2, bool isNew = false)
     {
-        GameObject CardPrefabs = Instantiate(CardPrefab, chest.GetComponent<RectTransform>().anchoredPosition,
+        GameObject card = Instantiate(CardPrefab, chest.GetComponent<RectTransform>().anchoredPosition,
             Quaternion.identity);
-        CardPrefabs.GetComponent<ChestCardata>().SetUp(enemyId, Gamemanager.Instance.Enemydata[enemyId].Type, Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyLevel, countCard, Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[enemyId][Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyLevel].cardUpgrade, isNew);
-        CardPrefabs.transform.SetParent(transform, false);
-        PreviousCardShow = CardPrefabs;
+        card.GetComponent<ChestCardata>().SetUp(enemyId, Gamemanager.Instance.Enemydata[enemyId].Type, Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyLevel, countCard, Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyCard, (int)Gamemanager.Instance.DatalevelEnemy[enemyId][Gamemanager.Instance.UserData.EnemyUserData[enemyId].EnemyLevel].cardUpgrade, isNew);
+        card.transform.SetParent(transform, false);
+        PreviousCardShow = card;
         _cardCollectionData.Add(new Data(enemyId, countCard, Gamemanager.Instance.Enemydata[enemyId].Type, isNew));
         index++;
     }
@@ -118,25 +118,25 @@ public class RewardChestInShop : RewardChest
     }
     protected override void CreatCoinCard(int value)
     {
-        GameObject CardPrefabs = Instantiate(CoinCardprefab, chest.GetComponent<RectTransform>().anchoredPosition,
+        GameObject card = Instantiate(CoinCardprefab, chest.GetComponent<RectTransform>().anchoredPosition,
             Quaternion.identity);
-        CardPrefabs.GetComponent<CoinCardData>().SetData(value);
-        CardPrefabs.transform.SetParent(transform, false);
+        card.GetComponent<CoinCardData>().SetData(value);
+        card.transform.SetParent(transform, false);
         _coinCardCollectionData.Add(value);
         DBManager.IncreaseFunds(StaticDatagame.Coin, value, false);
         index++;
-        PreviousCardShow = CardPrefabs;
+        PreviousCardShow = card;
     }
     protected override void CreatExpCard(int value)
     {
-        GameObject CardPrefabs = Instantiate(ExPCardPreFab, chest.GetComponent<RectTransform>().anchoredPosition,
+        GameObject card = Instantiate(ExPCardPreFab, chest.GetComponent<RectTransform>().anchoredPosition,
             Quaternion.identity);
-        CardPrefabs.GetComponent<ExpCardData>().SetData(value);
-        CardPrefabs.transform.SetParent(transform, false);
+        card.GetComponent<ExpCardData>().SetData(value);
+        card.transform.SetParent(transform, false);
         _expCardCollectionData.Add(value);
         
         index++;
-        PreviousCardShow = CardPrefabs;
+        PreviousCardShow = card;
     }
     public override bool CheckDoneOpenChest()
     {   
