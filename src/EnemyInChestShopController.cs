@@ -46,25 +46,25 @@ public class EnemyInChestShopController : MonoBehaviour
             TotalRates.Add(0);
         }
 
-        foreach (var itEnemyId in DataEnemyInChestShop.Keys)
+        foreach (var itRow in DataEnemyInChestShop.Keys)
         {
-            foreach (var itState in StateEnemyInChestForRate.Keys)
+            foreach (var itCardId in StateEnemyInChestForRate.Keys)
             {
-                if (DataEnemyInChestShop[itEnemyId].IdCommon == itState)
+                if (DataEnemyInChestShop[itRow].IdCommon == itCardId)
                 {
-                    TotalRates[0] += DataEnemyInChestShop[itEnemyId].RateCommonReduction[StateEnemyInChestForRate[itState]];
+                    TotalRates[0] += DataEnemyInChestShop[itRow].RateCommonReduction[StateEnemyInChestForRate[itCardId]];
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdRare == itState)
+                if (DataEnemyInChestShop[itRow].IdRare == itCardId)
                 {
-                    TotalRates[1] += DataEnemyInChestShop[itEnemyId].RateRareReduction[StateEnemyInChestForRate[itState]];
+                    TotalRates[1] += DataEnemyInChestShop[itRow].RateRareReduction[StateEnemyInChestForRate[itCardId]];
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdEpic == itState)
+                if (DataEnemyInChestShop[itRow].IdEpic == itCardId)
                 {
-                    TotalRates[2] += DataEnemyInChestShop[itEnemyId].RateEpicReduction[StateEnemyInChestForRate[itState]];
+                    TotalRates[2] += DataEnemyInChestShop[itRow].RateEpicReduction[StateEnemyInChestForRate[itCardId]];
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdLegendary == itState)
+                if (DataEnemyInChestShop[itRow].IdLegendary == itCardId)
                 {
-                    TotalRates[3] += DataEnemyInChestShop[itEnemyId].RateLegendaryReduction[StateEnemyInChestForRate[itState]];
+                    TotalRates[3] += DataEnemyInChestShop[itRow].RateLegendaryReduction[StateEnemyInChestForRate[itCardId]];
                 }
             }
         }
@@ -77,25 +77,25 @@ public class EnemyInChestShopController : MonoBehaviour
         CurrentRateEnemyEpic = new Dictionary<int, double>();
         CurrentRateEnemyLegendary = new Dictionary<int, double>();
 
-        foreach (var itEnemyId in DataEnemyInChestShop.Keys)
+        foreach (var itRow in DataEnemyInChestShop.Keys)
         {
-            foreach (var itState in StateEnemyInChestForRate.Keys)
+            foreach (var itCardId in StateEnemyInChestForRate.Keys)
             {
-                if (DataEnemyInChestShop[itEnemyId].IdCommon == itState)
+                if (DataEnemyInChestShop[itRow].IdCommon == itCardId)
                 {
-                    CurrentRateEnemyCommon.Add(DataEnemyInChestShop[itEnemyId].IdCommon, (float)DataEnemyInChestShop[itEnemyId].RateCommonReduction[StateEnemyInChestForRate[itState]] / (float)TotalRates[0] * 100f);
+                    CurrentRateEnemyCommon.Add(DataEnemyInChestShop[itRow].IdCommon, (float)DataEnemyInChestShop[itRow].RateCommonReduction[StateEnemyInChestForRate[itCardId]] / (float)TotalRates[0] * 100f);
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdRare == itState)
+                if (DataEnemyInChestShop[itRow].IdRare == itCardId)
                 {
-                    CurrentRateEnemyRare.Add(DataEnemyInChestShop[itEnemyId].IdRare, (float)DataEnemyInChestShop[itEnemyId].RateRareReduction[StateEnemyInChestForRate[itState]] / (float)TotalRates[1] * 100f);
+                    CurrentRateEnemyRare.Add(DataEnemyInChestShop[itRow].IdRare, (float)DataEnemyInChestShop[itRow].RateRareReduction[StateEnemyInChestForRate[itCardId]] / (float)TotalRates[1] * 100f);
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdEpic == itState)
+                if (DataEnemyInChestShop[itRow].IdEpic == itCardId)
                 {
-                    CurrentRateEnemyEpic.Add(DataEnemyInChestShop[itEnemyId].IdEpic, (float)DataEnemyInChestShop[itEnemyId].RateEpicReduction[StateEnemyInChestForRate[itState]] / (float)TotalRates[2] * 100f);
+                    CurrentRateEnemyEpic.Add(DataEnemyInChestShop[itRow].IdEpic, (float)DataEnemyInChestShop[itRow].RateEpicReduction[StateEnemyInChestForRate[itCardId]] / (float)TotalRates[2] * 100f);
                 }
-                if (DataEnemyInChestShop[itEnemyId].IdLegendary == itState)
+                if (DataEnemyInChestShop[itRow].IdLegendary == itCardId)
                 {
-                    CurrentRateEnemyLegendary.Add(DataEnemyInChestShop[itEnemyId].IdLegendary, (float)DataEnemyInChestShop[itEnemyId].RateLegendaryReduction[StateEnemyInChestForRate[itState]] / (float)TotalRates[3] * 100f);
+                    CurrentRateEnemyLegendary.Add(DataEnemyInChestShop[itRow].IdLegendary, (float)DataEnemyInChestShop[itRow].RateLegendaryReduction[StateEnemyInChestForRate[itCardId]] / (float)TotalRates[3] * 100f);
                 }
             }
         }
