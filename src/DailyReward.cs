@@ -43,7 +43,7 @@ public class DailyReward : MonoBehaviour
     private bool _timerIsReady;
 
     private TimeSpan _startTime;
-    private TimeSpan _endTime;
+    private TimeSpan _cooldownLength;
     private TimeSpan _remainingTime;
     
     /// <summary>
@@ -57,9 +57,9 @@ public class DailyReward : MonoBehaviour
     /// </summary>
     private double tcounter;
     private string Timeformat;
-    private bool countIsReady2 = false;
+    private bool countIsReady = false;
     private TimeSpan CurrentTime;
-    private TimeSpan EndlessTime;
+    private TimeSpan EndTime;
     
     private void Start()
     {
@@ -117,10 +117,10 @@ public class DailyReward : MonoBehaviour
     {
 
         _startTime = TimeSpan.Parse(PlayerPrefs.GetString(KeyTimer));
-        // _endTime is the full cooldown length, not a time of day.
-        _endTime = TimeSpan.Parse(hours + ":" + minutes + ":" + seconds);
+        // The full cooldown length, not a time of day.
+        _cooldownLength = TimeSpan.Parse(hours + ":" + minutes + ":" + seconds);
         
-        EndlessTime = UltiGenerics.AddingTimeCooldown(_startTime.ToString(),hours+":"+minutes+":"+seconds);
+        EndTime = UltiGenerics.AddingTimeCooldown(_startTime.ToString(),hours+":"+minutes+":"+seconds);
 
         TimeSpan curTime = TimeSpan.Parse(TimeManager.sharedInstance.getCurrentTimeNow());
         CurrentTime = curTime;
@@ -128,12 +128,12 @@ public class DailyReward : MonoBehaviour
         
         // Example: a 4:00:00 cooldown that started at 10:00:00, checked at 11:30:00, gives a
         // difference of 1:30:00 and a remaining time of 2:30:00. At 14:00:00 or later the
-        // difference reaches _endTime and the reward unlocks.
-        _remainingTime = _endTime.Subtract(difference);
+        // difference reaches _cooldownLength and the reward unlocks.
+        _remainingTime = _cooldownLength.Subtract(difference);
         
         setProgressWhereWeLeftOff();
 
-        if (difference >= _endTime)
+        if (difference >= _cooldownLength)
         {
             _timerComplete = true;
             PlayerPrefs.SetString(KeyTimer + 1, string.Empty);
@@ -153,10 +153,10 @@ public class DailyReward : MonoBehaviour
         if(!_progress.gameObject.activeSelf)
             _progress.gameObject.SetActive(true);
         
-        float secondsToAdd = (1f / (float) _endTime.TotalSeconds);
+        float secondsToAdd = (1f / (float) _cooldownLength.TotalSeconds);
         float ratioLeft = 1f / (float) _remainingTime.TotalSeconds;
 
-        // This equals remaining divided by end, so 2:30:00 left of 4:00:00 gives a fill of 0.625.
+        // This equals remaining divided by the cooldown length, so 2:30:00 left of 4:00:00 gives a fill of 0.625.
         // Collected stays visible while the fill is above zero.
         _value = secondsToAdd / ratioLeft;
         
@@ -253,7 +253,7 @@ public class DailyReward : MonoBehaviour
                 // Each frame removes deltaTime divided by the cooldown seconds, so a fill of 0.625
                 // on a 4-hour cooldown reaches zero after 9000 seconds. At that point the time is
                 // checked again.
-                _value -= Time.deltaTime * 1f / (float) _endTime.TotalSeconds;
+                _value -= Time.deltaTime * 1f / (float) _cooldownLength.TotalSeconds;
                 _progress.fillAmount = this._value;
             
                 if (this._value <= 0f && !_timerComplete)
@@ -269,18 +269,18 @@ public class DailyReward : MonoBehaviour
                 // This runs only while timerSet is true, and StartCountdownDaily clears it on the
                 // next frame. The reminder is cancelled and then rescheduled under the same id
                 // with the milliseconds left.
-                if (CurrentTime < EndlessTime)
+                if (CurrentTime < EndTime)
                 {
-                    _remainingTime = EndlessTime.Subtract(CurrentTime);
+                    _remainingTime = EndTime.Subtract(CurrentTime);
                     tcounter = _remainingTime.TotalMilliseconds;
                     Singleton<GuiMenuController>.Instance.Shop.GetComponent<NotificationScheduleController>().CancleNotificationSchedule(IdNotificationLocal);
                     Singleton<GuiMenuController>.Instance.Shop.GetComponent<NotificationScheduleController>().NotificationSchedule(IdNotificationLocal, (long) tcounter, Title , Message );
-                    countIsReady2 = true;
+                    countIsReady = true;
                 }
             }
         }
 
-        if (countIsReady2)
+        if (countIsReady)
         {
             StartCountdownDaily();
         }
@@ -305,7 +305,7 @@ public class DailyReward : MonoBehaviour
         DisplayTime(GetRemainingTime(tcounter));
         if (tcounter <= 0)
         {
-            countIsReady2 = false;
+            countIsReady = false;
 
             validateTime();
         }
