@@ -18,11 +18,11 @@ public class SlidingNumber : MonoBehaviour
 
     public int valueRange = 20;
 
-    private int seed = 5;
+    private int minStep = 5;
 
     /// <summary>
     /// The step is the difference divided by valueRange, using integer division. From 0 to 500 with
-    /// range 20 the step is 25. To 60 it is 3, which is raised to seed 5 with a 0.04 s delay. To 10
+    /// range 20 the step is 25. To 60 it is 3, which is raised to minStep 5 with a 0.04 s delay. To 10
     /// it is 0, which is raised to 1. A target below the current value also gets step 1, so the
     /// label jumps straight to the target.
     /// </summary>
@@ -31,19 +31,19 @@ public class SlidingNumber : MonoBehaviour
         numberText = GetComponent<Text>();
         currentNum = current;
 
-        int subtract = (desire_value - currentNum) / valueRange;
-        if (subtract <= 0)
+        int step = (desire_value - currentNum) / valueRange;
+        if (step <= 0)
         {
-            subtract = 1;
+            step = 1;
         }
-        else if ((desire_value - currentNum) / valueRange <= seed)
+        else if ((desire_value - currentNum) / valueRange <= minStep)
         {
-            subtract = seed;
+            step = minStep;
             // This delay stays on the field and applies to all later calls.
             animationTime = 0.04f;
         }
 
-        Timing.RunCoroutine(SetupText(desire_value, subtract).CancelWith(gameObject));
+        Timing.RunCoroutine(SetupText(desire_value, step).CancelWith(gameObject));
     }
 
     /// <summary>
