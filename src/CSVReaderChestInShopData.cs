@@ -81,9 +81,9 @@ static public Dictionary<int, ChestInShopData> Read(TextAsset data)
         var parts = Regex.Split(input, SPLIT_AT);
         for (int i=0;i<parts.Length;i++)
         {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
+            int number;
+            int.TryParse(parts[i], out number);
+            list.Add(number);
         }
         return list;
 
