@@ -26,51 +26,50 @@ static public Dictionary<int, ChestInShopData> Read(TextAsset data)
     static public Dictionary<int, ChestInShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,ChestInShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static ChestInShopData GetChestData(string input)
     {
         var values = Regex.Split (input, SPLIT_RE);
 
-        List<int> listIdCommonReduction = new List<int> (Getdata (values[0]));
-        List<int> listRateCommonReduction = new List<int> (Getdata(values[1]));
-        List<int> listIdRareReduction = new List<int>(Getdata(values[2]));
-        List<int> listRateRareReduction = new List<int>(Getdata(values[3]));
-        List<int> listIdEpicReduction = new List<int>(Getdata(values[4]));
-        int rateEpicReduction;int.TryParse (values [5], out rateEpicReduction);
-        int idEpicCenterReduction;int.TryParse (values [6], out idEpicCenterReduction);
-        int rateEpicCenterReduction;int.TryParse (values [7], out rateEpicCenterReduction);
-        int idLegendReduction;int.TryParse (values [8], out idLegendReduction);
-        List<int> listIdCommonGreen = new List<int>(Getdata(values[9]));
-        List<int> listRateCommonGreen = new List<int>(Getdata(values[10]));
-        List<int> listIdRareGreen = new List<int>(Getdata(values[11]));
-        List<int> listRateRareGreen = new List<int>(Getdata(values[12]));
-        int rateEpicGreen;int.TryParse (values [13], out rateEpicGreen);
-        int idEpicCenterGreen;int.TryParse (values [14], out idEpicCenterGreen);
-        int rateEpicCenterGreen;int.TryParse (values [15], out  rateEpicCenterGreen);
-        int idLegendGreen;int.TryParse (values [16], out  idLegendGreen);
-        List<int> listIdCommonFastenBelt = new List<int>(Getdata(values[17]));
-        List<int> listRateCommonFastenBelt = new List<int>(Getdata(values[18]));
-        List<int> listIdRareFastenBelt = new List<int>(Getdata(values[19]));
-        List<int> listRateRareFastenBelt = new List<int>(Getdata(values[20]));
-        int rateEpicFastenBelt;int.TryParse (values [21], out  rateEpicFastenBelt);
-        int idEpicCenterFastenBelt;int.TryParse (values [22], out  idEpicCenterFastenBelt);
-        int rateEpicCenterFastenBelt;int.TryParse (values [23], out  rateEpicCenterFastenBelt);
-        int idLegendFastenBelt;int.TryParse (values [24], out  idLegendFastenBelt);
-        List<int> listIdCommonAtm = new List<int>(Getdata(values[25]));
-        List<int> listRateCommonAtm = new List<int>(Getdata(values[26]));
-        List<int> listIdRareAtm = new List<int>(Getdata(values[27]));
-        List<int> listRateRareAtm = new List<int>(Getdata(values[28]));
-        int rateEpicAtm;int.TryParse (values [29], out  rateEpicAtm);
-        int idEpicCenterAtm;int.TryParse (values [30], out  idEpicCenterAtm);
-        int rateEpicCenterAtm;int.TryParse (values [31], out  rateEpicCenterAtm);
-        int idLegendAtm;int.TryParse (values [32], out  idLegendAtm);
-        List<int> listIdCommonRare = new List<int>(Getdata(values[33]));
-        List<int> listRateCommonRare = new List<int>(Getdata(values[34]));
-        List<int> listIdRareRare = new List<int>(Getdata(values[35]));
-        List<int> listRateRareRare = new List<int>(Getdata(values[36]));
-        return new ChestInShopData(listIdCommonReduction,listRateCommonReduction,listIdRareReduction,listRateRareReduction,listIdEpicReduction,rateEpicReduction,idEpicCenterReduction,rateEpicCenterReduction,idLegendReduction,listIdCommonGreen,listRateCommonGreen,listIdRareGreen,listRateRareGreen,rateEpicGreen,idEpicCenterGreen,rateEpicCenterGreen,idLegendGreen,listIdCommonFastenBelt,listRateCommonFastenBelt,listIdRareFastenBelt,listRateRareFastenBelt,rateEpicFastenBelt,idEpicCenterFastenBelt,rateEpicCenterFastenBelt,idLegendFastenBelt,listIdCommonAtm,listRateCommonAtm,listIdRareAtm,listRateRareAtm,rateEpicAtm,idEpicCenterAtm,rateEpicCenterAtm,idLegendAtm,listIdCommonRare,listRateCommonRare,listIdRareRare,listRateRareRare);
+        List<int> ids = new List<int> (Getdata (values[0]));
+        List<int> numberCardCommon = new List<int> (Getdata(values[1]));
+        List<int> numberCardRare = new List<int>(Getdata(values[2]));
+        List<int> numberCardEpic = new List<int>(Getdata(values[3]));
+        List<int> numberCardLegend = new List<int>(Getdata(values[4]));
+        int freeCommonRate;int.TryParse (values [5], out freeCommonRate);
+        int freeRareRate;int.TryParse (values [6], out freeRareRate);
+        int freeEpicRate;int.TryParse (values [7], out freeEpicRate);
+        int freeLegendRate;int.TryParse (values [8], out freeLegendRate);
+        List<int> numberCardCommonChestRare = new List<int>(Getdata(values[9]));
+        List<int> numberCardRareChestRare = new List<int>(Getdata(values[10]));
+        List<int> numberCardEpicChestRare = new List<int>(Getdata(values[11]));
+        List<int> numberCardLegendChestRare = new List<int>(Getdata(values[12]));
+        int blueCommonRate;int.TryParse (values [13], out blueCommonRate);
+        int blueRareRate;int.TryParse (values [14], out blueRareRate);
+        int blueEpicRate;int.TryParse (values [15], out  blueEpicRate);
+        int blueLegendRate;int.TryParse (values [16], out  blueLegendRate);
+        List<int> numberCardCommonChestEpic = new List<int>(Getdata(values[17]));
+        List<int> numberCardRareChestEpic = new List<int>(Getdata(values[18]));
+        List<int> numberCardEpicChestEpic = new List<int>(Getdata(values[19]));
+        List<int> numberCardLegendChestEpic = new List<int>(Getdata(values[20]));
+        int violetCommonRate;int.TryParse (values [21], out  violetCommonRate);
+        int violetRareRate;int.TryParse (values [22], out  violetRareRate);
+        int violetEpicRate;int.TryParse (values [23], out  violetEpicRate);
+        int violetLegendRate;int.TryParse (values [24], out  violetLegendRate);
+        List<int> numberCardCommonChestLegend = new List<int>(Getdata(values[25]));
+        List<int> numberCardRareChestLegend = new List<int>(Getdata(values[26]));
+        List<int> numberCardEpicChestLegend = new List<int>(Getdata(values[27]));
+        List<int> numberCardLegendChestLegend = new List<int>(Getdata(values[28]));
+        int redCommonRate;int.TryParse (values [29], out  redCommonRate);
+        int redRareRate;int.TryParse (values [30], out  redRareRate);
+        int redEpicRate;int.TryParse (values [31], out  redEpicRate);
+        int redLegendRate;int.TryParse (values [32], out  redLegendRate);
+        List<int> commonCards = new List<int>(Getdata(values[33]));
+        List<int> rareCards = new List<int>(Getdata(values[34]));
+        List<int> epicCards = new List<int>(Getdata(values[35]));
+        List<int> legendCards = new List<int>(Getdata(values[36]));
+        return new ChestInShopData(ids,numberCardCommon,numberCardRare,numberCardEpic,numberCardLegend,freeCommonRate,freeRareRate,freeEpicRate,freeLegendRate,numberCardCommonChestRare,numberCardRareChestRare,numberCardEpicChestRare,numberCardLegendChestRare,blueCommonRate,blueRareRate,blueEpicRate,blueLegendRate,numberCardCommonChestEpic,numberCardRareChestEpic,numberCardEpicChestEpic,numberCardLegendChestEpic,violetCommonRate,violetRareRate,violetEpicRate,violetLegendRate,numberCardCommonChestLegend,numberCardRareChestLegend,numberCardEpicChestLegend,numberCardLegendChestLegend,redCommonRate,redRareRate,redEpicRate,redLegendRate,commonCards,rareCards,epicCards,legendCards);
     }
     static  List<int> Getdata(string input)
     {
@@ -82,9 +81,9 @@ static public Dictionary<int, ChestInShopData> Read(TextAsset data)
         var parts = Regex.Split(input, SPLIT_AT);
         for (int i=0;i<parts.Length;i++)
         {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
+            int number;
+            int.TryParse(parts[i], out number);
+            list.Add(number);
         }
         return list;
 

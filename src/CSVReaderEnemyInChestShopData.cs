@@ -26,8 +26,7 @@ static public Dictionary<int, EnemyInChestShopData> Read(TextAsset data)
     static public Dictionary<int, EnemyInChestShopData> Read(string file)
     {
         var data = Resources.Load(file) as TextAsset;
-        Dictionary< int,EnemyInChestShopData> list=Read (data);
-        return list;
+        return Read (data);
     }
     static EnemyInChestShopData GetData(string input)
     {
@@ -53,9 +52,9 @@ static public Dictionary<int, EnemyInChestShopData> Read(TextAsset data)
         var parts = Regex.Split(input, SPLIT_AT);
         for (int i=0;i<parts.Length;i++)
         {
-            int temp;
-            int.TryParse(parts[i], out temp);
-            list.Add(temp);
+            int number;
+            int.TryParse(parts[i], out number);
+            list.Add(number);
         }
         return list;
 

@@ -54,8 +54,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonWoodChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonWoodChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareWoodChestRatio;
         //EpicSection
@@ -63,32 +62,32 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryWoodChestRatio;
 
-        int a;
+        int count;
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
 
     int GetResult(int commonRange, int rareRange, int epicRange, int legendaryRange)
     {
-        int a = UnityEngine.Random.Range(0, legendaryRange);
-        if (commonRange > a)
+        int roll = UnityEngine.Random.Range(0, legendaryRange);
+        if (commonRange > roll)
         {
             return 1;
         }
 
-        else if (rareRange > a)
+        else if (rareRange > roll)
         {
             return 2;
         }
 
-        else if (epicRange > a)
+        else if (epicRange > roll)
         {
             return 3;
         }
@@ -104,8 +103,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonSilverChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonSilverChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareSilverChestRatio;
         //EpicSection
@@ -113,15 +111,15 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySilverChestRatio;
 
-        int a;
+        int count;
         int result;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void GoldChest()
@@ -130,8 +128,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonGoldChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonGoldChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareGoldChestRatio;
         //EpicSection
@@ -139,14 +136,14 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryGoldChestRatio;
 
-        int a;
+        int count;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void MagicChest()
@@ -155,8 +152,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareMagicChestRatio;
         //EpicSection
@@ -164,14 +160,14 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendaryMagicChestRatio;
 
-        int a;
+        int count;
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
     }
     public void SuperMagicChest()
@@ -180,8 +176,7 @@ public class ChestController : MonoBehaviour
         int gotCardCount = (level + 4);
 
         //CommonSection
-        int commonChanceRateI = (int)ChestData[1].CommonSuperMagicChestRatio;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = (int)ChestData[1].CommonSuperMagicChestRatio;
         //RareSection
         int rareRangeI = commonRangeI + (int)ChestData[1].RareSuperMagicChestRatio;
         //EpicSection
@@ -189,15 +184,15 @@ public class ChestController : MonoBehaviour
         //LegendarySection
         int legendaryRangeI = epicRangeI + (int)ChestData[1].LegendarySuperMagicChestRatio;
 
-        int a;
+        int count;
 
         for (int i = 0; i < TurnCountToOpenCard; i++)
         {
-            a = (int)(gotCardCount / (TurnCountToOpenCard - i));
-            gotCardCount = gotCardCount - a;
+            count = gotCardCount / (TurnCountToOpenCard - i);
+            gotCardCount = gotCardCount - count;
 
             int result = GetResult(commonRangeI, rareRangeI, epicRangeI, legendaryRangeI);
-            GetResult(result, a, i);
+            GetResult(result, count, i);
         }
 
     }

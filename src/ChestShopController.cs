@@ -11,20 +11,20 @@ public class ChestShopController : MonoBehaviour
     }
     public int GetResult(int commonRange, int rareRange, int epicRange, int legendaryRange)
     {
-        int b = Random.Range(0, legendaryRange);
-        int c = Random.Range(0, legendaryRange);
-        int a = Mathf.Min(b, c);
-        if (commonRange > a)
+        int roll1 = Random.Range(0, legendaryRange);
+        int roll2 = Random.Range(0, legendaryRange);
+        int roll = Mathf.Min(roll1, roll2);
+        if (commonRange > roll)
         {
             return 1;
         }
 
-        else if (rareRange > a)
+        else if (rareRange > roll)
         {
             return 2;
         }
 
-        else if (epicRange > a)
+        else if (epicRange > roll)
         {
             return 3;
         }
@@ -38,8 +38,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].FreeCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].FreeCommonRate;
         int rareRangeI = commonRangeI + ChestData[level].FreeRareRate;
         int epicRangeI = rareRangeI + ChestData[level].FreeEpicRate;
         int legendaryRangeI = epicRangeI + ChestData[level].FreeLegendRate;
@@ -58,8 +57,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].BlueCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].BlueCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].BlueRareRate;
         //EpicSection
@@ -82,8 +80,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].VioletCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].VioletCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].VioletRareRate;
         //EpicSection
@@ -106,8 +103,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].RedCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].RedCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].RedRareRate;
         //EpicSection
@@ -130,8 +126,7 @@ public class ChestShopController : MonoBehaviour
     {
         int level = (Singleton<Gamemanager>.Instance.UserData.CurrentLevel - 1) / 10 + 1;
 
-        int commonChanceRateI = ChestData[level].RedCommonRate;
-        int commonRangeI = commonChanceRateI;
+        int commonRangeI = ChestData[level].RedCommonRate;
         //RareSection
         int rareRangeI = commonRangeI + ChestData[level].RedRareRate;
         //EpicSection
