@@ -207,7 +207,7 @@ public class AiEnemyController : EnemyBaseController
                 }
             }
         }
-        listTaget = listTaget.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
+        listTaget = listTaget.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
 
 
         if (this.gameObject.tag == "Alien" && listTaget.Count > 0 && listTaget[0].gameObject.tag.Equals("Tower"))

@@ -202,7 +202,7 @@ public class AiEnemyControllerExtenMiner : AiEnemyController
         {
             return null;
         }
-        transforms = transforms.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
+        transforms = transforms.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         if (transforms.Count > 1 && IsInGround)
         {
             return transforms[1];

@@ -39,7 +39,7 @@ public class AntiDamageSkillInRange : SkillBaseController
             {
                 foreach (Transform tran in Gamemanager.Instance.EnemyDataPosition[item])
                 {
-                    if (Value(tran.position, ourPosition.position) <= GetTargetListRange)
+                    if (DistanceBetween(tran.position, ourPosition.position) <= GetTargetListRange)
                     {
                         listLookFor.Add(tran);
                     }
@@ -52,7 +52,7 @@ public class AntiDamageSkillInRange : SkillBaseController
             {
                 foreach (Transform tran in Gamemanager.Instance.PlayerDataPosition[item])
                 {
-                    if (Value(tran.position, ourPosition.position) <= GetTargetListRange)
+                    if (DistanceBetween(tran.position, ourPosition.position) <= GetTargetListRange)
                     {
                         listLookFor.Add(tran);
                     }

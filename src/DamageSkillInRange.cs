@@ -77,7 +77,7 @@ public class DamageSkillInRange : SkillBaseController
             {
                 foreach (Transform tran in Gamemanager.Instance.EnemyDataPosition[item])
                 {
-                    if (Value(tran.position, ourPosition.position) < GetTargetListRange)
+                    if (DistanceBetween(tran.position, ourPosition.position) < GetTargetListRange)
                     {
                         listLookFor.Add(tran);
                     }
@@ -90,7 +90,7 @@ public class DamageSkillInRange : SkillBaseController
             {
                 foreach (Transform tran in Gamemanager.Instance.PlayerDataPosition[item])
                 {
-                    if (Value(tran.position, ourPosition.position) < GetTargetListRange)
+                    if (DistanceBetween(tran.position, ourPosition.position) < GetTargetListRange)
                     {
                         listLookFor.Add(tran);
                     }

@@ -21,7 +21,7 @@ public class DamageSkillInTarget : SkillBaseController
             t = 0;
             Transform target = GetTarget(Target, kindOfEnemy);
 
-            if (target == null || Value(transform.position, target.position) > MinLengthtoActive)
+            if (target == null || DistanceBetween(transform.position, target.position) > MinLengthtoActive)
             {
                 return;
 
@@ -94,7 +94,7 @@ public class DamageSkillInTarget : SkillBaseController
             }
         }
 
-        TargetList = TargetList.OrderByDescending(foo => (Value(foo.localPosition, _tranform.localPosition))).ToList();
+        TargetList = TargetList.OrderByDescending(foo => (DistanceBetween(foo.localPosition, _tranform.localPosition))).ToList();
 
         return TargetList.LastOrDefault();
     }

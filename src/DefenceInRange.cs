@@ -103,7 +103,7 @@ public class DefenceInRange : SkillBaseController
             {
                 foreach (var c in Gamemanager.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(c.position, _tranform.position) < GetTargetListRange)
+                    if (DistanceBetween(c.position, _tranform.position) < GetTargetListRange)
                     {
                         list.Add(c);
                     }
@@ -117,7 +117,7 @@ public class DefenceInRange : SkillBaseController
             {
                 foreach (var s in Gamemanager.Instance.PlayerDataPosition[tag])
                 {
-                    if (Value(s.position, _tranform.position) < GetTargetListRange)
+                    if (DistanceBetween(s.position, _tranform.position) < GetTargetListRange)
                     {
                         list.Add(s);
                     }

@@ -26,7 +26,7 @@ public class DefenceInTarget : SkillBaseController
             t = 0;
             if (!UltiGenerics.RandomMinTwice(RateActive)) return;
             var target = GetTarget(Target, kindOfEnemy);
-            if (target == null || Value(transform.position,target.position)>MinLengthtoActive)
+            if (target == null || DistanceBetween(transform.position,target.position)>MinLengthtoActive)
             {
                 return;
             }
@@ -107,7 +107,7 @@ public class DefenceInTarget : SkillBaseController
                 }
             }
         }
-        list = list.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        list = list.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
         return list.LastOrDefault();
     }
     void Update()

@@ -99,7 +99,7 @@ public class EnemyBaseController : MonoBehaviour
             }
         }
 
-        listTaget = listTaget.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
+        listTaget = listTaget.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
 
         if (gameObject.tag == "Balloon")
         {
@@ -120,7 +120,7 @@ public class EnemyBaseController : MonoBehaviour
     }
     
 
-    public float Value(Vector2 target, Vector2 position)
+    public float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

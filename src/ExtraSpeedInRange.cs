@@ -66,7 +66,7 @@ public class ExtraSpeedInRange : SkillBaseController
             {
                 foreach (var m in Gamemanager.Instance.EnemyDataPosition[item])
                 {
-                    if (Value(m.position,_transfrom.position) < GetTargetListRange)
+                    if (DistanceBetween(m.position,_transfrom.position) < GetTargetListRange)
                     {
                         listTarget.Add(m);
                     }
@@ -79,7 +79,7 @@ public class ExtraSpeedInRange : SkillBaseController
             {
                 foreach (var m in Gamemanager.Instance.PlayerDataPosition[item])
                 {
-                    if (Value(m.position, _transfrom.position) < GetTargetListRange)
+                    if (DistanceBetween(m.position, _transfrom.position) < GetTargetListRange)
                     {
                         listTarget.Add(m);
                     }

@@ -22,7 +22,7 @@ public class ExtraSpeedInTarget : SkillBaseController
             {
                 return;
             }
-            if(Value(transform.position,target.position) > MinLengthtoActive)
+            if(DistanceBetween(transform.position,target.position) > MinLengthtoActive)
             {
                 return;
             }
@@ -87,7 +87,7 @@ public class ExtraSpeedInTarget : SkillBaseController
         {
             return null;
         }
-        listTarget = listTarget.OrderByDescending(foo => Value(foo.localPosition,_transfrom.localPosition)).ToList();
+        listTarget = listTarget.OrderByDescending(foo => DistanceBetween(foo.localPosition,_transfrom.localPosition)).ToList();
         return listTarget.Last();
     }
 

@@ -107,7 +107,7 @@ public class FinalTargetBulletController : BulletController
             {
                 foreach (var c in Gamemanager.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(c.position, _tranform.position)<= RangeAttack)
+                    if (DistanceBetween(c.position, _tranform.position)<= RangeAttack)
                     {
                         list.Add(c);
                     }
@@ -121,7 +121,7 @@ public class FinalTargetBulletController : BulletController
                 foreach (var s in Gamemanager.Instance.PlayerDataPosition[tag])
                 {
                     
-                    if (Value(s.position, _tranform.position) <= RangeAttack)
+                    if (DistanceBetween(s.position, _tranform.position) <= RangeAttack)
                     {
                         list.Add(s);
                     }
@@ -136,12 +136,12 @@ public class FinalTargetBulletController : BulletController
         {
             return list[0];
         }
-        list = list.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
+        list = list.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         list.Remove(list.First());
         return list.First();
     }
 
-    private float Value(Vector2 target, Vector2 position)
+    private float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

@@ -29,7 +29,7 @@ public class FrozenSkillInTarget : SkillBaseController
             {
                 t = 0;
                 Transform target = GetTarget(Target, kindOfEnemy);
-                if (target == null || Value(transform.position, target.position) > MinLengthtoActive)
+                if (target == null || DistanceBetween(transform.position, target.position) > MinLengthtoActive)
                 {
                     return;
                 }

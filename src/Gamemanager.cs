@@ -2063,7 +2063,7 @@ public class Gamemanager : Singleton<Gamemanager>
             default: break;
         }
 
-        listFinalTranform = listMapsTranform.OrderByDescending(unit => Value(unit.localPosition, _tranform.localPosition)).ToList();
+        listFinalTranform = listMapsTranform.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         return listFinalTranform.LastOrDefault();
     }
 
@@ -2073,7 +2073,7 @@ public class Gamemanager : Singleton<Gamemanager>
     /// <param name="target"></param>
     /// <param name="position"></param>
     /// <returns></returns>
-    private float Value(Vector2 target, Vector2 position)
+    private float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

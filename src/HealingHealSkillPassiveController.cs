@@ -25,7 +25,7 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
                 foreach (var unit in targetsByPosition)
                 {
                     if (unit.gameObject.tag != "BuffSupporter" && unit.gameObject.tag != StaticDatagame.TowerTag
-                        && Value(transform.position, unit.position) < MinLengthtoActive)
+                        && DistanceBetween(transform.position, unit.position) < MinLengthtoActive)
                     {
                         targets.Add(unit);
                     }
@@ -40,7 +40,7 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
                 foreach (var unit in targetsByPosition)
                 {
                     if (unit.gameObject.tag != "BuffSupporter" && unit.gameObject.tag != StaticDatagame.TowerTag
-                        && Value(transform.position, unit.position) < MinLengthtoActive)
+                        && DistanceBetween(transform.position, unit.position) < MinLengthtoActive)
                     {
                         targets.Add(unit);
                     }
@@ -51,7 +51,7 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
         {
             return null;
         }
-        targets = targets.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        targets = targets.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
         return targets.Last();
 
     }

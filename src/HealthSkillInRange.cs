@@ -89,7 +89,7 @@ public class HealthSkillInRange : SkillBaseController
             {
                 foreach (Transform character in Gamemanager.Instance.EnemyDataPosition[nameTarget])
                 {
-                    if (Value(transform.position, character.position) < GetTargetListRange && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
+                    if (DistanceBetween(transform.position, character.position) < GetTargetListRange && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
                     {
                         listTarget.Add(character);
                     }
@@ -102,7 +102,7 @@ public class HealthSkillInRange : SkillBaseController
             {
                 foreach (Transform character in Gamemanager.Instance.PlayerDataPosition[nameTarget])
                 {
-                    if (Value(transform.position, character.position) < GetTargetListRange && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
+                    if (DistanceBetween(transform.position, character.position) < GetTargetListRange && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
                     {
                         listTarget.Add(character);
                     }

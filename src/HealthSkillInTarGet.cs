@@ -67,7 +67,7 @@ public class HealthSkillInTarGet : SkillBaseController
             {
                 foreach (Transform character in Gamemanager.Instance.EnemyDataPosition[nameTarget])
                 {
-                    if (Value(transform.position, character.position) < MinLengthtoActive && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
+                    if (DistanceBetween(transform.position, character.position) < MinLengthtoActive && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
                     {
                         listTarget.Add(character);
                     }
@@ -80,7 +80,7 @@ public class HealthSkillInTarGet : SkillBaseController
             {
                 foreach (Transform character in Gamemanager.Instance.PlayerDataPosition[nameTarget])
                 {
-                    if (Value(transform.position, character.position) < MinLengthtoActive && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
+                    if (DistanceBetween(transform.position, character.position) < MinLengthtoActive && character.gameObject.tag != "BuffSupporter" && character.GetComponent<Character>().Data.CurrentHealth != character.GetComponent<Character>().Data.Health)
                     {
                         listTarget.Add(character);
                     }
@@ -92,7 +92,7 @@ public class HealthSkillInTarGet : SkillBaseController
             return null;
         }
 
-        listTarget = listTarget.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        listTarget = listTarget.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
         return listTarget.Last();
     }
 

@@ -59,7 +59,7 @@ public class KnockbackSkillController : MonoBehaviour
         });
     }
 
-    private float Value(Vector2 target, Vector2 position)
+    private float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

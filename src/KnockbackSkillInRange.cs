@@ -127,7 +127,7 @@ public class KnockbackSkillInRange : SkillBaseController
             {
                 foreach (Transform character in Gamemanager.Instance.EnemyDataPosition[nameTarget])
                 {
-                    if (Value(character.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(character.position, _tranform.position) <= GetTargetListRange)
                     {
                         listTarget.Add(character);
                     }
@@ -141,7 +141,7 @@ public class KnockbackSkillInRange : SkillBaseController
                 foreach (Transform character in Gamemanager.Instance.PlayerDataPosition[nameTarget])
                 {
 
-                    if (Value(character.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(character.position, _tranform.position) <= GetTargetListRange)
                     {
                         listTarget.Add(character);
                     }

@@ -110,7 +110,7 @@ public class KnockbackSkillInTarget : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[targetTemp])
                 {
-                    if (Value(item.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(item.position, _tranform.position) <= GetTargetListRange)
                     {
                         localEnemyTransList.Add(item);
                     }
@@ -126,7 +126,7 @@ public class KnockbackSkillInTarget : SkillBaseController
                 {
                     
 
-                    if (Value(item.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(item.position, _tranform.position) <= GetTargetListRange)
                     {
                         localEnemyTransList.Add(item);
                     }
@@ -140,7 +140,7 @@ public class KnockbackSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

@@ -86,7 +86,7 @@ public class MagnetSkillInTarget : SkillBaseController
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
             {
-                if (Value(item.position, _tranform.position) < MinLengthtoActive)
+                if (DistanceBetween(item.position, _tranform.position) < MinLengthtoActive)
                 {
                     if (item.position.x > (_tranform.position.x + OffsetNotActive.x) && (!item.GetComponent<Character>().Data.Type.Equals("Legendary")))
                     {
@@ -99,7 +99,7 @@ public class MagnetSkillInTarget : SkillBaseController
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition["Ground"])
             {
-                if (Value(item.position, _tranform.position) < MinLengthtoActive)
+                if (DistanceBetween(item.position, _tranform.position) < MinLengthtoActive)
                 {
                     if (item.position.x < (_tranform.position.x + OffsetNotActive.x) && ( !item.GetComponent<Character>().Data.Type.Equals("Legendary")))
                     {
@@ -114,7 +114,7 @@ public class MagnetSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

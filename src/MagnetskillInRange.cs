@@ -86,7 +86,7 @@ public class MagnetskillInRange : SkillBaseController
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition["Ground"])
             {
-                if (Value(item.position, _tranform.position) < GetTargetListRange)
+                if (DistanceBetween(item.position, _tranform.position) < GetTargetListRange)
                 {
                     if (item.position.x > (_tranform.position.x + OffSetVectorOnTarget.x) && (!item.GetComponent<Character>().Data.Type.Equals("Legendary")))
                     {
@@ -99,7 +99,7 @@ public class MagnetskillInRange : SkillBaseController
         {
             foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition["Ground"])
             {
-                if (Value(item.position, _tranform.position) < GetTargetListRange)
+                if (DistanceBetween(item.position, _tranform.position) < GetTargetListRange)
                 {
                     if (item.position.x < (_tranform.position.x + OffSetVectorOnTarget.x) && (!item.GetComponent<Character>().Data.Type.Equals("Legendary")))
                     {

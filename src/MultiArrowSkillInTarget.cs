@@ -144,7 +144,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[targetTemp])
                 {
-                    if (Value(this.transform.position, item.position) < GetTargetListRange && item.gameObject != root.gameObject && item.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(this.transform.position, item.position) < GetTargetListRange && item.gameObject != root.gameObject && item.gameObject.tag != StaticDatagame.TowerTag)
                         localEnemyTransList.Add(item);
                 }
 
@@ -156,7 +156,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[targetTemp])
                 {
-                    if (Value(this.transform.position, item.position) < GetTargetListRange && item.gameObject.tag != StaticDatagame.TowerTag && item.gameObject != root.gameObject)
+                    if (DistanceBetween(this.transform.position, item.position) < GetTargetListRange && item.gameObject.tag != StaticDatagame.TowerTag && item.gameObject != root.gameObject)
                         localEnemyTransList.Add(item);
                 }
 
@@ -168,7 +168,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
             var localList = new List<Transform>();
             foreach (var item in localEnemyTransList)
             {

@@ -85,7 +85,7 @@ public class OverRangerSkillController : MonoBehaviour
                 var targetsByPosition = Singleton<Gamemanager>.Instance.EnemyDataPosition[item];
                 foreach (var unit in targetsByPosition)
                 {
-                    if (Value(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
+                    if (DistanceBetween(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
                         && unit.GetComponent<AttackControllerCharacter>().Bullet != null)
                     {
                         targets.Add(unit);
@@ -100,7 +100,7 @@ public class OverRangerSkillController : MonoBehaviour
                 var targetsByPosition = Singleton<Gamemanager>.Instance.PlayerDataPosition[item];
                 foreach (var unit in targetsByPosition)
                 {
-                    if (Value(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
+                    if (DistanceBetween(unit.position, _tranform.position) <= RangeActiveSkill && unit.gameObject.tag != StaticDatagame.TowerTag
                         && unit.GetComponent<AttackControllerCharacter>().Bullet != null)
                     {
                         targets.Add(unit);
@@ -111,7 +111,7 @@ public class OverRangerSkillController : MonoBehaviour
         return targets;
     }
 
-    private float Value(Vector2 target, Vector2 position)
+    private float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

@@ -102,7 +102,7 @@ public class PoisonSkillInRange : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (Value(foo.position,_tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(foo.position,_tranform.position) <= GetTargetListRange)
                     {
                         lstTransform.Add(foo);
                     }
@@ -115,7 +115,7 @@ public class PoisonSkillInRange : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
                     {
                         lstTransform.Add(foo);
                     }

@@ -113,7 +113,7 @@ public class PoisonSkillInTarget : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (Value(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
                     {
                         lstTransform.Add(foo);
                     }
@@ -126,7 +126,7 @@ public class PoisonSkillInTarget : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
                     {
                         lstTransform.Add(foo);
                     }
@@ -137,7 +137,7 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             return null;
         }
-        lstTransform = lstTransform.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+        lstTransform = lstTransform.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
         return lstTransform.Last();
     }
 }

@@ -110,7 +110,7 @@ public class PowerfulSkillInRange : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(foo.position, _tranform.position) < GetTargetListRange&& foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(foo.position, _tranform.position) < GetTargetListRange&& foo.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         lstTransform.Add(foo);
                     }
@@ -123,7 +123,7 @@ public class PowerfulSkillInRange : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (Value(foo.position, _tranform.position) < GetTargetListRange && foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(foo.position, _tranform.position) < GetTargetListRange && foo.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         lstTransform.Add(foo);
                     }

@@ -93,7 +93,7 @@ public class PowerfulSkillInTarget : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (Value(transform.position, foo.position) < MinLengthtoActive && foo != root.transform&& foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(transform.position, foo.position) < MinLengthtoActive && foo != root.transform&& foo.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         lstTransform.Add(foo);
                     }
@@ -106,7 +106,7 @@ public class PowerfulSkillInTarget : SkillBaseController
             {
                 foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (Value(transform.position, foo.position) < MinLengthtoActive && foo != root.transform && foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(transform.position, foo.position) < MinLengthtoActive && foo != root.transform && foo.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         lstTransform.Add(foo);
                     }
@@ -117,7 +117,7 @@ public class PowerfulSkillInTarget : SkillBaseController
         {
             return null;
         }
-        lstTransform = lstTransform.OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition)).ToList();
+        lstTransform = lstTransform.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
         int index = Random.Range(0, lstTransform.Count);
         return lstTransform[index];
 

@@ -91,7 +91,7 @@ public class RevialSkillInTarget : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(_tranform.position, item.position) < MinLengthtoActive&&
+                    if (DistanceBetween(_tranform.position, item.position) < MinLengthtoActive&&
                         item != root.transform && item.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         listTarget.Add(item);
@@ -105,7 +105,7 @@ public class RevialSkillInTarget : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(_tranform.position, item.position) < MinLengthtoActive &&
+                    if (DistanceBetween(_tranform.position, item.position) < MinLengthtoActive &&
                         item != root.transform && item.gameObject.tag != StaticDatagame.TowerTag)
                     {
                         listTarget.Add(item);
@@ -120,7 +120,7 @@ public class RevialSkillInTarget : SkillBaseController
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => Value(foo.localPosition, _tranform.localPosition))
+            OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition))
             .ToList();
         int index = Random.Range(0, listTarget.Count);
         return listTarget[index];

@@ -35,7 +35,7 @@ public class SkillBaseController : MonoBehaviour
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => Value(foo.position, _tranform.position))
+            OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position))
             .ToList();
         
         return listTarget.LastOrDefault();
@@ -52,7 +52,7 @@ public class SkillBaseController : MonoBehaviour
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(item.position, self.position)<GetTargetListRange )
+                    if (DistanceBetween(item.position, self.position)<GetTargetListRange )
                     {
                         if (item.position.x >
                             self.position.x + OffSetVectorOnTarget.x)
@@ -69,7 +69,7 @@ public class SkillBaseController : MonoBehaviour
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(item.position, self.position)<GetTargetListRange )
+                    if (DistanceBetween(item.position, self.position)<GetTargetListRange )
                     {
                         if (item.position.x <
                             self.position.x + OffSetVectorOnTarget.x)
@@ -84,7 +84,7 @@ public class SkillBaseController : MonoBehaviour
         return listTarget;
     }
 
-    public float Value(Vector2 target, Vector2 position)
+    public float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

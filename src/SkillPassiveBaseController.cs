@@ -97,7 +97,7 @@ public class SkillPassiveBaseController : MonoBehaviour
 
     
     
-    public float Value(Vector2 target, Vector2 position)
+    public float DistanceBetween(Vector2 target, Vector2 position)
     {
         return (target - position).magnitude;
     }

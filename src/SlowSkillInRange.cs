@@ -106,7 +106,7 @@ public class SlowSkillInRange : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.EnemyDataPosition[s])
                 {
-                    if (Value(item.position, self.position)<=GetTargetListRange )
+                    if (DistanceBetween(item.position, self.position)<=GetTargetListRange )
                     {
                         listTarget.Add(item);
                     }
@@ -119,7 +119,7 @@ public class SlowSkillInRange : SkillBaseController
             {
                 foreach (Transform item in Singleton<Gamemanager>.Instance.PlayerDataPosition[s])
                 {
-                    if (Value(item.position,self.position)<=GetTargetListRange )
+                    if (DistanceBetween(item.position,self.position)<=GetTargetListRange )
                     {
                         listTarget.Add(item);
                     }

@@ -121,7 +121,7 @@ public class SpeedLinearSkillInRange : SkillBaseController
             {
                 foreach (var m in Gamemanager.Instance.EnemyDataPosition[item])
                 {
-                    if (Value(m.position, _transfrom.position) < GetTargetListRange)
+                    if (DistanceBetween(m.position, _transfrom.position) < GetTargetListRange)
                     {
                         listTarget.Add(m);
                     }
@@ -134,7 +134,7 @@ public class SpeedLinearSkillInRange : SkillBaseController
             {
                 foreach (var m in Gamemanager.Instance.PlayerDataPosition[item])
                 {
-                    if (Value(m.position, _transfrom.position) < GetTargetListRange)
+                    if (DistanceBetween(m.position, _transfrom.position) < GetTargetListRange)
                     {
                         listTarget.Add(m);
                     }

@@ -118,7 +118,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
         {
             foreach (Transform item in Gamemanager.Instance.EnemyDataPosition["Ground"])
             {
-                if (Value(item.position, ourPosition.position) < GetTargetListRange)
+                if (DistanceBetween(item.position, ourPosition.position) < GetTargetListRange)
                 {
                     listLookFor.Add(item);
 
@@ -129,7 +129,7 @@ public class SuicideBombingSkillInRange : SkillBaseController
         {
             foreach (Transform item in Gamemanager.Instance.PlayerDataPosition["Ground"])
             {
-                if (Value(item.position, ourPosition.position) < GetTargetListRange)
+                if (DistanceBetween(item.position, ourPosition.position) < GetTargetListRange)
                 {
                     listLookFor.Add(item);
                 }

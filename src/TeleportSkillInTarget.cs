@@ -108,7 +108,7 @@ public class TeleportSkillInTarget : SkillBaseController
             {
                 foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[land])
                 {
-                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
                         units.Add(unit);
                     }
@@ -121,7 +121,7 @@ public class TeleportSkillInTarget : SkillBaseController
             {
                 foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[land])
                 {
-                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
                         units.Add(unit);
                     }
@@ -134,7 +134,7 @@ public class TeleportSkillInTarget : SkillBaseController
             return null;
         }
 
-        units = units.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+        units = units.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
         return units.Last();
     }
 }

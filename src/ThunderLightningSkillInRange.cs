@@ -129,7 +129,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
             {
                 foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[land])
                 {
-                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
                         units.Add(unit);
                     }
@@ -142,7 +142,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
             {
                 foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[land])
                 {
-                    if (Value(unit.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
                         units.Add(unit);
                     }
@@ -154,7 +154,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
             return null;
         }
 
-        units = units.OrderByDescending(foo => Value(foo.position, _tranform.position)).ToList();
+        units = units.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
         target2 = UltiGenerics.GetTransformDiffirent(units.Last(), units);
         return units.Last();
     }
