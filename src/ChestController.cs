@@ -206,7 +206,7 @@ public class ChestController : MonoBehaviour
 
     public int ReturnCommonEnemyGetCard()
     {
-        int[] res = common.ToList().OrderBy(foo => foo).ToArray();
+        int[] res = common.ToList().OrderBy(id => id).ToArray();
         List<int> numOfCard = new List<int>();
 
         for (int i = 0; i < res.Length; i++)
@@ -222,7 +222,7 @@ public class ChestController : MonoBehaviour
 
     public int ReturnRareEnemyGetCard()
     {
-        int[] res = rare.ToList().OrderBy(foo => foo).ToArray();
+        int[] res = rare.ToList().OrderBy(id => id).ToArray();
         List<int> numOfCard = new List<int>();
 
         for (int j = 0; j < res.Length; j++)
@@ -237,7 +237,7 @@ public class ChestController : MonoBehaviour
 
     public int ReturnEpicEnemyGetCard()
     {
-        int[] res = epic.ToList().OrderBy(foo => foo).ToArray();
+        int[] res = epic.ToList().OrderBy(id => id).ToArray();
         List<int> numOfCard = new List<int>();
 
         for (int j = 0; j < res.Length; j++)
@@ -252,7 +252,7 @@ public class ChestController : MonoBehaviour
 
     public int ReturnLegendaryEnemyGetCard()
     {
-        int[] res = legendary.ToList().OrderBy(foo => foo).ToArray();
+        int[] res = legendary.ToList().OrderBy(id => id).ToArray();
         List<int> numOfCard = new List<int>();
 
         for (int j = 0; j < res.Length; j++)

@@ -94,7 +94,7 @@ public class DamageSkillInTarget : SkillBaseController
             }
         }
 
-        TargetList = TargetList.OrderByDescending(foo => (DistanceBetween(foo.localPosition, _tranform.localPosition))).ToList();
+        TargetList = TargetList.OrderByDescending(unit => (DistanceBetween(unit.localPosition, _tranform.localPosition))).ToList();
 
         return TargetList.LastOrDefault();
     }

@@ -107,7 +107,7 @@ public class DefenceInTarget : SkillBaseController
                 }
             }
         }
-        list = list.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
+        list = list.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         return list.LastOrDefault();
     }
     void Update()

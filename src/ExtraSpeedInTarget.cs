@@ -87,7 +87,7 @@ public class ExtraSpeedInTarget : SkillBaseController
         {
             return null;
         }
-        listTarget = listTarget.OrderByDescending(foo => DistanceBetween(foo.localPosition,_transfrom.localPosition)).ToList();
+        listTarget = listTarget.OrderByDescending(unit => DistanceBetween(unit.localPosition,_transfrom.localPosition)).ToList();
         return listTarget.Last();
     }
 

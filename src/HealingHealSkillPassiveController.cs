@@ -51,7 +51,7 @@ public class HealingHealSkillPassiveController : SkillPassiveBaseController
         {
             return null;
         }
-        targets = targets.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
+        targets = targets.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         return targets.Last();
 
     }

@@ -92,7 +92,7 @@ public class HealthSkillInTarGet : SkillBaseController
             return null;
         }
 
-        listTarget = listTarget.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
+        listTarget = listTarget.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         return listTarget.Last();
     }
 

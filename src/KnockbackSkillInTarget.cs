@@ -140,7 +140,7 @@ public class KnockbackSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

@@ -114,7 +114,7 @@ public class MagnetSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
             return localEnemyTransList.Last();
         }
     }

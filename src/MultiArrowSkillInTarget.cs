@@ -168,7 +168,7 @@ public class MultiArrowSkillInTarget : SkillBaseController
         }
         else
         {
-            localEnemyTransList = localEnemyTransList.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+            localEnemyTransList = localEnemyTransList.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
             var localList = new List<Transform>();
             foreach (var item in localEnemyTransList)
             {

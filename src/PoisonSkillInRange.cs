@@ -100,11 +100,11 @@ public class PoisonSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position,_tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position,_tranform.position) <= GetTargetListRange)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -113,11 +113,11 @@ public class PoisonSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }

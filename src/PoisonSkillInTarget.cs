@@ -111,11 +111,11 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -124,11 +124,11 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position, _tranform.position) <= GetTargetListRange)
+                    if (DistanceBetween(unit.position, _tranform.position) <= GetTargetListRange)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -137,7 +137,7 @@ public class PoisonSkillInTarget : SkillBaseController
         {
             return null;
         }
-        lstTransform = lstTransform.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+        lstTransform = lstTransform.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
         return lstTransform.Last();
     }
 }

@@ -108,11 +108,11 @@ public class PowerfulSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position, _tranform.position) < GetTargetListRange&& foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(unit.position, _tranform.position) < GetTargetListRange&& unit.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -121,11 +121,11 @@ public class PowerfulSkillInRange : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (DistanceBetween(foo.position, _tranform.position) < GetTargetListRange && foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(unit.position, _tranform.position) < GetTargetListRange && unit.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             } 

@@ -91,11 +91,11 @@ public class PowerfulSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.EnemyDataPosition[tag])
                 {
-                    if (DistanceBetween(transform.position, foo.position) < MinLengthtoActive && foo != root.transform&& foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(transform.position, unit.position) < MinLengthtoActive && unit != root.transform&& unit.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -104,11 +104,11 @@ public class PowerfulSkillInTarget : SkillBaseController
         {
             foreach (string tag in target)
             {
-                foreach (Transform foo in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
+                foreach (Transform unit in Singleton<Gamemanager>.Instance.PlayerDataPosition[tag])
                 {
-                    if (DistanceBetween(transform.position, foo.position) < MinLengthtoActive && foo != root.transform && foo.gameObject.tag != StaticDatagame.TowerTag)
+                    if (DistanceBetween(transform.position, unit.position) < MinLengthtoActive && unit != root.transform && unit.gameObject.tag != StaticDatagame.TowerTag)
                     {
-                        lstTransform.Add(foo);
+                        lstTransform.Add(unit);
                     }
                 }
             }
@@ -117,7 +117,7 @@ public class PowerfulSkillInTarget : SkillBaseController
         {
             return null;
         }
-        lstTransform = lstTransform.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
+        lstTransform = lstTransform.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         int index = Random.Range(0, lstTransform.Count);
         return lstTransform[index];
 

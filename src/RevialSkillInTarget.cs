@@ -120,7 +120,7 @@ public class RevialSkillInTarget : SkillBaseController
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition))
+            OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition))
             .ToList();
         int index = Random.Range(0, listTarget.Count);
         return listTarget[index];

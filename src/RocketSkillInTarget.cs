@@ -107,7 +107,7 @@ public class RocketSkillInTarget : SkillBaseController
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition))
+            OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition))
             .ToList();
         
         return listTarget.LastOrDefault();

@@ -35,7 +35,7 @@ public class SkillBaseController : MonoBehaviour
         }
         
         listTarget = listTarget.
-            OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position))
+            OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position))
             .ToList();
         
         return listTarget.LastOrDefault();

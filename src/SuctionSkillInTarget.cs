@@ -124,7 +124,7 @@ public class SuctionSkillInTarget : SkillBaseController
         {
             return null;
         }
-        listTarget = listTarget.OrderByDescending(foo => DistanceBetween(foo.localPosition, _tranform.localPosition)).ToList();
+        listTarget = listTarget.OrderByDescending(unit => DistanceBetween(unit.localPosition, _tranform.localPosition)).ToList();
         return listTarget.Last();
     }
     IEnumerator<float> ReScale(Transform _target)

@@ -134,7 +134,7 @@ public class TeleportSkillInTarget : SkillBaseController
             return null;
         }
 
-        units = units.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+        units = units.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
         return units.Last();
     }
 }

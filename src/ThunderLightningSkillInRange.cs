@@ -154,7 +154,7 @@ public class ThunderLightningSkillInRange : SkillBaseController
             return null;
         }
 
-        units = units.OrderByDescending(foo => DistanceBetween(foo.position, _tranform.position)).ToList();
+        units = units.OrderByDescending(unit => DistanceBetween(unit.position, _tranform.position)).ToList();
         target2 = UltiGenerics.GetTransformDiffirent(units.Last(), units);
         return units.Last();
     }
