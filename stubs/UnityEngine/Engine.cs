@@ -270,7 +270,7 @@ namespace UnityEngine
                 var y = top.Current;
                 co.waitingFor = y;
                 if (y is WaitForSeconds ws) co.waitUntil = Time.time + ws.seconds;
-                else if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); co.waitingFor = null; continue; }
+                else if (y is IEnumerator nested) { co.stack.Push(nested); co.waitingFor = null; continue; }
                 return;
             }
         }
@@ -287,7 +287,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.time >= co.waitUntil - 1e-5f;
                 case Coroutine other: return other.done;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
             }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = FrameStep;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         static float levelLoadTime;
         internal static void BeginFrame() { frameCount++; time += deltaTime; unscaledTime += FrameStep; }
